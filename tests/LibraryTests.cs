@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Jobs L3-L6: the logging, encryption and log helper libraries.</summary>
+    public class LibraryTests
+    {
+        private static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "brabedex-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void FrameWorkLogging_WritesItsFilesAndRaisesUiEvent()
+        {
+            string marker = Guid.NewGuid().ToString();
+            FrameWork.Logging.Log.Info(marker);
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log.txt");
+            // Each entry is tagged with the method that called Log.
+            Assert.Contains("Tests.LibraryTests." + nameof(FrameWorkLogging_WritesItsFilesAndRaisesUiEvent) + "\r\n" + marker, ReadShared(log));
+
+            string dir = NewFolder();
+            FrameWork.Logging.LogByPath.Exception("by path " + marker, new InvalidOperationException("boom"), dir);
+            string text = ReadShared(Path.Combine(dir, "log.txt"));
+            Assert.Contains("by path " + marker, text);
+            Assert.Contains("boom", text);
+
+            object seen = null; System.Drawing.Color color = System.Drawing.Color.Empty;
+            FrameWork.Logging.UiLogEvent handler = (o, c) => { seen = o; color = c; };
+            FrameWork.Logging.UiLog._uiLogEvent += handler;
+            try { FrameWork.Logging.UiLog.Error("bad"); }
+            finally { FrameWork.Logging.UiLog._uiLogEvent -= handler; }
+            Assert.Equal("bad", seen);
+            Assert.Equal(System.Drawing.Color.Red, color);
+        }
+
+        private static string ReadShared(string path)
+        {
+            using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var sr = new StreamReader(fs)) return sr.ReadToEnd();
+        }
+
+        [Fact]
+        public void ProofreadLogger_AppendsInfoAndThrownExceptionsToLoggerTxt()
+        {
+            string dir = NewFolder();
+            Assert.True(Founder.Proofread.Log.LogCommon.SetLogPath(dir));
+            Founder.Proofread.Log.Logger.LogAppInfo("app info line");
+            try { throw new InvalidOperationException("thrown here"); }
+            catch (Exception e) { Founder.Proofread.Log.Logger.LogException(e); }
+            // An exception that was never thrown has no Source and is skipped.
+            Founder.Proofread.Log.Logger.LogException(new Exception("never thrown"));
+
+            string text = File.ReadAllText(Path.Combine(dir, "Logger.txt"), Encoding.GetEncoding("gb2312"));
+            Assert.Contains("app info line", text);
+            Assert.Contains("异常信息：thrown here", text);
+            Assert.DoesNotContain("never thrown", text);
+        }
+
+        [Fact]
+        public void Encryption_GivesMd5HexOfTextAndFile()
+        {
+            Assert.Equal("900150983cd24fb0d6963f7d28e17f72", FrameWork.Common.Encryption.Encrypt("abc"));
+            string file = Path.Combine(NewFolder(), "data.bin");
+            byte[] bytes = Encoding.UTF8.GetBytes("file content");
+            File.WriteAllBytes(file, bytes);
+            string expected = BitConverter.ToString(MD5.Create().ComputeHash(bytes)).Replace("-", "").ToLower();
+            Assert.Equal(expected, FrameWork.Common.Encryption.md5(file));
+            Assert.Equal(string.Empty, FrameWork.Common.Encryption.md5(file + ".missing"));
+        }
+
+        [Fact]
+        public void MathTypeLogHelper_AppendsLinesAndDeletes()
+        {
+            string file = Path.Combine(NewFolder(), "mt.log");
+            MathType.Helper.LogHelper.Log(file, "first");
+            MathType.Helper.LogHelper.Log(file, "second");
+            Assert.Equal("first\r\nsecond", File.ReadAllText(file));
+            MathType.Helper.LogHelper.Del(file);
+            Assert.False(File.Exists(file));
+        }
+    }
+}
