@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.IO;
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 
 
 namespace BrabeDex.Plugin.Core

@@ -1,4 +1,5 @@
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 using FrameWork.Common;
 using System;
 using System.Collections;

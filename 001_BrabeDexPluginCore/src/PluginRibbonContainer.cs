@@ -4,6 +4,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 using System.IO;
 using Microsoft.Office.Interop.Word;
 using System.Windows.Forms;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 using Newtonsoft.Json;
 using System.Web;
 using Newtonsoft.Json.Linq;
@@ -27,6 +28,11 @@ namespace BrabeDex.Plugin.Core
         private bool _isJournalUser = false;
         private IPluginRibbon _pluginRibbon;
         private float _scaleY = 1;
+
+        /// <summary>
+        /// PDF客户端登录（没有功能区）
+        /// </summary>
+        public ReviewLogin(bool hasRibbon, bool hasCode) : this((IPluginRibbon)null, hasCode) { }
 
         public ReviewLogin(IPluginRibbon ribbon, bool hasCode = false) {
             InitializeComponent();
@@ -343,7 +349,7 @@ namespace BrabeDex.Plugin.Core
             PluginRibbon.VisibleState["Login"] = false;
             PluginRibbon.VisibleState["Logout_J"] = true;
             PluginRibbon.VisibleState["Login_J"] = false;
-            this._pluginRibbon.InvalidateControl(null);
+            this._pluginRibbon?.InvalidateControl(null);
         }
 
         private void RegisterBtn_Click(object sender, EventArgs e) {

@@ -3,6 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Word;
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 using System.IO;
 using FrameWork.Common;
 using System.Xml;
@@ -26,6 +27,15 @@ namespace BrabeDex.Plugin.Core
         public UpdateForm()
         {
             InitializeComponent();
+        }
+        /// <summary>
+        /// PDF客户端：按钮文字与是否更新后重新启动
+        /// </summary>
+        public UpdateForm(string updateText, string cancelText, bool newStart) : this()
+        {
+            UpdateBt.Text = updateText;
+            ignoreBt.Text = cancelText;
+            _newStart = newStart;
         }
 
         bool isDownloadCancel = false;

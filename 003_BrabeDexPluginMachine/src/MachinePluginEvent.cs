@@ -30,7 +30,7 @@ namespace BrabeDex.Plugin.Machine
                 // long string.
                 str += str4.ToString();//参数解码 
             }
-            BrabeDex.Common.Logger.LogAppInfo("MachinePress接收参数：" + str);
+            Founder.Proofread.Log.Logger.LogAppInfo("MachinePress接收参数：" + str);
             this._plugIn.GetRibbon();
             // Only a non-XML payload that names both logonurl and articlesavepath opens a
             // document; if either '{' or '}' is missing, the Substring calls below throw.

@@ -2392,19 +2392,19 @@ namespace EquationConverter
                     cchar = (byte)((UInt16)c & 0xFF);
                     if (Encoding != null)
                         sEncoding = ASCIIEncoding.ASCII.GetString(Encoding);
-                    if (RplENCCHAR8Def.DATA.ContainsKey(sEncoding))
+                    if (RplENCCHAR16Def.DATA.ContainsKey(sEncoding))
                     {
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA[sEncoding])[cchar])[0]);
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA[sEncoding])[cchar])[1]);
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA[sEncoding])[cchar])[2]);
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA[sEncoding])[cchar])[3]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA[sEncoding])[cchar])[0]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA[sEncoding])[cchar])[1]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA[sEncoding])[cchar])[2]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA[sEncoding])[cchar])[3]);
                     }
                     else
                     {
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA["_Default_"])[cchar])[0]);
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA["_Default_"])[cchar])[1]);
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA["_Default_"])[cchar])[2]);
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA["_Default_"])[cchar])[3]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA["_Default_"])[cchar])[0]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA["_Default_"])[cchar])[1]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA["_Default_"])[cchar])[2]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA["_Default_"])[cchar])[3]);
                     }
                     break;
                 case 0x01:
@@ -2481,19 +2481,19 @@ namespace EquationConverter
                     cchar = (byte)((UInt16)c & 0xFF);
                     if (Encoding != null)
                         sEncoding = ASCIIEncoding.ASCII.GetString(Encoding);
-                    if (RplENCCHAR8Def.DATA.ContainsKey(sEncoding))
+                    if (RplENCCHAR16Def.DATA.ContainsKey(sEncoding))
                     {
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA[sEncoding])[cchar])[0]);
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA[sEncoding])[cchar])[1]);
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA[sEncoding])[cchar])[2]);
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA[sEncoding])[cchar])[3]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA[sEncoding])[cchar])[0]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA[sEncoding])[cchar])[1]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA[sEncoding])[cchar])[2]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA[sEncoding])[cchar])[3]);
                     }
                     else
                     {
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA["_Default_"])[cchar])[0]);
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA["_Default_"])[cchar])[1]);
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA["_Default_"])[cchar])[2]);
-                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR8Def.DATA["_Default_"])[cchar])[3]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA["_Default_"])[cchar])[0]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA["_Default_"])[cchar])[1]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA["_Default_"])[cchar])[2]);
+                        lstch.Add(((Byte[])((Hashtable)RplENCCHAR16Def.DATA["_Default_"])[cchar])[3]);
                     }
                     if (lstbyte.Count > 4)
                     {

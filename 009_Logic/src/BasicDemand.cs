@@ -5,6 +5,7 @@ using System.Threading;
 using System.Windows.Forms;
 using BrabeDex.BusinessLogic;
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,4 +1,5 @@
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -95,7 +96,7 @@ namespace Logic
             return value.Replace("'", "''");
         }
 
-        public void Serialize(DataTable dt)
+        public void Serialize(DataTable dt = null)
         {
             try
             {

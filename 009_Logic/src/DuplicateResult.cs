@@ -1,5 +1,6 @@
 using BrabeDex.BusinessLogic;
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

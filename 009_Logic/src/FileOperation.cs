@@ -1,4 +1,5 @@
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -6,8 +6,9 @@ using System.Drawing;
 
 using BrabeDex.BusinessLogic;
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 using Logic;
-using DataHandle = Logic.BasicHandle.DataHandle;
+using BrabeDex.Plugin.Core;
 using ReviewVersion = BrabeDex.Common.Utility.ReviewVersion;
 
 namespace PDFClient
@@ -19,6 +20,7 @@ namespace PDFClient
     {
         #region 窗体
         private MainView _mainView;
+        private static DataHandle DataHandle => BasicHandle.DataHandle;
 
         /// <summary>
         /// 主菜单
@@ -612,13 +614,15 @@ namespace PDFClient
             return false;
         }
         #region 窗体关闭
+        private void MainMenus_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // Closing checks run before the window closes: answering No to the pending-task
+            // prompt, or a failed save, keeps it open.
+            e.Cancel = !FormClose();
+        }
+
         protected override void Dispose(bool disposing)
         {
-            // Closing checks run here, so the window's resources are released only after FormClose
-            // returns true. If the user answers No to the pending-task prompt, or saving throws,
-            // disposal stops at this point.
-            if (!FormClose())
-                return;
             if (disposing && components != null)
             {
                 components.Dispose();
@@ -1248,6 +1252,7 @@ namespace PDFClient
             this.Text = "方正智能辅助审校系统";
             this.TitleColor = System.Drawing.Color.FromArgb(((int)(((byte)(216)))), ((int)(((byte)(219)))), ((int)(((byte)(227)))));
             this.TitleForeColor = System.Drawing.Color.Black;
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainMenus_FormClosing);
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.MainMenus_FormClosed);
             this.Shown += new System.EventHandler(this.MainMenus_Shown);
             this.SizeChanged += new System.EventHandler(this.MainMenus_SizeChanged);

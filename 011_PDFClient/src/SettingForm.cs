@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using BrabeDex.BusinessLogic;
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 using Logic;
 
 namespace PDFClient
@@ -577,7 +578,7 @@ namespace PDFClient
             _pdfExePath = setSetting;
             if (string.IsNullOrEmpty(setSetting))
             {
-                setSetting = FileOperation.GetPdfApp();
+                setSetting = Logic.FileOperation.GetPdfApp();
             }
             else
             {

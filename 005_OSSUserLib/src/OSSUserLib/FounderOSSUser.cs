@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using Amazon.S3;
 using Amazon.S3.Model;
@@ -22,7 +23,7 @@ namespace OSSUserLib
             bool flag = true;
             try
             {
-                // Each call opens its own client with the stored keys and the fixed service URL in
+                // Each call opens its own client with the stored keys and the service URL in
                 // config, and disposes it before returning.
                 using (AmazonS3Client client = new AmazonS3Client(awsAccessKey, awsSecretKey, config))
                 {
@@ -327,6 +328,11 @@ namespace OSSUserLib
         /// Every client made by this class targets this one endpoint; changing it redirects all
         /// uploads and downloads.
         /// </summary>
-        AmazonS3Config config = new AmazonS3Config { ServiceURL = "http://oss.fzyun.io" };
+        AmazonS3Config config = new AmazonS3Config { ServiceURL = ServiceURL };
+
+        /// <summary>
+        /// S3 服务地址：配置文件 appSettings 的 S3ServiceURL，未配置时为 http://oss.fzyun.io
+        /// </summary>
+        public static string ServiceURL = ConfigurationManager.AppSettings["S3ServiceURL"] ?? "http://oss.fzyun.io";
     }
 }

@@ -255,7 +255,7 @@ namespace OSSUserLib
             {
                 ftpFullPath = "";
                 // Path.Combine inserts the OS separator, which on Windows is a backslash, for
-                // example "in" and "a.txt" give "in\a.txt"; that string is then used as the FTP
+                // example "in" and "a.txt" give "in\a.txt"; Ftp turns it into "/" in the FTP
                 // path.
                 string ftppath = Path.Combine(remotefolder, filename);
                 Ftp ftp = new Ftp(_ftpname, _port, _username, _password);

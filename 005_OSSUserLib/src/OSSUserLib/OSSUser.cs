@@ -18,7 +18,7 @@ namespace OSSUserLib
         private string m_EPOrFTPname = "";
         private string m_port = "";
         int _ulProgress = 0;
-        private AmazonS3Config config = new AmazonS3Config { ServiceURL = "http://oss.fzyun.io" };
+        private AmazonS3Config config = new AmazonS3Config { ServiceURL = FounderOSSUser.ServiceURL };
 
         /// <summary>
         /// The last argument is the bucket name for the two object stores and the port for FTP; an
@@ -81,7 +81,7 @@ namespace OSSUserLib
                     break;
                 case TransTypeEnum.founder:
                     // The founder check skips the endpoint, because that client always uses the
-                    // fixed ServiceURL in config.
+                    // ServiceURL setting in config.
                     if (string.IsNullOrEmpty(m_bucketName) || string.IsNullOrEmpty(m_user) || string.IsNullOrEmpty(m_psw))
                         iret = -2;
                     else

@@ -1,0 +1,15 @@
+using BrabeDex.Common;
+
+namespace BrabeDex.BusinessLogic
+{
+    public class WebRecord
+    {
+        /// <summary>
+        /// 记录审校服务器地址
+        /// </summary>
+        public void AddReviewAddress(string url)
+        {
+            FileSetting.SetSetting("ReviewProperty", "HttpHost", url);
+        }
+    }
+}
