@@ -4,11 +4,16 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using BrabeDex.Common;
 using BrabeDex.Main;
 using BrabeDex.Plugin.Core;
 using BrabeDex.Plugin.Machine;
 using DocumentFormat.OpenXml.Packaging;
 using Microsoft.Office.Core;
+using Newtonsoft.Json.Linq;
 using Microsoft.Office.Tools;
 using Xunit;
 using W = DocumentFormat.OpenXml.Wordprocessing;
@@ -170,6 +175,59 @@ namespace Tests
             // Word starts on "文档1"; the job opens the article; "save all" must not write the untitled document.
             Assert.Contains("活动文档: " + article, output);
             Assert.False(File.Exists(Path.Combine(home, "文档1.docx")));
+        }
+
+        [Fact]
+        public void UploadButton_LetsTheUserPickAJournal_AndSubmitsTheWorkflowArticle()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new ReviewGateway.ReviewServer(port, new[] { "13800000001:secret" }, 20);
+            server.Magazines.AddRange(new[] { "J1:期刊一", "J2:期刊二" });
+            server.Start();
+            var answered = new List<string>();
+            var timer = new Timer { Interval = 200 };
+            // Answers the modal forms: picks the first journal in the picker, then closes the result message.
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                if (form is Magazine)
+                {
+                    ComboBox box = form.Controls.OfType<ComboBox>().Single();
+                    box.SelectedIndex = 1;
+                    form.Controls.OfType<Button>().Single(b => b.Text == "确认").PerformClick();
+                    answered.Add("期刊一");
+                }
+                else if (form != null)
+                {
+                    answered.Add(string.Join(" ", form.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => c.Controls.Cast<System.Windows.Forms.Control>()).Select(c => c.Text)).Trim());
+                    form.Close();
+                }
+            };
+            try
+            {
+                FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
+                FileSetting.SetSetting("UserLogin", "AuthToken", "");
+                FileSetting.SetSetting("UserLogin", "ReviewUser", "13800000001");
+                FileSetting.SetSetting("UserLogin", "ReviewPass", HardInfoClass.Encrypt("secret"));
+                string article = NewDocx(NewFolder(), "工作流稿件正文");
+                var machine = PluginRibbonContainer.Instance.Ribbons.OfType<MachinePluginRibbon>().Single();
+                machine.OPenDocument("{'articlesavepath':'" + article + "','articleid':'A7','uuid':'U7'}");
+                timer.Start();
+                _word.Ribbon.OnClickButton(new Control("MachineUpLoadToServer"));
+            }
+            finally
+            {
+                timer.Dispose();
+                server.Stop();
+                FileSetting.SetSetting("UserLogin", "AuthToken", "");
+            }
+            JObject submitted = Assert.Single(server.Submissions);
+            Assert.Equal("J1", (string)submitted["magazineId"]);
+            Assert.Equal("A7", (string)submitted["articleId"]);
+            Assert.Equal(new[] { "期刊一", "稿件已提交。" }, answered);
         }
     }
 }

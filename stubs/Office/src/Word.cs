@@ -35,6 +35,21 @@ namespace Microsoft.Office.Interop.Word
         wdPromptUser = 2
     }
 
+    public enum WdProtectionType
+    {
+        wdNoProtection = -1,
+        wdAllowOnlyRevisions = 0,
+        wdAllowOnlyComments = 1,
+        wdAllowOnlyFormFields = 2,
+        wdAllowOnlyReading = 3
+    }
+
+    public class Options
+    {
+        /// <summary>Minutes between automatic saves; the stand-in does not save on its own.</summary>
+        public int SaveInterval { get; set; } = 10;
+    }
+
     public delegate void ApplicationEvents4_DocumentOpenEventHandler(Document Doc);
     public delegate void ApplicationEvents4_NewDocumentEventHandler(Document Doc);
     public delegate void ApplicationEvents4_DocumentChangeEventHandler();
@@ -61,6 +76,8 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public Documents Documents { get; private set; }
+        public Options Options { get; } = new Options();
+        public bool ScreenUpdating { get; set; } = true;
         public string Name { get { return "Microsoft Word"; } }
         public string Version { get { return "16.0"; } }
         public string Build { get { return "16.0.0.0"; } }
@@ -232,6 +249,7 @@ namespace Microsoft.Office.Interop.Word
         public string Path { get { return System.IO.Path.GetDirectoryName(FullName) ?? ""; } }
         public bool ReadOnly { get; private set; }
         public bool Saved { get; set; }
+        public WdProtectionType ProtectionType { get { return WdProtectionType.wdNoProtection; } }
         public Window ActiveWindow { get; private set; }
 
         /// <summary>The whole text, paragraphs ending in "\r" as in Word.</summary>
@@ -240,6 +258,11 @@ namespace Microsoft.Office.Interop.Word
         public void Activate()
         {
             _app.SetActive(this);
+        }
+
+        /// <summary>The stand-in keeps no undo list.</summary>
+        public void UndoClear()
+        {
         }
 
         /// <summary>

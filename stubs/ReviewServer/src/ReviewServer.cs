@@ -37,6 +37,10 @@ namespace ReviewGateway
         public string UpdateVersion { get; set; } = "";
         /// <summary>Feedback items received by /book-word-provider/word/problem/addProblem.</summary>
         public List<JToken> Problems { get; } = new List<JToken>();
+        /// <summary>Journals offered by /book-word-provider/word/magazine/list, "id:label" each.</summary>
+        public List<string> Magazines { get; } = new List<string>();
+        /// <summary>Articles received by /book-word-provider/word/article/submit.</summary>
+        public List<JObject> Submissions { get; } = new List<JObject>();
 
         /// <param name="users">"phone:password[:name]" each</param>
         public ReviewServer(int port, IEnumerable<string> users, int dailyLimit)
@@ -83,11 +87,12 @@ namespace ReviewGateway
         {
             if (args.Length < 3)
             {
-                Console.WriteLine("usage: ReviewServer <port> <phone:password[:name],...> <dailyLimit> [updateVersion]");
+                Console.WriteLine("usage: ReviewServer <port> <phone:password[:name],...> <dailyLimit> [updateVersion] [id:journal,...]");
                 return;
             }
             ReviewServer server = new ReviewServer(int.Parse(args[0]), args[1].Split(','), int.Parse(args[2]));
             server.UpdateVersion = args.Length > 3 ? args[3] : "";
+            if (args.Length > 4) server.Magazines.AddRange(args[4].Split(','));
             server.Start();
             Console.WriteLine("review gateway stand-in on http://127.0.0.1:" + args[0] + "/");
             Thread.Sleep(Timeout.Infinite);
@@ -160,6 +165,19 @@ namespace ReviewGateway
                 JToken items = JToken.Parse(Encoding.UTF8.GetString(body));
                 Problems.AddRange(items is JArray ? items.Children().ToList() : new List<JToken> { items });
                 Reply(ctx, "0", "反馈成功", null);
+            }
+            else if (path == "/book-word-provider/word/magazine/list")
+            {
+                if (user == null) { Reply(ctx, "10067", "登录信息已失效，请重新登录。", null); return; }
+                Reply(ctx, "0", "", new JArray(Magazines.Select(m => new JObject { ["id"] = m.Split(':')[0], ["label"] = m.Substring(m.IndexOf(':') + 1) })));
+            }
+            else if (path == "/book-word-provider/word/article/submit")
+            {
+                if (user == null) { Reply(ctx, "10067", "登录信息已失效，请重新登录。", null); return; }
+                JObject article = JObject.Parse(Encoding.UTF8.GetString(body));
+                if (!_files.ContainsKey((string)article["fileId"] ?? "") || !Magazines.Any(m => m.Split(':')[0] == (string)article["magazineId"])) { Reply(ctx, "10001", "稿件或刊物不存在", null); return; }
+                Submissions.Add(article);
+                Reply(ctx, "0", "提交成功", null);
             }
             else
             {

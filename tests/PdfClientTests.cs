@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using BrabeDex.BusinessLogic;
+using BrabeDex.Common;
+using BrabeDex.Plugin.Core;
+using PDFClient;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The PDF client's start, login/logout and settings (P1, P2, P8) against the gateway stand-in.</summary>
+    public class PdfClientTests : IDisposable
+    {
+        private readonly string _pluginName = PluginName._pluginName;
+        private readonly ReviewGateway.ReviewServer _server;
+
+        public PdfClientTests()
+        {
+            PluginName._pluginName = "BrabeDexPdfTest" + Guid.NewGuid().ToString("N");
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            _server = new ReviewGateway.ReviewServer(port, new[] { "13800000002:pw2:李四" }, 7);
+            _server.Start();
+            FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
+        }
+
+        public void Dispose()
+        {
+            _server.Stop();
+            try { Directory.Delete(Path.GetDirectoryName(FileSetting.destPath.TrimEnd(Path.DirectorySeparatorChar)), true); } catch { }
+            PluginName._pluginName = _pluginName;
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return parent.Controls.Find(name, true).OfType<T>().Single();
+        }
+
+        [Fact]
+        public void SettingForm_SavesWhatItsBoxesHold_AndShowsItAgain()
+        {
+            using (var form = new SettingForm())
+            {
+                form.Show();
+                Find<CheckBox>(form, "格式检查").Checked = true;
+                Find<CheckBox>(form, "地名").Checked = false;
+                Find<RadioButton>(form, "radioButton3").Checked = true;
+                Find<RadioButton>(form, "rbtStrictness_H").Checked = true;
+                Find<CheckBox>(form, "cbReviewAuto").Checked = false;
+                Find<Button>(form, "butOk").PerformClick();
+            }
+            Assert.Equal("50", FileSetting.GetSystemSetting("DupCharNumber"));
+            Assert.Equal("H", FileSetting.GetSetting("ReviewProperty", "strictness"));
+            using (var form = new SettingForm())
+            {
+                form.Show();
+                Assert.True(Find<CheckBox>(form, "格式检查").Checked);
+                Assert.False(Find<CheckBox>(form, "地名").Checked);
+                Assert.True(Find<CheckBox>(form, "引文").Checked);
+                Assert.True(Find<RadioButton>(form, "radioButton3").Checked);
+                Assert.True(Find<RadioButton>(form, "rbtStrictness_H").Checked);
+                Assert.False(Find<CheckBox>(form, "cbReviewAuto").Checked);
+            }
+        }
+
+        [Fact]
+        public void NormalLogin_AsksForLoginWithoutToken_AndPassesWithTheValidOne()
+        {
+            int asked = 0;
+            var timer = new Timer { Interval = 200 };
+            // Answers the login dialog with a known user; any other modal form is closed.
+            timer.Tick += (s, e) =>
+            {
+                Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                if (modal is ReviewLogin)
+                {
+                    asked++;
+                    Find<TextBox>(modal, "UserName").Text = "13800000002";
+                    Find<TextBox>(modal, "Password").Text = "pw2";
+                    Find<Button>(modal, "OkBtn").PerformClick();
+                }
+                else
+                {
+                    modal?.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                FileSetting.SetSetting("UserLogin", "AuthToken", "");
+                Assert.True(new CheckLogin().NormalLogin());
+                Assert.Equal(1, asked);
+                Assert.Equal("李四", FileSetting.GetSetting("UserLogin", "userName"));
+                Assert.True(new CheckLogin().NormalLogin());
+                Assert.Equal(1, asked);
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+        }
+
+        [Fact]
+        public void MainWindow_ShowsStoredUser_LogoutClearsTheLogin_AndCloseSavesTheSize()
+        {
+            FileSetting.SetSetting("UserLogin", "userName", "李四");
+            FileSetting.SetSetting("UserLogin", "AuthToken", "token");
+            using (var main = new MainMenus())
+            {
+                main.Show();
+                Label user = Find<Label>(main, "lbUser");
+                Button logout = Find<Button>(main, "btOLogout");
+                Assert.Equal("登录账号：李四", user.Text);
+                logout.PerformClick();
+                Assert.Equal("登录", logout.Text);
+                Assert.Equal("登录账号：【未登录】", user.Text);
+                main.Close();
+                Assert.Equal(string.Format("Width:{0};Height:{1}", main.Width, main.Height), FileSetting.GetSystemSetting("PDFPanel"));
+            }
+            Assert.Equal("", FileSetting.GetSetting("UserLogin", "AuthToken"));
+            Assert.Equal("", FileSetting.GetSetting("UserLogin", "userName"));
+        }
+    }
+}
