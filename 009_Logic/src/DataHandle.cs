@@ -481,7 +481,8 @@ namespace Logic
 
         public bool HasUploadAndCreate()
         {
-            return false;
+            // 有任务正在上传或创建（1100-1299）；排队(1000)的任务不算
+            return UploadAndCreateTasks()?.Any(r => (int)r["current_state"] >= 1100) == true;
         }
 
         public DataRow[] UploadAndCreateTasks()

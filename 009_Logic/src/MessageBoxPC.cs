@@ -25,6 +25,7 @@ namespace Logic
             _messageBox.MsgIcon = icon;
             _messageBox.MsgButtons = buttons;
             _messageBox.MsgTop = top;
+            _messageBox.Text = caption;
             // Modal, so the caller blocks until the dialog closes.
             var dq = _messageBox.ShowDialog();
             return dq;

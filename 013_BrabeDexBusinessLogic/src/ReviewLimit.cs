@@ -1,7 +1,4 @@
 using BrabeDex.Common;
-using Founder.Proofread.Log;
-using Newtonsoft.Json.Linq;
-using System;
 using System.Windows.Forms;
 
 namespace BrabeDex.BusinessLogic
@@ -11,23 +8,19 @@ namespace BrabeDex.BusinessLogic
     /// </summary>
     public class ReviewLimit
     {
+        /// <summary>
+        /// 当日剩余次数用完时提示并返回false；取不到次数时放行
+        /// </summary>
         public bool GroupValidation(string buttonName, out bool click)
         {
             click = false;
-            try
+            FileSetting.SetSetting("UserLogin", StringDefinition.LimitChars, "");
+            UpdateSetting.GetUserReviewLimit();
+            int remain;
+            if (int.TryParse(FileSetting.GetSetting("UserLogin", StringDefinition.LimitChars), out remain) && remain < 1)
             {
-                string url = "http://" + FileSetting.GetSetting("ReviewProperty", "HttpHost") + "/book-review-api/api/book/getUserReviewLimit";
-                string response = Http.HttpGetRequest(url, 30000, "getUserReviewLimit");
-                JToken json = string.IsNullOrEmpty(response) ? null : JToken.Parse(response);
-                if (json != null && json["status"].ToString().Equals("0") && (int)json["data"]["maxLimit"] - (int)json["data"]["usedCount"] < 1)
-                {
-                    MessageBox.Show("今日审校次数已用完，请明日再试。", PluginName._pluginName, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    return false;
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.LogException(ex);
+                MessageBoxEx.Show("今日审校次数已用完，请明日再试。", MessageBoxButtons.OK, MessageBoxIcon.Information, true);
+                return false;
             }
             return true;
         }
