@@ -40,7 +40,8 @@ namespace Tests
     }
 
     /// <summary>Jobs W1, W2, W20, W21: the add-in's start, its ribbon, Word's events and the workflow job.</summary>
-    public class WordAddInTests : IClassFixture<WordAddInFixture>
+    [Collection("Word add-in")]
+    public class WordAddInTests
     {
         private static readonly XNamespace C = "http://schemas.microsoft.com/office/2006/01/customui";
         private static readonly string BaseDir = AppDomain.CurrentDomain.BaseDirectory;

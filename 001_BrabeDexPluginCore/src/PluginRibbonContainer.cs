@@ -748,7 +748,12 @@ namespace BrabeDex.Plugin.Core
         {
             if (!ButtonLimit(control))
                 return;
-            
+            if (clickChar)
+            {
+                clickChar = false;
+                BaseClass.OnButtonReview();
+                return;
+            }
             for (int i = 0; i < Ribbons.Count(); i++)
             {
                 Ribbons[i].OnClickToggleBotton(control, pressed);

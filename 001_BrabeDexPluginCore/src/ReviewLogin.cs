@@ -355,7 +355,7 @@ namespace BrabeDex.Plugin.Core
         private void RegisterBtn_Click(object sender, EventArgs e) {
             try {
                 string host = FileSetting.GetSetting("ReviewProperty", "HttpHost");
-                string httpHost = host.Substring(host.IndexOf('.') + 1);
+                string httpHost = System.Net.IPAddress.TryParse(host.Split(':')[0], out _) ? host : host.Substring(host.IndexOf('.') + 1);// IP地址不去掉第一段
                 if (host.Contains("dev") || host.Contains("test")) {
                     httpHost = "web." + httpHost;
                 }
@@ -505,7 +505,7 @@ namespace BrabeDex.Plugin.Core
             try
             {
                 string host = FileSetting.GetSetting("ReviewProperty", "HttpHost");
-                string httpHost = host.Substring(host.IndexOf('.') + 1);
+                string httpHost = System.Net.IPAddress.TryParse(host.Split(':')[0], out _) ? host : host.Substring(host.IndexOf('.') + 1);// IP地址不去掉第一段
                 if (host.Contains("dev") || host.Contains("test"))
                 {
                     httpHost = "web." + httpHost;

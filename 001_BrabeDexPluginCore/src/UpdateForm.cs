@@ -17,7 +17,7 @@ namespace BrabeDex.Plugin.Core
         private string updateStr;
         private Microsoft.Office.Interop.Word.Application _application;
         public string serverVersion;
-        private string localVersion;
+        public string localVersion;
         private string serverType;
         public UpdateForm(Microsoft.Office.Interop.Word.Application application)
         {
@@ -357,7 +357,7 @@ namespace BrabeDex.Plugin.Core
             errorMsg = "";
             try
             {
-                string dllPath = System.IO.Path.GetFullPath(System.AppDomain.CurrentDomain.BaseDirectory + PluginName._pluginDllName);
+                string dllPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, PluginName._pluginDllName));
                 Assembly a = Assembly.LoadFrom(dllPath);
                 System.Version version = a.GetName().Version;
 

@@ -11,6 +11,8 @@ namespace PDFClient
         [STAThread]
         static void Main()
         {
+            // 在线升级读取本程序的版本
+            BrabeDex.Common.PluginName._pluginDllName = System.IO.Path.GetFileName(typeof(Program).Assembly.Location);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new MainMenus());

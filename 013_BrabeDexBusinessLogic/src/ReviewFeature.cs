@@ -31,7 +31,8 @@ namespace BrabeDex.BusinessLogic
         /// </summary>
         public string GetSubject()
         {
-            return string.Empty;
+            return string.Concat(FileSetting.GetUserCheckSetting("ReviewProperty", ChooseSubject.SubjectKey)
+                .Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).Select(id => "," + id));
         }
     }
 }

@@ -16,7 +16,7 @@ namespace BrabeDex.BusinessLogic
         // 术语网站按钮 → 系统配置序号
         private static readonly Dictionary<string, string> Sites = new Dictionary<string, string>
         {
-            { "btWebSearch1", "1" }, { "WebSearch1", "1" }, { "btWebSearch2", "2" }, { "WebSearch2", "2" }
+            { "btWebSearch1", "1" }, { "btWebSearch2", "2" }
         };
 
         // 服务端网页按钮 → 路径，检索词接在末尾
@@ -26,8 +26,7 @@ namespace BrabeDex.BusinessLogic
             { "btHOnline", "/web/review" },
             { "btHWordManagement", "/web/wordStock" },
             { "btCommonFAQ", "/web/faq" },
-            { "btOHelp", "/web/help" },
-            { "HelpButton", "/web/help" }
+            { "btOHelp", "/web/help" }
         };
 
         private readonly string _name;

@@ -41,6 +41,8 @@ namespace ReviewGateway
         public List<string> Magazines { get; } = new List<string>();
         /// <summary>Articles received by /book-word-provider/word/article/submit.</summary>
         public List<JObject> Submissions { get; } = new List<JObject>();
+        /// <summary>Subjects offered by getSubjectList, "id:name" each.</summary>
+        public List<string> Subjects { get; } = new List<string> { "1:小学", "2:初中", "3:高中", "4:高等教育", "5:医学" };
 
         /// <param name="users">"phone:password[:name]" each</param>
         public ReviewServer(int port, IEnumerable<string> users, int dailyLimit)
@@ -179,6 +181,11 @@ namespace ReviewGateway
                 Submissions.Add(article);
                 Reply(ctx, "0", "提交成功", null);
             }
+            else if (path.StartsWith("/web/"))
+            {
+                // 检索、在线审校、词库管理、客服与帮助网页：只回一页写明所开的地址
+                Send(ctx, Encoding.UTF8.GetBytes("<html><body><p>" + HttpUtility.HtmlEncode(HttpUtility.UrlDecode(ctx.Request.RawUrl)) + "</p></body></html>"), "text/html; charset=utf-8");
+            }
             else
             {
                 ctx.Response.StatusCode = 404;
@@ -286,6 +293,9 @@ namespace ReviewGateway
                 case "getFileKey":
                     StoredFile f = _files.Values.FirstOrDefault(x => string.Equals(x.Md5, q["id"], StringComparison.OrdinalIgnoreCase));
                     Reply(ctx, "0", "", f == null ? null : new JObject { ["fileId"] = f.Id, ["filePath"] = "/review/" + f.Id + "/" + f.Name, ["id"] = f.Md5, ["fileName"] = f.Name, ["createTime"] = f.Time });
+                    break;
+                case "getSubjectList":
+                    Reply(ctx, "0", "", new JArray(Subjects.Select(m => new JObject { ["id"] = m.Split(':')[0], ["name"] = m.Substring(m.IndexOf(':') + 1) })));
                     break;
                 case "checkSameReviewTask":
                     if (user == null) { Reply(ctx, "10067", "登录信息已失效，请重新登录。", null); return; }
@@ -403,7 +413,7 @@ namespace ReviewGateway
             return user;
         }
 
-        /// <summary>升级包：内含 setup.exe（本程序自身，不带参数运行时只打印用法）。</summary>
+        /// <summary>升级包：内含 setup.exe（本程序自身及其依赖，不带参数运行时只打印用法）。</summary>
         private static byte[] UpdateArchive()
         {
             using (MemoryStream ms = new MemoryStream())
@@ -411,6 +421,7 @@ namespace ReviewGateway
                 using (ZipArchive zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
                 {
                     zip.CreateEntryFromFile(typeof(ReviewServer).Assembly.Location, "setup.exe");
+                    zip.CreateEntryFromFile(typeof(JToken).Assembly.Location, "Newtonsoft.Json.dll");
                 }
                 return ms.ToArray();
             }
