@@ -171,13 +171,10 @@ namespace PDFClient
                     FileOperation.OpenPdf(row["report_path"].ToString());
                     break;
                 case "delete":
-                    if (MessageBoxPC.Show("确定删除该审校任务及其结果文件吗？", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
-                    {
-                        // 正在审校的任务同时通知服务端删除
-                        basicDemand.DeleteTask(priId);
-                        BasicHandle.DataHandle.RemoveRow(priId);
-                        RefreshTask();
-                    }
+                    // 正在审校的任务同时通知服务端删除
+                    basicDemand.DeleteTask(priId);
+                    BasicHandle.DataHandle.RemoveRow(priId);
+                    RefreshTask();
                     break;
             }
         }
