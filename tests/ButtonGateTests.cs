@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using BrabeDex.Common;
 using BrabeDex.Plugin.Core;
-using DocumentFormat.OpenXml.Packaging;
 using Microsoft.Office.Core;
 using Xunit;
-using W = DocumentFormat.OpenXml.Wordprocessing;
 using Word = Microsoft.Office.Interop.Word;
 
 namespace Tests
@@ -65,10 +61,7 @@ namespace Tests
         /// <summary>Starts the stand-in with user 13800000001/secret, points HttpHost at it and stores the user's credentials.</summary>
         private void StartServer(int dailyLimit, string storedPassword, string updateVersion = "")
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = OssPeers.FreePort();
             _server = new ReviewGateway.ReviewServer(port, new[] { "13800000001:secret:张三" }, dailyLimit) { UpdateVersion = updateVersion };
             _server.Start();
             FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
@@ -78,13 +71,7 @@ namespace Tests
 
         private Word.Document Open(string text, bool readOnly = false)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "brabedex-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            object path = Path.Combine(dir, "稿件.docx"), ro = readOnly, m = Type.Missing;
-            using (var doc = WordprocessingDocument.Create((string)path, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
-            {
-                doc.AddMainDocumentPart().Document = new W.Document(new W.Body(new W.Paragraph(new W.Run(new W.Text(text)))));
-            }
+            object path = WordAddInTests.NewDocx(LibraryTests.NewFolder(), text), ro = readOnly, m = Type.Missing;
             return _word.Word.Documents.Open(ref path, ref m, ref ro, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m);
         }
 

@@ -9,7 +9,7 @@ namespace Tests
     /// <summary>Jobs L3-L6: the logging, encryption and log helper libraries.</summary>
     public class LibraryTests
     {
-        private static string NewFolder()
+        internal static string NewFolder()
         {
             string dir = Path.Combine(Path.GetTempPath(), "brabedex-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);

@@ -28,7 +28,7 @@ namespace Tests
             WaitFor(FtpPort);
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();

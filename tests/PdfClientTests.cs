@@ -7,39 +7,17 @@ using System.Windows.Forms;
 using BrabeDex.BusinessLogic;
 using BrabeDex.Common;
 using BrabeDex.Plugin.Core;
+using Newtonsoft.Json.Linq;
 using PDFClient;
 using Xunit;
 
 namespace Tests
 {
     /// <summary>The PDF client's start, login/logout and settings (P1, P2, P8) against the gateway stand-in.</summary>
-    public class PdfClientTests : IDisposable
+    public class PdfClientTests : PdfServerTest
     {
-        private readonly string _pluginName = PluginName._pluginName;
-        private readonly ReviewGateway.ReviewServer _server;
-
-        public PdfClientTests()
+        public PdfClientTests() : base("13800000002:pw2:李四", 7)
         {
-            PluginName._pluginName = "BrabeDexPdfTest" + Guid.NewGuid().ToString("N");
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            _server = new ReviewGateway.ReviewServer(port, new[] { "13800000002:pw2:李四" }, 7);
-            _server.Start();
-            FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
-        }
-
-        public void Dispose()
-        {
-            _server.Stop();
-            try { Directory.Delete(Path.GetDirectoryName(FileSetting.destPath.TrimEnd(Path.DirectorySeparatorChar)), true); } catch { }
-            PluginName._pluginName = _pluginName;
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return parent.Controls.Find(name, true).OfType<T>().Single();
         }
 
         [Fact]
@@ -73,11 +51,9 @@ namespace Tests
         public void NormalLogin_AsksForLoginWithoutToken_AndPassesWithTheValidOne()
         {
             int asked = 0;
-            var timer = new Timer { Interval = 200 };
             // Answers the login dialog with a known user; any other modal form is closed.
-            timer.Tick += (s, e) =>
+            using (OnModal(modal =>
             {
-                Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
                 if (modal is ReviewLogin)
                 {
                     asked++;
@@ -87,11 +63,9 @@ namespace Tests
                 }
                 else
                 {
-                    modal?.Close();
+                    modal.Close();
                 }
-            };
-            timer.Start();
-            try
+            }))
             {
                 FileSetting.SetSetting("UserLogin", "AuthToken", "");
                 Assert.True(new CheckLogin().NormalLogin());
@@ -99,10 +73,6 @@ namespace Tests
                 Assert.Equal("李四", FileSetting.GetSetting("UserLogin", "userName"));
                 Assert.True(new CheckLogin().NormalLogin());
                 Assert.Equal(1, asked);
-            }
-            finally
-            {
-                timer.Dispose();
             }
         }
 
@@ -125,6 +95,66 @@ namespace Tests
             }
             Assert.Equal("", FileSetting.GetSetting("UserLogin", "AuthToken"));
             Assert.Equal("", FileSetting.GetSetting("UserLogin", "userName"));
+        }
+    }
+
+    /// <summary>Shared by the Pdf*Tests: the gateway stand-in on a free loopback port, HttpHost pointed at it, a fresh settings folder.</summary>
+    public abstract class PdfServerTest : IDisposable
+    {
+        private readonly string _pluginName = PluginName._pluginName;
+        private readonly string[] _user;
+        protected readonly ReviewGateway.ReviewServer _server;
+        protected readonly string _host;
+
+        /// <param name="user">"phone:password:name"</param>
+        protected PdfServerTest(string user, int dailyLimit)
+        {
+            PluginName._pluginName = "BrabeDexPdfTest" + Guid.NewGuid().ToString("N");
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            _user = user.Split(':');
+            _server = new ReviewGateway.ReviewServer(port, new[] { user }, dailyLimit);
+            _server.Start();
+            _host = "127.0.0.1:" + port;
+            FileSetting.SetSetting("ReviewProperty", "HttpHost", _host);
+        }
+
+        public virtual void Dispose()
+        {
+            _server.Stop();
+            try { Directory.Delete(Path.GetDirectoryName(FileSetting.destPath.TrimEnd(Path.DirectorySeparatorChar)), true); } catch { }
+            PluginName._pluginName = _pluginName;
+        }
+
+        /// <summary>Signs the user in over the user service and stores the token, id and name.</summary>
+        protected JToken LogIn()
+        {
+            JToken data = JToken.Parse(Http.HttpPostRequest("http://" + _host + "/book-user-provider/user/login",
+                new JObject { ["phone"] = HardInfoClass.Encrypt(_user[0]), ["password"] = HardInfoClass.Encrypt(_user[1]) }.ToString(), "login"))["data"];
+            FileSetting.SetSetting("UserLogin", "AuthToken", (string)data["authToken"]);
+            FileSetting.SetSetting("UserLogin", "userId", (string)data["userId"]);
+            FileSetting.SetSetting("UserLogin", "userName", (string)data["userName"]);
+            return data;
+        }
+
+        /// <summary>Hands each modal form that opens to answer, from a timer as a user would.</summary>
+        protected static Timer OnModal(Action<Form> answer)
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                if (modal != null) answer(modal);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        protected static T Find<T>(Control parent, string name) where T : Control
+        {
+            return parent.Controls.Find(name, true).OfType<T>().Single();
         }
     }
 }

@@ -1,66 +1,40 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using BrabeDex.BusinessLogic;
 using BrabeDex.Common;
-using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Tests
 {
     /// <summary>The PDF client's search, feedback, subject and version buttons (P7, P9) against the gateway stand-in.</summary>
-    public class PdfDialogTests : IDisposable
+    public class PdfDialogTests : PdfServerTest
     {
-        private readonly string _pluginName = PluginName._pluginName;
         private readonly string _pluginDllName = PluginName._pluginDllName;
-        private readonly ReviewGateway.ReviewServer _server;
-        private readonly string _host;
         private readonly List<string> _messages = new List<string>();
-        private readonly Timer _timer = new Timer { Interval = 200 };
+        private readonly Timer _timer;
 
-        public PdfDialogTests()
+        public PdfDialogTests() : base("13800000003:pw3:王五", 5)
         {
-            PluginName._pluginName = "BrabeDexDialogTest" + Guid.NewGuid().ToString("N");
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            _host = "127.0.0.1:" + port;
-            _server = new ReviewGateway.ReviewServer(port, new[] { "13800000003:pw3:王五" }, 5);
-            _server.Start();
-            FileSetting.SetSetting("ReviewProperty", "HttpHost", _host);
             // 记下并关闭弹出的提示框
-            _timer.Tick += (s, e) =>
+            _timer = OnModal(modal =>
             {
-                Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-                if (modal == null) return;
                 _messages.Add(string.Join("", Controls(modal).OfType<Label>().Select(l => l.Text)));
                 modal.Close();
-            };
-            _timer.Start();
+            });
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             _timer.Dispose();
-            _server.Stop();
-            try { Directory.Delete(Path.GetDirectoryName(FileSetting.destPath.TrimEnd(Path.DirectorySeparatorChar)), true); } catch { }
-            PluginName._pluginName = _pluginName;
+            base.Dispose();
             PluginName._pluginDllName = _pluginDllName;
         }
 
         private static IEnumerable<Control> Controls(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return parent.Controls.Find(name, true).OfType<T>().Single();
         }
 
         [Fact]
@@ -74,9 +48,7 @@ namespace Tests
         [Fact]
         public void Advice_RefusesEmptyText_AndPostsTheFeedbackToTheServer()
         {
-            string login = Http.HttpPostRequest("http://" + _host + "/book-user-provider/user/login",
-                new JObject { ["phone"] = HardInfoClass.Encrypt("13800000003"), ["password"] = HardInfoClass.Encrypt("pw3") }.ToString(), "login");
-            FileSetting.SetSetting("UserLogin", "AuthToken", (string)JToken.Parse(login)["data"]["authToken"]);
+            LogIn();
             using (var advice = new Advice(null, 0))
             {
                 advice.Show();

@@ -3,54 +3,32 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using BrabeDex.Common;
 using Logic;
-using Newtonsoft.Json.Linq;
 using PDFClient;
 using Xunit;
 
 namespace Tests
 {
     /// <summary>The PDF client's review pipeline (P3-P6) through BasicDemand and DataHandle, against the gateway stand-in.</summary>
-    public class PdfReviewTests : IDisposable
+    public class PdfReviewTests : PdfServerTest
     {
-        private readonly string _pluginName = PluginName._pluginName;
-        private readonly ReviewGateway.ReviewServer _server;
-        private readonly string _host;
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "brabedex-tests", Guid.NewGuid().ToString("N"));
 
-        public PdfReviewTests()
+        public PdfReviewTests() : base("13800000003:pw3:王五", 10)
         {
-            PluginName._pluginName = "BrabeDexReviewTest" + Guid.NewGuid().ToString("N");
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            _server = new ReviewGateway.ReviewServer(port, new[] { "13800000003:pw3:王五" }, 10);
-            _server.Start();
-            _host = "http://127.0.0.1:" + port;
-            FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
-            JObject login = JObject.Parse(Http.HttpPostRequest(_host + "/book-user-provider/user/login",
-                new JObject { ["phone"] = HardInfoClass.Encrypt("13800000003"), ["password"] = HardInfoClass.Encrypt("pw3") }.ToString(), "test"));
-            FileSetting.SetSetting("UserLogin", "AuthToken", (string)login["data"]["authToken"]);
-            FileSetting.SetSetting("UserLogin", "userId", (string)login["data"]["userId"]);
-            FileSetting.SetSetting("UserLogin", "userName", (string)login["data"]["userName"]);
-            BasicHandle.DataHandle.ChangeUserId = (string)login["data"]["userId"];
+            BasicHandle.DataHandle.ChangeUserId = (string)LogIn()["userId"];
             BasicHandle.DataHandle.ClearData();
             Directory.CreateDirectory(_dir);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            _server.Stop();
+            base.Dispose();
             BasicHandle.DataHandle.ClearData();
-            try { Directory.Delete(Path.GetDirectoryName(FileSetting.destPath.TrimEnd(Path.DirectorySeparatorChar)), true); } catch { }
             try { Directory.Delete(_dir, true); } catch { }
-            PluginName._pluginName = _pluginName;
         }
 
         /// <summary>A one-page PDF with a repeated sentence (docsim) and an open bracket (logicCheck).</summary>
@@ -95,7 +73,7 @@ namespace Tests
                 main.Show();
                 new BasicDemand().PDFReview("btRMult", "选择稿件", Pdf("chapter.pdf"));
                 DataRow row = BasicHandle.DataHandle.PdfTable.Rows[0];
-                DataGridView grid = main.Controls.Find("dgvTask", true).OfType<DataGridView>().Single();
+                DataGridView grid = Find<DataGridView>(main, "dgvTask");
                 WaitFor(() => grid.Rows.Count == 1 && "审校完成".Equals(grid["status", 0].Value), true);
                 Assert.Equal(1700, State(row));
                 Assert.Equal("审校报告", grid["report", 0].Value);
@@ -108,14 +86,7 @@ namespace Tests
         public void RefusedTypeAndSameFileTwice_AreNotQueued_AndGetTheCodesMessage()
         {
             var messages = new List<string>();
-            var timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                var box = Application.OpenForms.OfType<UIMessageForm>().FirstOrDefault(f => f.Visible);
-                if (box != null) { messages.Add(box.MsgText); box.Close(); }
-            };
-            timer.Start();
-            try
+            using (OnModal(box => { messages.Add(((UIMessageForm)box).MsgText); box.Close(); }))
             {
                 string text = Path.Combine(_dir, "notes.txt");
                 File.WriteAllText(text, "not a pdf");
@@ -127,10 +98,6 @@ namespace Tests
                 demand.PDFReview("btRMult", "选择稿件", pdf);
                 Assert.Equal(1, BasicHandle.DataHandle.PdfTable.Rows.Count);
                 Assert.Equal(new[] { "请选择.pdf/.S10/.S92/.MPS/.NPS格式的文件进行审校！", "文件“twice.pdf”相同文件正在审校中，请勿重复提交。" }, messages);
-            }
-            finally
-            {
-                timer.Dispose();
             }
         }
 
@@ -148,7 +115,7 @@ namespace Tests
             }
             Assert.Equal(0, BasicHandle.DataHandle.PdfTable.Rows.Count);
             Assert.DoesNotContain(files, File.Exists);
-            Assert.Contains("任务不存在", Http.HttpGetRequest(_host + "/book-review-api/api/book/getBookReviewState?docId=" + jobId));
+            Assert.Contains("任务不存在", Http.HttpGetRequest("http://" + _host + "/book-review-api/api/book/getBookReviewState?docId=" + jobId));
         }
 
         [Fact]

@@ -4,8 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using BrabeDex.Common;
 using BrabeDex.Main;
@@ -58,7 +56,7 @@ namespace Tests
             public string Id { get; private set; }
         }
 
-        private static string NewDocx(string dir, string text)
+        internal static string NewDocx(string dir, string text)
         {
             string path = Path.Combine(dir, "article.docx");
             using (var doc = WordprocessingDocument.Create(path, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
@@ -66,13 +64,6 @@ namespace Tests
                 doc.AddMainDocumentPart().Document = new W.Document(new W.Body(new W.Paragraph(new W.Run(new W.Text(text)))));
             }
             return path;
-        }
-
-        private static string NewFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "brabedex-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
         }
 
         [Fact]
@@ -147,7 +138,7 @@ namespace Tests
         {
             var spy = new SpyPlugin();
             PluginEventContainer.Add(spy);
-            object path = NewDocx(NewFolder(), "正文"), m = Type.Missing, save = Word.WdSaveOptions.wdDoNotSaveChanges;
+            object path = NewDocx(LibraryTests.NewFolder(), "正文"), m = Type.Missing, save = Word.WdSaveOptions.wdDoNotSaveChanges;
             Word.Document doc = _word.Word.Documents.Open(ref path, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m);
             doc.Save();
             doc.Close(ref save, ref m, ref m);
@@ -157,7 +148,7 @@ namespace Tests
         [Fact]
         public void WorkflowJobOnTheCommandLine_OpensTheArticle_AndSavingTheUntitledDocumentIsRefused()
         {
-            string home = NewFolder();
+            string home = LibraryTests.NewFolder();
             string article = NewDocx(home, "工作流稿件");
             string job = "{'logonurl':'http://127.0.0.1:1/','articlesavepath':'" + article + "','articleid':'A1','uuid':'U1'}";
             var start = new ProcessStartInfo("mono", "\"" + Path.Combine(BaseDir, "WordHost.exe") + "\" \"" + job + "\" --click FileSaveAll --quit")
@@ -181,10 +172,7 @@ namespace Tests
         [Fact]
         public void UploadButton_LetsTheUserPickAJournal_AndSubmitsTheWorkflowArticle()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = OssPeers.FreePort();
             var server = new ReviewGateway.ReviewServer(port, new[] { "13800000001:secret" }, 20);
             server.Magazines.AddRange(new[] { "J1:期刊一", "J2:期刊二" });
             server.Start();
@@ -213,7 +201,7 @@ namespace Tests
                 FileSetting.SetSetting("UserLogin", "AuthToken", "");
                 FileSetting.SetSetting("UserLogin", "ReviewUser", "13800000001");
                 FileSetting.SetSetting("UserLogin", "ReviewPass", HardInfoClass.Encrypt("secret"));
-                string article = NewDocx(NewFolder(), "工作流稿件正文");
+                string article = NewDocx(LibraryTests.NewFolder(), "工作流稿件正文");
                 var machine = PluginRibbonContainer.Instance.Ribbons.OfType<MachinePluginRibbon>().Single();
                 machine.OPenDocument("{'articlesavepath':'" + article + "','articleid':'A7','uuid':'U7'}");
                 timer.Start();

@@ -59,7 +59,8 @@ namespace Logic
         public static bool LogoutUser
         {
             get => _logoutUser;
-            // Same latch rule: once a logout is triggered, it stays set for the process.
+            // Same latch rule: once a logout is triggered, it stays set until the next login
+            // clears the public field (MainView.LoginUserInitialization).
             set
             {
                 if (_logoutUser)

@@ -30,13 +30,10 @@ namespace Logic
             set => _label.Text = value;
         }
 
-        private MessageBoxIcon _msgIcon;
         public MessageBoxIcon MsgIcon
         {
-            get => _msgIcon;
             set
             {
-                _msgIcon = value;
                 // Asterisk与Information、Exclamation与Warning取值相同
                 if (value == MessageBoxIcon.Question)
                     _picture.Image = Resource1.问号图标;
@@ -47,21 +44,14 @@ namespace Logic
             }
         }
 
-        private MessageBoxButtons _msgButtons;
         public MessageBoxButtons MsgButtons
         {
-            get => _msgButtons;
             set
             {
-                _msgButtons = value;
                 _buttons.Controls.Clear();
                 switch (value)
                 {
-                    case MessageBoxButtons.OKCancel: AddButtons(DialogResult.Cancel, DialogResult.OK); break;
                     case MessageBoxButtons.YesNo: AddButtons(DialogResult.No, DialogResult.Yes); break;
-                    case MessageBoxButtons.YesNoCancel: AddButtons(DialogResult.Cancel, DialogResult.No, DialogResult.Yes); break;
-                    case MessageBoxButtons.RetryCancel: AddButtons(DialogResult.Cancel, DialogResult.Retry); break;
-                    case MessageBoxButtons.AbortRetryIgnore: AddButtons(DialogResult.Ignore, DialogResult.Retry, DialogResult.Abort); break;
                     default: AddButtons(DialogResult.OK); break;
                 }
             }
@@ -69,7 +59,6 @@ namespace Logic
 
         public bool MsgTop
         {
-            get => TopMost;
             set => TopMost = value;
         }
 

@@ -22,7 +22,6 @@ namespace PDFClient
         /// </summary>
         public event DelegateResizeLogout resizeLogoutChange;
 
-        private readonly MainMenus _owner;
         private readonly Label _lbInfo = new Label { Dock = DockStyle.Top, Height = 30, Font = new Font("微软雅黑", 9F), ForeColor = Color.DimGray };
         private readonly DataGridView dgvTask = new DataGridView
         {
@@ -37,7 +36,6 @@ namespace PDFClient
 
         public MainView(MainMenus owner)
         {
-            _owner = owner;
             BackColor = Color.White;
             // 列名即任务表的列名；progress 由状态码得出
             string[,] columns = { { "file_name", "文件名" }, { "status", "状态" }, { "progress", "进度" }, { "operate", "审校项" }, { "start_time", "开始时间" },

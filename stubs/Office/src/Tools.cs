@@ -77,10 +77,6 @@ namespace Microsoft.Office.Tools
     {
         private readonly List<CustomTaskPane> _panes = new List<CustomTaskPane>();
 
-        public int Count { get { return _panes.Count; } }
-
-        public CustomTaskPane this[int index] { get { return _panes[index]; } }
-
         public CustomTaskPane Add(UserControl control, string title, object window)
         {
             var pane = new CustomTaskPane(control, title, window);

@@ -51,7 +51,6 @@ namespace Microsoft.Office.Interop.Word
     }
 
     public delegate void ApplicationEvents4_DocumentOpenEventHandler(Document Doc);
-    public delegate void ApplicationEvents4_NewDocumentEventHandler(Document Doc);
     public delegate void ApplicationEvents4_DocumentChangeEventHandler();
     public delegate void ApplicationEvents4_DocumentBeforeSaveEventHandler(Document Doc, ref bool SaveAsUI, ref bool Cancel);
     public delegate void ApplicationEvents4_DocumentBeforeCloseEventHandler(Document Doc, ref bool Cancel);
@@ -95,7 +94,6 @@ namespace Microsoft.Office.Interop.Word
         public Window ActiveWindow { get { return ActiveDocument.ActiveWindow; } }
 
         public event ApplicationEvents4_DocumentOpenEventHandler DocumentOpen;
-        public event ApplicationEvents4_NewDocumentEventHandler NewDocument;
         public event ApplicationEvents4_DocumentChangeEventHandler DocumentChange;
         public event ApplicationEvents4_DocumentBeforeSaveEventHandler DocumentBeforeSave;
         public event ApplicationEvents4_DocumentBeforeCloseEventHandler DocumentBeforeClose;
@@ -125,9 +123,7 @@ namespace Microsoft.Office.Interop.Word
 
         internal void OnOpened(Document doc, bool isNew)
         {
-            if (isNew)
-                NewDocument?.Invoke(doc);
-            else
+            if (!isNew)
                 DocumentOpen?.Invoke(doc);
             SetActive(doc);
         }
@@ -255,11 +251,6 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>The whole text, paragraphs ending in "\r" as in Word.</summary>
         public Range Content { get { return new Range(this); } }
 
-        public void Activate()
-        {
-            _app.SetActive(this);
-        }
-
         /// <summary>The stand-in keeps no undo list.</summary>
         public void UndoClear()
         {
@@ -302,7 +293,7 @@ namespace Microsoft.Office.Interop.Word
             _app.Documents.Remove(this);
         }
 
-        /// <summary>Words count each CJK character and each other run of letters/digits; characters count all but white space.</summary>
+        /// <summary>Words count each CJK character and each other run of letters/digits.</summary>
         public int ComputeStatistics(WdStatistic Statistic, ref object IncludeFootnotesAndEndnotes)
         {
             string text = string.Join("\r", Paragraphs);
@@ -310,12 +301,6 @@ namespace Microsoft.Office.Interop.Word
             {
                 case WdStatistic.wdStatisticWords:
                     return Regex.Matches(text, @"[\u3400-\u9fff\uf900-\ufaff]|[^\s\u3400-\u9fff\uf900-\ufaff\p{P}]+").Count;
-                case WdStatistic.wdStatisticCharacters:
-                    return text.Count(c => !char.IsWhiteSpace(c));
-                case WdStatistic.wdStatisticCharactersWithSpaces:
-                    return text.Count(c => c != '\r');
-                case WdStatistic.wdStatisticParagraphs:
-                    return Paragraphs.Count(p => p.Trim().Length > 0);
                 default:
                     throw new NotSupportedException(Statistic.ToString());
             }

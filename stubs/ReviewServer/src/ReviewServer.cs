@@ -79,12 +79,6 @@ namespace ReviewGateway
             _listener.Close();
         }
 
-        /// <summary>The code getSecuirityCode "sent" to this phone (the stand-in sends no SMS; it prints it).</summary>
-        public string SmsCode(string phone)
-        {
-            lock (_lock) { return _codes.ContainsKey(phone) ? _codes[phone] : null; }
-        }
-
         public static void Main(string[] args)
         {
             if (args.Length < 3)

@@ -33,7 +33,6 @@ namespace Sunny.UI
     /// <summary>页面</summary>
     public class UIPage : UserControl
     {
-        public int PageIndex { get; set; }
     }
 
     public class UIHeaderMainFooterFrame : Form
@@ -63,7 +62,6 @@ namespace Sunny.UI
 
         public void AddPage(UIPage page, int pageIndex)
         {
-            page.PageIndex = pageIndex;
             page.Dock = DockStyle.Fill;
             _main.Controls.Add(page);
         }
