@@ -60,6 +60,36 @@ namespace BrabeDex.Plugin.Core
                 _taskPanes.Remove(pane);
         }
 
+        /// <summary>审校刷新窗格时置为true，文档切换后复位。</summary>
+        public bool Activation { get; set; }
+
+        /// <summary>隐藏非当前文档的任务窗格（WPS下窗格不随文档窗口切换）。</summary>
+        public void DisableNoActiveDocPane()
+        {
+            string active = Application.Documents.Count == 0 ? null : Application.ActiveDocument.FullName;
+            foreach (CustomTaskPane pane in _taskPanes.Where(p => DocOf(p) != active))
+                pane.Visible = false;
+        }
+
+        /// <summary>显示当前文档的任务窗格。</summary>
+        public void EnableActiveDocPane()
+        {
+            if (Application.Documents.Count == 0)
+                return;
+            string active = Application.ActiveDocument.FullName;
+            foreach (CustomTaskPane pane in _taskPanes.Where(p => DocOf(p) == active))
+                pane.Visible = true;
+        }
+
+        /// <summary>当前文档窗口中已显示的任务窗格，没有时返回null。</summary>
+        public CustomTaskPane PaneOpened()
+        {
+            if (Application.Documents.Count == 0)
+                return null;
+            Word.Window window = Application.ActiveWindow;
+            return _taskPanes.FirstOrDefault(p => p.Visible && p.Window == window);
+        }
+
         private static string DocOf(CustomTaskPane pane)
         {
             Word.Window window = pane.Window as Word.Window;

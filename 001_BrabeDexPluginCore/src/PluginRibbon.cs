@@ -87,6 +87,14 @@ namespace BrabeDex.Plugin.Core
             InvalidateControl(controlId);
         }
 
+        /// <summary>任务窗格显示/隐藏时，同步其按钮（控件Tag）的按下状态。</summary>
+        protected virtual void Pane_VisibleChanged(object sender, EventArgs e)
+        {
+            Microsoft.Office.Tools.CustomTaskPane pane = sender as Microsoft.Office.Tools.CustomTaskPane;
+            if (pane != null && pane.Control != null && pane.Control.Tag != null)
+                SetPressedState(pane.Control.Tag.ToString(), pane.Visible);
+        }
+
         public virtual void Invalidate()
         {
             if (RibbonUI != null)

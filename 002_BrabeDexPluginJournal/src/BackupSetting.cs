@@ -31,7 +31,7 @@ namespace BrabeDex.Plugin.Journal
             {
                 // The bundled default beside the assembly is copied only when the per-user file is
                 // missing, so choices saved earlier are kept.
-                XDocument doc1 = XDocument.Parse(XmlOpration.FindContent(Path.Combine(Path.GetDirectoryName(ass.CodeBase), Path.GetFileNameWithoutExtension(ass.CodeBase) + ".Config" + FileSuffix.Xml)));
+                XDocument doc1 = XDocument.Parse(XmlOpration.FindContent(Path.Combine(Path.GetDirectoryName(ass.Location), Path.GetFileNameWithoutExtension(ass.CodeBase) + ".Config" + FileSuffix.Xml)));
                 FileOperation.WriteFile(path, doc1.ToString());
             }
 
@@ -95,7 +95,7 @@ namespace BrabeDex.Plugin.Journal
             string path = Path.Combine(destPath, Path.GetFileNameWithoutExtension(ass.CodeBase) + ".Config" + FileSuffix.Xml);
             if (!File.Exists(path))
             {
-                XDocument doc1 = XDocument.Parse(XmlOpration.FindContent(Path.Combine(Path.GetDirectoryName(ass.CodeBase), Path.GetFileNameWithoutExtension(ass.CodeBase) + ".Config" + FileSuffix.Xml)));
+                XDocument doc1 = XDocument.Parse(XmlOpration.FindContent(Path.Combine(Path.GetDirectoryName(ass.Location), Path.GetFileNameWithoutExtension(ass.CodeBase) + ".Config" + FileSuffix.Xml)));
                 FileOperation.WriteFile(path, doc1.ToString());
             }
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using BrabeDex.BusinessLogic;
-using BrabeDex.BusinessLogic.SdkImp;
 using Microsoft.Office.Interop.Word;
 using BrabeDex.Common;
 namespace BrabeDex.Plugin.Journal
@@ -11,7 +10,7 @@ namespace BrabeDex.Plugin.Journal
     public class ConnectorTypes : Form  
     {
         public bool isClose;
-        public JoinSymbol join;
+        public JoinSymbol join = JoinSymbol.Non;
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.GroupBox gbTypes;
         private System.Windows.Forms.Button btOK;

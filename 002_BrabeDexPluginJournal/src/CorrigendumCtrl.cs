@@ -1,5 +1,6 @@
 using BrabeDex.BusinessLogic;
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 using DocumentFormat.OpenXml.VariantTypes;
 using Microsoft.Office.Interop.Word;
 using System;
@@ -55,6 +56,28 @@ namespace BrabeDex.Plugin.Journal
         private CharsPane charsPane;
         private float _scaleY;
         private bool displayLimit;      //显示个数超出设定限制
+
+        /// <summary>
+        /// 勘误列表：读取文档中 nameSpace 下的审校结果并显示
+        /// </summary>
+        public CorrigendumCtrl(IPluginApplication pluginApplication, bool isToggleBotton, string nameSpace, string buttonid)
+        {
+            InitializeComponent();
+            _pluginApplication = pluginApplication;
+            _document = pluginApplication.CesApplication.Application.ActiveDocument;
+            _nameSpace = nameSpace;
+            _type = buttonid;
+            charsPane = new CharsPane(pluginApplication.CesApplication.Application, isToggleBotton, nameSpace, buttonid);
+            contentControlDict = new Dictionary<string, ContentControl>();
+            noteContentControlDict = new Dictionary<string, ContentControl>();
+            dtMode = new DataTable();
+            modifyList = new List<string>();
+            inspectTypes = new[] { "错误", "可疑", "正确" };
+            _pageRangedict = new Dictionary<int, PageStruct>();
+            _scaleY = 1f;
+            this.SizeChanged += CorrigendumCtrl_SizeChanged;
+            Init(isToggleBotton, buttonid);
+        }
 
         public void Init(bool isToggleBotton, string buttonid = "")
         {
@@ -580,6 +603,7 @@ namespace BrabeDex.Plugin.Journal
                     if (!string.Equals(ischeckBox, "true", StringComparison.CurrentCultureIgnoreCase))
                     { continue; }
                     rowNum = dgvSymbol.Rows[i].Index;
+                    IsModify = true;
                     var contentId = dgvSymbol.Rows[i].Cells["ContentId"].Value.ToString();
                     var content = dgvSymbol.Rows[i].Cells["Content"].Value.ToString().Replace("【脚注/尾注】", "");
                     var lookup = dgvSymbol.Rows[i].Cells["Lookup"].Value.ToString();
@@ -837,9 +861,10 @@ namespace BrabeDex.Plugin.Journal
         }
         private void dgvSymbol_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            // The number is rewritten on every paint from the row index, so it follows removals
-            // and filtering without renumbering elsewhere.
-            dgvSymbol.Rows[e.RowIndex].Cells["Id"].Value = e.RowIndex + 1;
+            // The number is rewritten from the row index when it differs, so it follows removals
+            // and filtering; an unchanged value is not set again, which would repaint endlessly.
+            if (!Equals(dgvSymbol.Rows[e.RowIndex].Cells["Id"].Value, e.RowIndex + 1))
+                dgvSymbol.Rows[e.RowIndex].Cells["Id"].Value = e.RowIndex + 1;
         }
 
         // 取得选中类型

@@ -17,7 +17,7 @@ using BrabeDex.BusinessLogic;
 using BrabeDex.Common;
 using BrabeDex.Common.Capture;
 using BrabeDex.Plugin.Core;
-using ConvertEquations;
+using EquationConverter;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Vml;
@@ -25,7 +25,7 @@ using DocumentFormat.OpenXml.Vml.Office;
 using DocumentFormat.OpenXml.Wordprocessing;
 using ImageInfo = BrabeDex.Common.ImageInfo;
 using ImageLayout = BrabeDex.Common.ImageLayout;
-using Logger = BrabeDex.Common.Logger;
+using Logger = Founder.Proofread.Log.Logger;
 using MessageBoxEx = BrabeDex.Common.MessageBoxEx;
 using Microsoft.Office.Interop.Word;
 using Newtonsoft.Json;
@@ -288,7 +288,7 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception e)
             {
-                BrabeDex.Common.Logger.LogException(e);
+                Logger.LogException(e);
                 return false;
             }
         }
@@ -1492,10 +1492,12 @@ namespace BrabeDex.Plugin.Journal
                         inlineShapeInfo.SetInfo(imageProperty.Id, ref inlineShape);
                         inlineSharesInfos.Add(inlineShapeInfo);
                     }
-                    // The entry is created empty. The id goes into keys and _dictIDImageInfo
-                    // together, and Add throws if the id is already present, which the catch below
-                    // records as an exception.
+                    // The id goes into keys and _dictIDImageInfo together, and Add throws if the
+                    // id is already present, which the catch below records as an exception.
                     FormulaImageInfo picInfo = new FormulaImageInfo();
+                    picInfo.imageId = imageProperty.Id;
+                    picInfo.originalJpgPath = originalJpgPath;
+                    picInfo.inlineShape = inlineShape;
 
                     keys.Add(imageProperty.Id);
                     _dictIDImageInfo.Add(imageProperty.Id, picInfo);
@@ -1729,7 +1731,7 @@ namespace BrabeDex.Plugin.Journal
                             if (jsonObject.ContainsKey("latex_styled") && latexFile.Length != 0)
                             {
                                 // The LaTeX is stored wrapped in dollar signs, so x^{2} is written
-                                // as $x^{2}$. This file is later read as TextFileTypeEnum.Latex by
+                                // as $x^{2}$. This file is later read as TextFileTypeEnum.TeX by
                                 // RecogResultToPic and LocalToClipboard.
                                 string expectLaTeX = string.Format("${0}$", jsonObject["latex_styled"].ToString());
                                 File.WriteAllText(latexFile, expectLaTeX, System.Text.Encoding.UTF8);
@@ -1786,7 +1788,7 @@ namespace BrabeDex.Plugin.Journal
                 // A transport or JSON error ends all attempts: the case is mailed and false is
                 // returned.
                 Logger.LogException(ex);
-                string msg = DisposeException.ErrorDetails(2);
+                string msg = DisposeException.ErrorDetails(ex);
                 MessageData message = new MessageData(MessageType.HttpRequest, wordDocument, msg, "公式识别", interfaceUrl);
                 MessageUtility.SendMailMethod(message, false, "");
                 Logger.LogAppInfo("公式识别接口异常，请检查服务器地址或联系客服人员。\r\n联系电话：010-00000000");
@@ -2293,7 +2295,7 @@ namespace BrabeDex.Plugin.Journal
                             ///从picDisplayType添加对象为0开始计算直接显示，故无论识别是否成功，均执行切换显示
                             Logger.LogAppInfo(string.Format("MathType转换latex到png"));
                             if (recognize &&
-                                RecogResultToPic(_dictIDImageInfo[checkImageId].imageLatex, imageResultPath, TextFileTypeEnum.Latex))
+                                RecogResultToPic(_dictIDImageInfo[checkImageId].imageLatex, imageResultPath, TextFileTypeEnum.TeX))
                             {
                                 // isResultMathML false means later updates and the editor window
                                 // use the LaTeX file.
@@ -2313,7 +2315,7 @@ namespace BrabeDex.Plugin.Journal
                                     // One retry is made after KillMathTypeServer(true), for the
                                     // case where recognition worked but the conversion failed.
                                     MathTypeHelper.KillMathTypeServer(true);
-                                    if (RecogResultToPic(_dictIDImageInfo[checkImageId].imageLatex, imageResultPath, TextFileTypeEnum.Latex))
+                                    if (RecogResultToPic(_dictIDImageInfo[checkImageId].imageLatex, imageResultPath, TextFileTypeEnum.TeX))
                                     {
                                         _dictIDImageInfo[checkImageId].imageResultPath = imageResultPath;
                                         dgvImage.Rows[checkRow[i]].Cells["RecognitResult"].Value = ReadImage(_dictIDImageInfo[checkImageId].imageResultPath);
@@ -2925,11 +2927,11 @@ namespace BrabeDex.Plugin.Journal
                                 // result was kept as MathML, the LaTeX file otherwise.
                                 if (_dictIDImageInfo[_curImageId].isResultMathML)
                                 {
-                                    CopySucc = mt1.LocalToClipboard(TextFileTypeEnum.MathML, _dictIDImageInfo[_curImageId].imagemathxml);
+                                    CopySucc = mt1.LocalToClipboard(TextFileTypeEnum.MML, _dictIDImageInfo[_curImageId].imagemathxml);
                                 }
                                 else
                                 {
-                                    CopySucc = mt1.LocalToClipboard(TextFileTypeEnum.Latex, _dictIDImageInfo[_curImageId].imageLatex);
+                                    CopySucc = mt1.LocalToClipboard(TextFileTypeEnum.TeX, _dictIDImageInfo[_curImageId].imageLatex);
                                 }
 
 
@@ -3718,7 +3720,7 @@ namespace BrabeDex.Plugin.Journal
                                 File.Copy(formulaCheckInfo.wmfMathML, resultMathml, true);
                                 if (ImageHelper.EmfAndWmfToJpeg(formulaCheckInfo.wmfPath, jpgPath, _scaleY))
                                 {
-                                    FormulaImageInfo picInfo = new FormulaImageInfo();
+                                    FormulaImageInfo picInfo = CheckEntry(formulaCheckInfo, jpgPath, resultMathml);
                                     _dictIDImageInfo.Add(formulaCheckInfo.id, picInfo);
                                 }
                                 else
@@ -3732,7 +3734,7 @@ namespace BrabeDex.Plugin.Journal
                         {
                             if (ImageHelper.EmfAndWmfToJpeg(formulaCheckInfo.wmfPath, jpgPath, _scaleY))
                             {
-                                FormulaImageInfo picInfo = new FormulaImageInfo();
+                                FormulaImageInfo picInfo = CheckEntry(formulaCheckInfo, jpgPath, null);
                                 _dictIDImageInfo.Add(formulaCheckInfo.id, picInfo);
                             }
                             else
@@ -3747,7 +3749,7 @@ namespace BrabeDex.Plugin.Journal
                             File.Copy(formulaCheckInfo.wmfMathML, resultMathml, true);
                             if (ImageHelper.EmfAndWmfToJpeg(formulaCheckInfo.wmfPath, jpgPath, _scaleY))
                             {
-                                FormulaImageInfo picInfo = new FormulaImageInfo();
+                                FormulaImageInfo picInfo = CheckEntry(formulaCheckInfo, jpgPath, resultMathml);
                                 _dictIDImageInfo.Add(formulaCheckInfo.id, picInfo);
                             }
                             else

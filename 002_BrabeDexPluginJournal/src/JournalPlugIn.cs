@@ -3,7 +3,7 @@ using BrabeDex.BusinessLogic;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Word;
 using BrabeDex.Common;
-using ConvertEquations;
+using EquationConverter;
 using Microsoft.Office.Core;
 
 namespace BrabeDex.Plugin.Journal
@@ -72,6 +72,8 @@ namespace BrabeDex.Plugin.Journal
         public override void Initialize(IPluginApplication pluginApplication)
         {
             base.Initialize(pluginApplication);
+            // 权限提示框中的免费字词符号检查
+            BaseClass.ButtonReview += (sender, e) => new JournalReviewClass(this).OnClickReview("WordDicCheck");
         }
     }
 }

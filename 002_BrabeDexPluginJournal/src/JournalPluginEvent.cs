@@ -6,6 +6,7 @@ using Microsoft.Office.Interop.Word;
 using BrabeDex.BusinessLogic;
 using BrabeDex.Plugin.Core;
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 namespace BrabeDex.Plugin.Journal
 {
     public class JournalPluginEvent : PluginEvent
@@ -89,6 +90,7 @@ namespace BrabeDex.Plugin.Journal
                     // Assumes pane.Control and its Tag are non-null here, unlike UpdateBtnStatus,
                     // which checks them.
                     PluginRibbon._pressedState[pane.Control.Tag.ToString()] = true;
+                    _plugIn.GetRibbon().InvalidateControl(pane.Control.Tag.ToString());
                 }
             }
         }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BrabeDex.Common;
+using BrabeDex.Plugin.Core;
+using Founder.Proofread.Log;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
 using System.Xml;
@@ -9,7 +11,6 @@ using BrabeDex.BusinessLogic;
 using Microsoft.Office.Tools;
 using BrabeDex.Plugin.Journal.UserControls.CheckPane;
 using System.Windows.Forms;
-using BrabeDex.Common.Resources;
 
 namespace BrabeDex.Plugin.Journal
 {
@@ -84,7 +85,7 @@ namespace BrabeDex.Plugin.Journal
 
         protected override void InitEnableState()
         {
-            base.InitPressedState();
+            base.InitEnableState();
         }
 
         protected override void InitImages()
@@ -332,6 +333,22 @@ namespace BrabeDex.Plugin.Journal
                 JournalReviewClass sciReviewClass = new JournalReviewClass(_journalPlugIn);
                 sciReviewClass.OnClickStyle(control.Id, false);
             }
+            else if (control.Id == "TxtDuplicate")//上下文查重
+            {
+                new JournalReviewClass(_journalPlugIn).OnClickDup();
+            }
+            else if (control.Id == "MultTxtDuplicate")//批量查重
+            {
+                new JournalReviewClass(_journalPlugIn).OnClickMutiDup();
+            }
+            else if (control.Id == "ClearMark")//清除标记
+            {
+                new JournalReviewClass(_journalPlugIn).ModifyAll(null);
+            }
+            else if (control.Id == "UserSet")//设置
+            {
+                new SettingForm().ShowDialog();
+            }
 
         }
 
@@ -339,7 +356,7 @@ namespace BrabeDex.Plugin.Journal
         /// Opens (pressed true) or closes (pressed false) the side pane for a check button id. The
         /// id must be a key in _paneTitles, or the indexer lookup fails before anything else runs.
         /// </summary>
-        public CustomTaskPane GetCustomPane(string id, bool pressed, bool isToggleBotton = true, string name = "", string httpUrl = "")
+        public CustomTaskPane GetCustomPane(string id, bool pressed = true, bool isToggleBotton = true, string name = "", string httpUrl = "")
         {
             bool paneVisible = true;
             CustomTaskPane taskPane = null;
@@ -519,6 +536,7 @@ namespace BrabeDex.Plugin.Journal
             if (!IsActiveDocument())
             {
                 MessageBoxEx.Show("当前无word文档打开。", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, false);
+                return;
             }
 
             try
@@ -533,7 +551,7 @@ namespace BrabeDex.Plugin.Journal
                 }
                 if (control.Id == hstyImageTgButton)
                 {
-                    _journalPlugIn._imagePane = GetCustomPane(ImageCheckButton, pressed, true);
+                    _journalPlugIn._ImageCheckPane = GetCustomPane(ImageCheckButton, pressed, true);
                 }
                 if (control.Id == hstyMetaTgButton)
                 {

@@ -1,5 +1,6 @@
 using BrabeDex.BusinessLogic;
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using Microsoft.Office.Interop.Word;
@@ -30,7 +31,7 @@ namespace BrabeDex.Plugin.Journal
         public JournalReviewClass(JournalPlugIn journalPlugIn)
         {
             _journalPlugIn = journalPlugIn;
-            _journalPluginRibbon = new JournalPluginRibbon(journalPlugIn);
+            _journalPluginRibbon = (JournalPluginRibbon)journalPlugIn.GetRibbon();
         }
 
         #region 字符回改
@@ -122,10 +123,10 @@ namespace BrabeDex.Plugin.Journal
             string resultCount = String.Format("共提示可疑内容{0}处", reviewInfo.CurrentReivewErrorCount);
             try
             {
-                // The result pane is chosen by the option's toggle button and custom-XML
+                // The result pane is chosen by the option's ribbon id and custom-XML
                 // namespace, so each check group shows its results in its own pane.
-                _journalPlugIn._WordDicCheckPane = _journalPluginRibbon.GetCustomPane(option.ToggleButtonId, true, false, option.NameSpace);
-                _journalPluginRibbon.InvalidateControl(option.ToggleButtonId);
+                _journalPlugIn._WordDicCheckPane = _journalPluginRibbon.GetCustomPane(option.ControlId, true, false, option.NameSpace);
+                _journalPluginRibbon.InvalidateControl(option.ControlId);
             }
             catch (Exception ex)
             {
@@ -359,7 +360,7 @@ namespace BrabeDex.Plugin.Journal
                 // part deletion below.
                 saveModified = true;
                 package.MainDocumentPart.Document.Save();
-                package.Package.Flush();
+                package.Save();
                 if (FormHandle.WordkerCancelled(ref bgWorker))
                     saveModified = false;
                 // The copy is reopened only when something changed and the run was not cancelled.
@@ -465,7 +466,6 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception ex)
             {
-
                 Logger.LogException(ex);
             }
         }

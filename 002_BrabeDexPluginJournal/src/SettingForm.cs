@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 using System.Linq;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -365,7 +366,7 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception ex)
             {
-                Common.Logger.LogException(ex);
+                Logger.LogException(ex);
             }
         }
 
@@ -380,7 +381,7 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception ex)
             {
-                Common.Logger.LogException(ex);
+                Logger.LogException(ex);
             }
         }
 
@@ -395,7 +396,7 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception ex)
             {
-                Common.Logger.LogException(ex);
+                Logger.LogException(ex);
             }
         }
 
@@ -410,7 +411,7 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception ex)
             {
-                Common.Logger.LogException(ex);
+                Logger.LogException(ex);
             }
         }
 
@@ -789,7 +790,7 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception er)
             {
-                Common.Logger.LogException(er);
+                Logger.LogException(er);
             }
         }
 
@@ -864,7 +865,7 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception er)
             {
-                Common.Logger.LogException(er);
+                Logger.LogException(er);
             }
         }
 
@@ -1111,7 +1112,7 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception er)
             {
-                Common.Logger.LogException(er);
+                Logger.LogException(er);
             }
         }
 
@@ -1149,7 +1150,7 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception er)
             {
-                Common.Logger.LogException(er);
+                Logger.LogException(er);
             }
         }
 
@@ -1179,7 +1180,7 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception er)
             {
-                Common.Logger.LogException(er);
+                Logger.LogException(er);
             }
         }
 
@@ -1242,7 +1243,7 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception er)
             {
-                Common.Logger.LogException(er);
+                Logger.LogException(er);
             }
         }
 
@@ -1287,7 +1288,7 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception er)
             {
-                Common.Logger.LogException(er);
+                Logger.LogException(er);
             }
         }
 
@@ -1344,7 +1345,7 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception er)
             {
-                Common.Logger.LogException(er);
+                Logger.LogException(er);
             }
         }
 

@@ -12,7 +12,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using BrabeDex.BusinessLogic.SearchReplace;
+using Founder.Proofread.Log;
 
 namespace BrabeDex.Plugin.Journal
 {

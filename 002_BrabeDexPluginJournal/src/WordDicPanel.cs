@@ -9,6 +9,7 @@ using System.Text;
 using System.Windows.Forms;
 using BrabeDex.BusinessLogic;
 using BrabeDex.Common;
+using Founder.Proofread.Log;
 using BrabeDex.Common.Utilities;
 using BrabeDex.Plugin.Core;
 using Microsoft.Office.Interop.Word;
@@ -52,6 +53,16 @@ namespace BrabeDex.Plugin.Journal
         public WordDicPanel()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// 单独作为窗格（学术名词）：显示 nameSpace 下的全部结果
+        /// </summary>
+        public WordDicPanel(IPluginApplication pluginApplication, bool isToggleBotton, string nameSpace, string buttonid) : this()
+        {
+            InitCtrl(pluginApplication, nameSpace, new CharsPane(pluginApplication.CesApplication.Application, isToggleBotton, nameSpace, buttonid), new List<string>());
+            _type = buttonid;
+            Init(isToggleBotton);
         }
 
         /// <summary>
@@ -893,9 +904,10 @@ namespace BrabeDex.Plugin.Journal
 
         private void dgvSymbol_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            // Id is rewritten on every formatting pass, so after rows are removed the visible
-            // numbers stay 1..n in display order.
-            dgvSymbol.Rows[e.RowIndex].Cells["Id"].Value = (e.RowIndex + 1);
+            // Id is rewritten when it differs from the row number, so after rows are removed the
+            // visible numbers stay 1..n; an unchanged value is not set again, which would repaint endlessly.
+            if (!Equals(dgvSymbol.Rows[e.RowIndex].Cells["Id"].Value, e.RowIndex + 1))
+                dgvSymbol.Rows[e.RowIndex].Cells["Id"].Value = (e.RowIndex + 1);
         }
 
         /// <summary>

@@ -57,6 +57,14 @@ namespace BrabeDex.Common
             return true;
         }
 
+        /// <summary>
+        /// 报告第i项（共n项）在from到to之间的进度
+        /// </summary>
+        public static bool CalcuWorkerProgress(ref BackgroundWorker worker, int i, int n, int from, int to)
+        {
+            return worker == null || ReportProgress(ref worker, n == 0 ? to : from + (to - from) * i / n);
+        }
+
         public static bool WordkerCancelled(ref BackgroundWorker worker)
         {
             return worker.CancellationPending;

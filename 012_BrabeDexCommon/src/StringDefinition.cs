@@ -7,6 +7,11 @@ namespace BrabeDex.Common
     /// </summary>
     public static class StringDefinition
     {
+        /// <summary>
+        /// 公式识别预处理图片信息时置为true：需要向窗格发送刷新消息
+        /// </summary>
+        public static bool IsSendRefreshMessage = false;
+
         #region 配置键名
         public static string UserType = "UserType";
         public static string SystemPropertyKey = "SystemProperty";
@@ -34,6 +39,26 @@ namespace BrabeDex.Common
         public static string UpdateVersionKey = "UpdateVersion";
         public static string IgnoreVersionKey = "IgnoreVersion";
         public static string VersionUpdatePathKey = "VersionUpdatePath";
+        #endregion
+
+        #region 期刊审校
+        /// <summary>
+        /// 体例检查结果与编号检查结果在文档自定义XML中的命名空间
+        /// </summary>
+        public static string StyleNameSpace = "http://www.founder.com/style";
+        public static string SerialCheckNameSpace = "http://www.founder.com/serialCheck";
+        /// <summary>
+        /// 字词符号审校类型（全部、默认勾选）
+        /// </summary>
+        public static string allReviewStr = "错别字|标点符号|量和单位|千分位检查|敏感词|连接符号检查|全半角检查|四分空检查|非法字符检查";
+        public static string checkReview = "错别字|标点符号|量和单位";
+        /// <summary>
+        /// 知识检查的审校项
+        /// </summary>
+        public static string[] historySubject = { "历史纪年" };
+        public static string[] place = { "地名" };
+        public static string[] citation = { "引文" };
+        public static string[] extraSubject = { "领导人讲话检查" };
         #endregion
 
         /// <summary>
@@ -105,6 +130,45 @@ namespace BrabeDex.Common
             { "知识检查", 4 },
             { "上下文查重", 5 },
             { "格式检查", 6 },
+        };
+        #endregion
+
+        #region 期刊字词符号检查
+        public static string JournalReviewpropertyKey = "ReviewProperty";
+        public static string JournalWordicCheckKey = "JournalWordicCheck";
+
+        /// <summary>
+        /// 结果超过此数时只显示部分，超过加载数时先加载部分
+        /// </summary>
+        public static int ResultsDisplayLimit = 5000;
+        public static int LoadDataLimit = 2000;
+        /// <summary>
+        /// 导出时逐个计算行号的标记数上限
+        /// </summary>
+        public static int ExportLimit = 3000;
+
+        /// <summary>
+        /// 字词符号窗格各页签包含的检查类型
+        /// </summary>
+        public static List<string> journalWrong = new List<string> { "错别字" };
+        public static List<string> journalMark = new List<string> { "标点符号", "连接符号检查", "全半角检查" };
+        public static List<string> journalUnit = new List<string> { "量和单位", "四分空检查" };
+        public static List<string> journalThoud = new List<string> { "千分位检查" };
+        public static List<string> journalSentive = new List<string> { "敏感词" };
+        public static List<string> journalOther = new List<string> { "非法字符检查", "其他" };
+
+        /// <summary>
+        /// 格式类检查：选中时显示建议规则
+        /// </summary>
+        public static List<string> formatSubject = new List<string> { "千分位检查", "连接符号检查", "全半角检查", "四分空检查" };
+
+        /// <summary>
+        /// 检查类型 -> 误报反馈的错误类型编号
+        /// </summary>
+        public static Dictionary<string, int> typeDict = new Dictionary<string, int>
+        {
+            { "错别字", 1 }, { "标点符号", 2 }, { "量和单位", 3 }, { "千分位检查", 4 }, { "敏感词", 5 }, { "连接符号检查", 6 },
+            { "全半角检查", 7 }, { "四分空检查", 8 }, { "非法字符检查", 9 }, { "其他", 10 },
         };
         #endregion
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Founder.Proofread.Log;
 using Word = Microsoft.Office.Interop.Word;
@@ -46,6 +47,42 @@ namespace BrabeDex.Common
                 Logger.LogException(ex);
                 return ex.Message.Contains("命令失败");
             }
+        }
+
+        /// <summary>
+        /// 最近一次字词审校提示的错误类型（由审校写入）
+        /// </summary>
+        public static List<string> ReviewErrorTypes = new List<string>();
+
+        public static List<string> GetReviewErrorTypeList()
+        {
+            return new List<string>(ReviewErrorTypes);
+        }
+
+        /// <summary>
+        /// 文档可否审校：.docx为非兼容模式；.doc为兼容模式，需另存为.docx（tip为true时提示）
+        /// </summary>
+        public static bool WordCompatibilityMode(Word.Document doc, bool tip)
+        {
+            string ext = Path.GetExtension(doc.FullName).ToLower();
+            if (ext == ".docx" || ext == ".doc")
+                return true;
+            if (tip)
+                MessageBoxEx.Show("当前文档格式无法审校，请另存为“.docx”格式后重试。", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, false);
+            return false;
+        }
+
+        /// <summary>
+        /// doc仍打开时返回它，否则返回当前活动文档
+        /// </summary>
+        public static Word.Document GetActiveDocument(Word.Application application, Word.Document doc)
+        {
+            foreach (Word.Document open in application.Documents)
+            {
+                if (open == doc)
+                    return doc;
+            }
+            return application.ActiveDocument;
         }
 
         public static bool IsWPSApplication(Word.Application application)

@@ -64,7 +64,7 @@ namespace Microsoft.Office.Interop.Word
         event ApplicationEvents4_QuitEventHandler Quit;
     }
 
-    public class Application : ApplicationEvents4_Event
+    public partial class Application : ApplicationEvents4_Event
     {
         private Document _active;
         private int _untitled;
@@ -197,6 +197,8 @@ namespace Microsoft.Office.Interop.Word
                 }
                 bool readOnly = (ReadOnly is bool && (bool)ReadOnly) || new FileInfo(path).IsReadOnly;
                 doc = new Document(_app, path, paragraphs, readOnly);
+                doc.LoadShapes(path);
+                doc.LoadXmlParts(path);
                 _docs.Add(doc);
                 _app.OnOpened(doc, false);
             }
@@ -224,7 +226,7 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    public class Document
+    public partial class Document
     {
         private readonly Application _app;
         internal List<string> Paragraphs;
@@ -245,7 +247,6 @@ namespace Microsoft.Office.Interop.Word
         public string Path { get { return System.IO.Path.GetDirectoryName(FullName) ?? ""; } }
         public bool ReadOnly { get; private set; }
         public bool Saved { get; set; }
-        public WdProtectionType ProtectionType { get { return WdProtectionType.wdNoProtection; } }
         public Window ActiveWindow { get; private set; }
 
         /// <summary>The whole text, paragraphs ending in "\r" as in Word.</summary>
@@ -277,7 +278,8 @@ namespace Microsoft.Office.Interop.Word
                     : WordprocessingDocument.Create(FullName, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
                 {
                     MainDocumentPart main = package.MainDocumentPart ?? package.AddMainDocumentPart();
-                    main.Document = new W.Document(new W.Body(Paragraphs.Select(t => new W.Paragraph(new W.Run(new W.Text(t) { Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve })))));
+                    main.Document = new W.Document(BuildBody());
+                    SaveXmlParts(main);
                     main.Document.Save();
                 }
             }
@@ -307,26 +309,6 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    public class Range
-    {
-        private readonly Document _doc;
-
-        internal Range(Document doc)
-        {
-            _doc = doc;
-        }
-
-        public string Text
-        {
-            get { return string.Join("\r", _doc.Paragraphs) + "\r"; }
-            set
-            {
-                _doc.Paragraphs = (value ?? "").TrimEnd('\r').Split('\r').ToList();
-                _doc.Saved = false;
-            }
-        }
-    }
-
     public class Window
     {
         internal Window(Document doc)
@@ -338,7 +320,7 @@ namespace Microsoft.Office.Interop.Word
     }
 
     /// <summary>Passed to the selection events; the stand-in raises none of them.</summary>
-    public class Selection
+    public partial class Selection
     {
     }
 }

@@ -136,6 +136,21 @@ namespace ReviewGateway
                 if (user == null) { Reply(ctx, "10067", "登录信息已失效，请重新登录。", null); return; }
                 Reply(ctx, "0", "", new JObject { ["maxLimit"] = DailyLimit, ["usedCount"] = Used(user) });
             }
+            else if (path == "/book-review-api/api/journal/review")
+            {
+                // 期刊插件的文稿审校：正文按 ReviewRules 检查，返回各类型查到的文字与查重明细
+                if (user == null) { Reply(ctx, "10067", "登录信息已失效，请重新登录。", null); return; }
+                JObject req = JObject.Parse(Encoding.UTF8.GetString(body));
+                var pages = req["texts"] != null ? req["texts"].Select(t => (string)t).ToList() : new List<string> { (string)req["text"] };
+                JArray dup;
+                var found = ReviewRules.Check(pages, (string)req["reviewType"], out dup);
+                Reply(ctx, "0", "", new JObject { ["found"] = JObject.FromObject(found), ["docsim"] = dup });
+            }
+            else if (path == "/book-review-api/api/review/formula")
+            {
+                if (user == null) { Reply(ctx, "10067", "登录信息已失效，请重新登录。", null); return; }
+                Reply(ctx, "0", "", FormulaRecognizer.Recognize(body));
+            }
             else if (path.StartsWith("/book-review-api/api/book/"))
             {
                 ReviewApi(ctx, path.Substring("/book-review-api/api/book/".Length), q, body, user);

@@ -1,6 +1,4 @@
-using BrabeDex.Common;
-
-namespace BrabeDex.BusinessLogic
+namespace BrabeDex.Common
 {
     public class WebRecord
     {

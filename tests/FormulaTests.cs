@@ -1,0 +1,235 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using BrabeDex.Plugin.Core;
+using BrabeDex.Plugin.Journal;
+using DocumentFormat.OpenXml.Packaging;
+using Microsoft.Office.Tools;
+using OpenMcdf;
+using Xunit;
+using W = DocumentFormat.OpenXml.Wordprocessing;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace Tests
+{
+    /// <summary>Job W19: the formula recognition pane adds a tagged picture of the article, recognises it at the gateway stand-in, and deletes the row.</summary>
+    public class FormulaTests : PdfServerTest
+    {
+        private const string Ns = "http://www.founder.com/formula";
+        private readonly Word.Application _word = new Word.Application();
+        private readonly Form _host = new Form();
+        private Word.Document _doc;
+        private FormulaRecognition _pane;
+
+        public FormulaTests() : base("13800000003:secret:公式", 20)
+        {
+        }
+
+        public override void Dispose()
+        {
+            _host.Dispose();
+            base.Dispose();
+        }
+
+        /// <summary>An article whose one paragraph holds a JPEG picture tagged "FounderCES;id:P1"; the JPEG's comment segment carries the formula.</summary>
+        private static string NewArticle(string formula)
+        {
+            byte[] jpg;
+            using (var bitmap = new Bitmap(60, 20))
+            using (var ms = new MemoryStream())
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                    g.Clear(Color.White);
+                bitmap.Save(ms, ImageFormat.Jpeg);
+                jpg = ms.ToArray();
+            }
+            byte[] text = Encoding.UTF8.GetBytes(formula);
+            byte[] comment = new byte[] { 0xFF, 0xFE, (byte)((text.Length + 2) >> 8), (byte)(text.Length + 2) }.Concat(text).ToArray();
+            jpg = jpg.Take(2).Concat(comment).Concat(jpg.Skip(2)).ToArray();
+
+            string path = Path.Combine(LibraryTests.NewFolder(), "formula.docx");
+            using (var doc = WordprocessingDocument.Create(path, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+            {
+                MainDocumentPart main = doc.AddMainDocumentPart();
+                main.AddNewPart<StyleDefinitionsPart>().Styles = new W.Styles();
+                ImagePart image = main.AddImagePart(ImagePartType.Jpeg);
+                using (var ms = new MemoryStream(jpg))
+                    image.FeedData(ms);
+                string drawing = "<w:drawing xmlns:w='http://schemas.openxmlformats.org/wordprocessingml/2006/main' xmlns:wp='http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing' xmlns:a='http://schemas.openxmlformats.org/drawingml/2006/main' xmlns:pic='http://schemas.openxmlformats.org/drawingml/2006/picture' xmlns:r='http://schemas.openxmlformats.org/officeDocument/2006/relationships'>"
+                    + "<wp:inline><wp:extent cx='571500' cy='190500'/><wp:docPr id='1' name='公式' descr='FounderCES;id:P1'/><a:graphic><a:graphicData uri='http://schemas.openxmlformats.org/drawingml/2006/picture'>"
+                    + "<pic:pic><pic:nvPicPr><pic:cNvPr id='1' name='p1.jpg'/><pic:cNvPicPr/></pic:nvPicPr><pic:blipFill><a:blip r:embed='" + main.GetIdOfPart(image) + "'/></pic:blipFill><pic:spPr/></pic:pic>"
+                    + "</a:graphicData></a:graphic></wp:inline></w:drawing>";
+                main.Document = new W.Document(new W.Body(new W.Paragraph(new W.Run(new W.Text("设")), new W.Run(new W.Drawing(drawing)), new W.Run(new W.Text("为公式")))));
+            }
+            return path;
+        }
+
+        // MTEF 5：一行，一个变量字符
+        private static byte[] Mtef(char c)
+        {
+            return new byte[] { 5, 1, 0, 6, 0 }.Concat(Encoding.ASCII.GetBytes("Tests\0")).Concat(new byte[] { 0, 1, 0, 2, 0, 0x83, (byte)c, 0, 0, 0 }).ToArray();
+        }
+
+        /// <summary>
+        /// An article holding one MathType equation object tagged "FounderCES;id:E1": its picture (WMF with the MTEF in a comment
+        /// record) shows "x", its object data ("Equation Native" stream) holds "y".
+        /// </summary>
+        private static string NewEquationArticle()
+        {
+            var ms = new MemoryStream();
+            var w = new BinaryWriter(ms);
+            w.Write(0x9AC6CDD7); w.Write(0); w.Write((short)0); w.Write((short)400); w.Write((short)200); w.Write((short)1440); w.Write(0);
+            byte[] head = ms.ToArray();
+            ushort sum = 0;
+            for (int i = 0; i < 20; i += 2) sum ^= BitConverter.ToUInt16(head, i);
+            w.Write(sum);
+            byte[] comment = Encoding.ASCII.GetBytes("Equation\0").Concat(BitConverter.GetBytes(Mtef('x').Length)).Concat(Mtef('x')).ToArray();
+            w.Write((short)1); w.Write((short)9); w.Write((short)0x300); w.Write(0); w.Write((short)0); w.Write(5 + (comment.Length + 1) / 2); w.Write((short)0);
+            w.Write(5); w.Write((short)0x020C); w.Write((short)200); w.Write((short)400);
+            w.Write(7); w.Write((short)0x041B); w.Write((short)150); w.Write((short)350); w.Write((short)50); w.Write((short)50);
+            w.Write(5 + (comment.Length + 1) / 2); w.Write((short)0x0626); w.Write((short)15); w.Write((short)comment.Length); w.Write(comment);
+            if (comment.Length % 2 == 1) w.Write((byte)0);
+            w.Write(3); w.Write((short)0);
+            byte[] wmf = ms.ToArray();
+            BitConverter.GetBytes((wmf.Length - 22) / 2).CopyTo(wmf, 28);
+
+            string folder = LibraryTests.NewFolder(), bin = Path.Combine(folder, "ole.bin");
+            using (RootStorage root = RootStorage.Create(bin))
+            using (CfbStream stream = root.CreateStream("Equation Native"))
+            {
+                byte[] native = new byte[28].Concat(Mtef('y')).ToArray();
+                native[0] = 28;
+                BitConverter.GetBytes(Mtef('y').Length).CopyTo(native, 8);
+                stream.Write(native, 0, native.Length);
+            }
+            string path = Path.Combine(folder, "equation.docx");
+            using (var doc = WordprocessingDocument.Create(path, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+            {
+                MainDocumentPart main = doc.AddMainDocumentPart();
+                main.AddNewPart<StyleDefinitionsPart>().Styles = new W.Styles();
+                ImagePart image = main.AddImagePart(ImagePartType.Wmf);
+                image.FeedData(new MemoryStream(wmf));
+                EmbeddedObjectPart ole = main.AddEmbeddedObjectPart("application/vnd.openxmlformats-officedocument.oleObject");
+                ole.FeedData(File.OpenRead(bin));
+                string obj = "<w:object xmlns:w='http://schemas.openxmlformats.org/wordprocessingml/2006/main' xmlns:v='urn:schemas-microsoft-com:vml' xmlns:o='urn:schemas-microsoft-com:office:office' xmlns:r='http://schemas.openxmlformats.org/officeDocument/2006/relationships'>"
+                    + "<v:shape id='E1' style='width:20pt;height:10pt' alt='FounderCES;id:E1'><v:imagedata r:id='" + main.GetIdOfPart(image) + "'/></v:shape>"
+                    + "<o:OLEObject Type='Embed' ProgID='Equation.DSMT4' ShapeID='E1' DrawAspect='Content' ObjectID='_1' r:id='" + main.GetIdOfPart(ole) + "'/></w:object>";
+                main.Document = new W.Document(new W.Body(new W.Paragraph(new W.Run(new W.Text("公式")), new W.Run(new W.EmbeddedObject(obj)))));
+            }
+            return path;
+        }
+
+        /// <summary>Opens the article in Word, shows the pane (its Load scans the pictures) and selects the picture.</summary>
+        private void OpenPane(string article)
+        {
+            object path = article, m = Type.Missing;
+            _doc = _word.Documents.Open(ref path, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m);
+            _pane = new FormulaRecognition(new PluginApplication(_word, new CustomTaskPaneCollection()), false, Ns) { Dock = DockStyle.Fill };
+            _host.Controls.Add(_pane);
+            _host.Show();
+            _doc.InlineShapes[1].Select();
+        }
+
+        private static void Click(Control pane, string text)
+        {
+            pane.Controls.Find("flowLayoutPanel1", true).Single().Controls.OfType<Button>().Single(b => b.Text == text).PerformClick();
+        }
+
+        private XElement SavedState()
+        {
+            return XElement.Parse(_doc.CustomXMLParts.SelectByNamespace(Ns)[1].XML);
+        }
+
+        [Fact]
+        public void AddThenRecognise_CopiesThePicture_AndStoresTheGatewaysLatexAndMathML()
+        {
+            LogIn();
+            OpenPane(NewArticle("x^{2}+1"));
+            Click(_pane, "添加");
+
+            DataGridView grid = _pane.Controls.Find("dgvImage", true).OfType<DataGridView>().Single();
+            Assert.Equal("P1", grid.Rows.Cast<DataGridViewRow>().Single().Cells["ImageId"].Value);
+            string dir = (string)SavedState().Attribute("documentDir");
+            Assert.True(File.Exists(Path.Combine(dir, "originImage", "P1.jpg")));
+
+            Click(_pane, "识别");
+            Assert.Equal("$x^{2}+1$", File.ReadAllText(Path.Combine(dir, "result", "P1_Latex.xml")));
+            Assert.Equal("<math xmlns=\"http://www.w3.org/1998/Math/MathML\"><mi>x</mi><mn>2</mn><mo>+</mo><mn>1</mn></math>",
+                File.ReadAllText(Path.Combine(dir, "result", "P1_mathml.xml")));
+            // 本机没有 MathType 渲染：结果图转换失败的状态随记录存入文档
+            Assert.Equal("TurnPngImgFail", (string)SavedState().Elements().Single().Attribute("ResultdisplayType"));
+        }
+
+        [Fact]
+        public void Delete_RemovesTheCheckedRow_FromTheGridAndTheSavedState()
+        {
+            OpenPane(NewArticle("y"));
+            Click(_pane, "添加");
+            Assert.Single(SavedState().Elements());
+
+            Click(_pane, "删除");
+            Assert.Empty(_pane.Controls.Find("dgvImage", true).OfType<DataGridView>().Single().Rows);
+            Assert.Empty(SavedState().Elements());
+        }
+
+        [Fact]
+        public void ConsistencyCheck_ListsTheEquationWhosePictureDiffersFromItsData()
+        {
+            // 外部工具随加载项安装在 MathTypeEquation 目录下
+            string tool = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MathTypeEquation");
+            Directory.CreateDirectory(tool);
+            foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/BinAndWMF2MathML/bin/Debug/net48")))
+                File.Copy(file, Path.Combine(tool, Path.GetFileName(file)), true);
+            var messages = new System.Collections.Generic.List<string>();
+            OpenPane(NewEquationArticle());
+            using (OnModal(box =>
+            {
+                if (box is BrabeDex.Common.ProcessForm) return;
+                messages.Add(box.Controls[0].Controls.OfType<Label>().Single().Text);
+                box.Close();
+            }))
+                Click(_pane, "一致性检查");
+
+            Assert.Equal(new[] { "共检查公式1个，不一致共1个, 均可直接更新。" }, messages);
+            XElement entry = SavedState().Elements().Single();
+            Assert.Equal("E1", (string)entry.Attribute("id"));
+            Assert.Equal("OriginIsUpdatedDiff", (string)entry.Attribute("ResultdisplayType"));
+            Assert.Contains("<mi>x</mi>", File.ReadAllText(Path.Combine((string)SavedState().Attribute("documentDir"), "result", "E1_mathml.xml")));
+        }
+
+        [Fact]
+        public void PaneOpenedAgain_RestoresTheRowsSavedInTheDocument()
+        {
+            OpenPane(NewArticle("y"));
+            Click(_pane, "添加");
+
+            var again = new FormulaRecognition(new PluginApplication(_word, new CustomTaskPaneCollection()), false, Ns) { Dock = DockStyle.Fill };
+            using (var form = new Form())
+            {
+                form.Controls.Add(again);
+                form.Show();
+                Assert.Equal("P1", again.Controls.Find("dgvImage", true).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Single().Cells["ImageId"].Value);
+            }
+        }
+
+        [Fact]
+        public void ResizingTheTaskPane_StoresItsDockPositionAndSize()
+        {
+            object path = NewArticle("y"), m = Type.Missing;
+            _word.Documents.Open(ref path, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m);
+            var application = new PluginApplication(_word, new CustomTaskPaneCollection());
+            CustomTaskPane pane = application.AddPane(_pane = new FormulaRecognition(application, false, Ns), "公式识别");
+            pane.Width = 320;
+            pane.Visible = true;
+            _pane.Width += 10;
+            Assert.Equal("msoCTPDockPositionRight", BrabeDex.Common.FileSetting.GetSystemSetting("FormRecognitionDockPosition"));
+            Assert.Equal("320", BrabeDex.Common.FileSetting.GetSystemSetting("FormRecognitionWidth"));
+            pane.Dispose();
+        }
+    }
+}

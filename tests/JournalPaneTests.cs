@@ -1,0 +1,211 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using BrabeDex.BusinessLogic;
+using BrabeDex.Common;
+using BrabeDex.Plugin.Core;
+using BrabeDex.Plugin.Journal;
+using DocumentFormat.OpenXml.Packaging;
+using Microsoft.Office.Tools;
+using Xunit;
+using S = DocumentFormat.OpenXml.Spreadsheet;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace Tests
+{
+    /// <summary>Jobs W8 and W18: the word/symbol check pane (modify, clear, ignore, XLSX export) and the errata pane, on findings marked in a document of the Word stand-in.</summary>
+    public class JournalPaneTests : IDisposable
+    {
+        private const string Ns = "http://www.founder.com/wordDic";
+        private readonly string _pluginName = PluginName._pluginName;
+        private readonly Word.Application _word = new Word.Application();
+        private readonly PluginApplication _app;
+        private readonly Form _host = new Form();
+        private readonly Timer _answer = new Timer { Interval = 300 };
+        private string _saveAs;
+        private Word.Document _doc;
+
+        public JournalPaneTests()
+        {
+            PluginName._pluginName = "BrabeDexPane" + Guid.NewGuid().ToString("N");   // own settings and ignore list
+            _answer.Tick += (sender, e) => AnswerOpenForms();
+            _answer.Start();
+            _app = new PluginApplication(_word, new CustomTaskPaneCollection());
+        }
+
+        public void Dispose()
+        {
+            _answer.Dispose();
+            _host.Dispose();
+            try { Directory.Delete(Path.GetDirectoryName(FileSetting.destPath.TrimEnd(Path.DirectorySeparatorChar)), true); } catch { }
+            PluginName._pluginName = _pluginName;
+        }
+
+        /// <summary>A document whose findings (type, content, suggestion) are marked as a check leaves them: a titled content control each and a Review in the tree.</summary>
+        private void Mark(string text, params string[][] findings)
+        {
+            _doc = _word.Documents.Add();
+            _doc.Content.Text = text;
+            var root = new XElement(XName.Get("ReviewRoot", Ns));
+            int from = 0;
+            foreach (string[] f in findings)
+            {
+                object start = text.IndexOf(f[1], from), end = (int)start + f[1].Length;
+                from = (int)end;
+                object range = _doc.Range(ref start, ref end);
+                Word.ContentControl control = _doc.ContentControls.Add(Word.WdContentControlType.wdContentControlRichText, ref range);
+                control.Title = f[0];
+                control.Range.HighlightColorIndex = Word.WdColorIndex.wdYellow;
+                root.Add(new XElement(XName.Get("Review", Ns), new XAttribute("id", control.ID), new XAttribute("inspectType", f[0]), new XAttribute("inspectCategory", "错误"),
+                    new XAttribute("rule", "规则"), new XAttribute("content", f[1]), new XAttribute("lookup", f[2]), new XAttribute("context", text)));
+            }
+            _doc.CustomXMLParts.Add(root.ToString());
+        }
+
+        /// <summary>Answers the modal forms the panes open: the save dialog gets _saveAs, message boxes are closed; the progress form closes itself.</summary>
+        private void AnswerOpenForms()
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != _host && f.Visible && !(f is ProcessForm)).ToList())
+            {
+                var controls = All(form).ToList();
+                Button save = controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save");
+                if (save == null)
+                {
+                    form.Close();
+                    continue;
+                }
+                controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Items.Count == 0).Text = _saveAs;
+                save.PerformClick();
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in All(c))
+                    yield return d;
+            }
+        }
+
+        private T Show<T>(T pane) where T : Control
+        {
+            pane.Dock = DockStyle.Fill;
+            _host.Controls.Add(pane);
+            _host.Show();
+            Application.DoEvents();
+            return pane;
+        }
+
+        /// <summary>The word/symbol pane as the ribbon opens it, on the tab of the given title.</summary>
+        private WordDicPanel Tab(string title)
+        {
+            var ctrl = Show(new WordDicCtrl(_app, false, Ns, "WordDicCheck"));
+            TabControl tabs = ctrl.Controls.OfType<TabControl>().Single();
+            tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Text == title);
+            Application.DoEvents();
+            return tabs.SelectedTab.Controls.OfType<WordDicPanel>().Single();
+        }
+
+        private static T Find<T>(Control pane, string name) where T : Control
+        {
+            return (T)pane.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>Ticks a row the way a click in the tick column does.</summary>
+        private static void Tick(Control pane, int row)
+        {
+            DataGridView grid = Find<DataGridView>(pane, "dgvSymbol");
+            grid.CurrentCell = grid.Rows[row].Cells["Content"];
+            typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(0, row, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
+        }
+
+        private string Tree()
+        {
+            return Utility.GetPackInfoPart(_doc, Ns);
+        }
+
+        [Fact]
+        public void Modify_GroupsTheThousands_AndDropsMarkRowAndFinding()
+        {
+            Mark("销售额为1234567元，成本为7654321元。", new[] { "千分位检查", "1234567", "1,234,567" }, new[] { "千分位检查", "7654321", "7,654,321" });
+            WordDicPanel pane = Tab("千分位");
+            Tick(pane, 0);
+            Find<Button>(pane, "btnModify").PerformClick();
+
+            Assert.Equal("销售额为1,234,567元，成本为7654321元。\r", _doc.Content.Text);
+            Assert.Single(_doc.ContentControls.Cast<Word.ContentControl>());
+            Assert.Equal(1, Find<DataGridView>(pane, "dgvSymbol").RowCount);
+            Assert.DoesNotContain("\"1234567\"", Tree());
+            Assert.Contains("\"7654321\"", Tree());
+        }
+
+        [Fact]
+        public void Clear_KeepsTheText_AndRemovesOnlyThatMark()
+        {
+            Mark("他们在在这里做做事。", new[] { "错别字", "在在", "在" }, new[] { "错别字", "做做", "做" });
+            WordDicPanel pane = Tab("错别字");
+            Tick(pane, 1);
+            Find<Button>(pane, "btnReset").PerformClick();
+
+            Assert.Equal("他们在在这里做做事。\r", _doc.Content.Text);
+            Assert.Equal(new[] { "在在" }, _doc.ContentControls.Cast<Word.ContentControl>().Select(c => c.Range.Text));
+            object start = 6, end = 8;
+            Assert.Equal(Word.WdColorIndex.wdNoHighlight, _doc.Range(ref start, ref end).HighlightColorIndex);
+            Assert.DoesNotContain("content=\"做做\"", Tree());
+        }
+
+        [Fact]
+        public void Ignore_UnmarksTheWordEverywhere_AndKeepsItInTheLocalList()
+        {
+            Mark("秘密一词，又见秘密；另有敏感。", new[] { "敏感词", "秘密", "" }, new[] { "敏感词", "秘密", "" }, new[] { "敏感词", "敏感", "" });
+            WordDicPanel pane = Tab("敏感词");
+            Tick(pane, 0);
+            Find<Button>(pane, "btnLocalIgnore").PerformClick();
+
+            Assert.Equal(new[] { "敏感" }, _doc.ContentControls.Cast<Word.ContentControl>().Select(c => c.Range.Text));
+            Assert.DoesNotContain("content=\"秘密\"", Tree());
+            Assert.Contains(IgnoreClass.LoadIgnoreWords().Rows.Cast<System.Data.DataRow>(), r => (string)r["words"] == "秘密" && (string)r["type"] == "敏感词");
+        }
+    
+        [Fact]
+        public void Export_WritesTheFindingsToXlsx_WithTheFindingColouredInItsContext()
+        {
+            Mark("他们在在这里做做事。", new[] { "错别字", "在在", "在" }, new[] { "错别字", "做做", "做" });
+            WordDicPanel pane = Tab("错别字");
+            _saveAs = Path.Combine(Path.GetTempPath(), "brabedex-tests", Guid.NewGuid().ToString("N") + ".xlsx");
+            Directory.CreateDirectory(Path.GetDirectoryName(_saveAs));
+            Find<Button>(pane, "btnExport").PerformClick();
+
+            using (SpreadsheetDocument xlsx = SpreadsheetDocument.Open(_saveAs, false))
+            {
+                var rows = xlsx.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<S.Row>().Select(r => r.Elements<S.Cell>().Select(c => c.InnerText).ToList()).ToList();
+                Assert.Equal(new[] { "错误类别", "结果", "建议内容", "顺序页码", "详细信息" }, rows[0]);
+                Assert.Equal(new[] { "错别字", "在在", "在", "第1页第1行", "他们在在这里做做事。" }, rows[1]);
+                S.Run marked = xlsx.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<S.Run>().First(r => r.RunProperties != null);
+                Assert.Equal("在在", marked.InnerText);
+                Assert.Equal("00FF0000", marked.RunProperties.GetFirstChild<S.Color>().Rgb.Value);
+            }
+            File.Delete(_saveAs);
+        }
+
+        [Fact]
+        public void ErrataPane_ModifyReplacesTheFindingWithItsSuggestion()
+        {
+            Mark("温度为30℃左右，湿度为50％。", new[] { "非法字符检查", "℃", "°C" }, new[] { "非法字符检查", "％", "%" });
+            CorrigendumCtrl pane = Show(new CorrigendumCtrl(_app, false, Ns, "CorrigendumButton"));
+            Assert.Equal(2, Find<DataGridView>(pane, "dgvSymbol").RowCount);
+            Tick(pane, 0);
+            Find<Button>(pane, "btnModify").PerformClick();
+
+            Assert.Equal("温度为30°C左右，湿度为50％。\r", _doc.Content.Text);
+            Assert.Equal(new[] { "％" }, _doc.ContentControls.Cast<Word.ContentControl>().Select(c => c.Range.Text));
+            Assert.DoesNotContain("content=\"℃\"", Tree());
+        }
+    }
+}

@@ -1,0 +1,213 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using BrabeDex.BusinessLogic;
+using BrabeDex.Common;
+using BrabeDex.Plugin.Core;
+using BrabeDex.Plugin.Journal;
+using Microsoft.Office.Tools;
+using Xunit;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace Tests
+{
+    /// <summary>Journal plug-in shell: loading and menu (W1/W2), settings dialog (W16), backup settings (W17), document events (W20).</summary>
+    [Collection("Word add-in")]
+    public class JournalShellTests : IDisposable
+    {
+        private static readonly XNamespace C = "http://schemas.microsoft.com/office/2006/01/customui";
+        private readonly WordAddInFixture _word;
+        private readonly string _pluginName = PluginName._pluginName;
+
+        public JournalShellTests(WordAddInFixture word)
+        {
+            _word = word;
+            PluginName._pluginName = "BrabeDexJournal" + Guid.NewGuid().ToString("N");   // own settings folder
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(Path.GetDirectoryName(FileSetting.destPath.TrimEnd(Path.DirectorySeparatorChar)), true); } catch { }
+            PluginName._pluginName = _pluginName;
+        }
+
+        private static T Find<T>(Control form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void JournalPlugin_IsLoaded_AndItsGroupsMergeIntoTheWorkflowTab()
+        {
+            Assert.Contains(PluginManager.pluginList, p => p is JournalPlugIn);
+            XElement tab = XElement.Parse(_word.CustomUI).Descendants(C + "tab").Single(t => (string)t.Attribute("idQ") == "x:BrabeDexTab");
+            var groups = tab.Elements(C + "group").Select(g => (string)g.Attribute("id")).ToList();
+            Assert.Equal(new[] { "JournalReviewGroup", "JournalStyleGroup", "JournalReferenceGroup", "JournalDupGroup", "JournalHistoryGroup", "JournalSettingGroup", "MachineGroup" }, groups);
+            XElement toggle = tab.Descendants(C + "toggleButton").First(t => (string)t.Attribute("id") == "hstyOneClick");
+            Assert.Equal("GetPressed", (string)toggle.Attribute("getPressed"));
+            Assert.Equal("OnClickToggleBotton", (string)toggle.Attribute("onAction"));
+        }
+
+        [Fact]
+        public void SettingForm_SavesOnOk_AndShowsTheSavedChoicesAgain()
+        {
+            using (var form = new SettingForm())
+            {
+                form.Show();
+                Find<RadioButton>(form, "radioButton3").Checked = true;        // 查重字数 50
+                Find<RadioButton>(form, "rdMagazineType").Checked = true;      // 期刊稿件
+                Find<TextBox>(form, "tbImageSize").Text = "600";
+                CheckBox first = Find<FlowLayoutPanel>(form, "lpChars").Controls.OfType<CheckBox>().First(c => c.Checked);
+                first.Checked = false;
+                Find<CheckBox>(form, "cbReviewAuto").Checked = false;
+                Find<Button>(form, "butOk").PerformClick();
+                Assert.DoesNotContain(first.Name, FileSetting.GetSetting("ReviewProperty", StringDefinition.CharsCheckKey).Split('|'));
+            }
+            using (var form = new SettingForm())
+            {
+                form.Show();
+                Assert.True(Find<RadioButton>(form, "radioButton3").Checked);
+                Assert.True(Find<RadioButton>(form, "rdMagazineType").Checked);
+                Assert.Equal("600", Find<TextBox>(form, "tbImageSize").Text);
+                Assert.False(Find<CheckBox>(form, "cbReviewAuto").Checked);
+                var chars = Find<FlowLayoutPanel>(form, "lpChars").Controls.OfType<CheckBox>().ToList();
+                Assert.Equal(FileSetting.GetSetting("ReviewProperty", StringDefinition.CharsCheckKey).Split('|'), chars.Where(c => c.Checked).Select(c => c.Name));
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void BackupSetting_StartsFromTheDefaultFolder_AndKeepsTheChosenOne()
+        {
+            string folder = LibraryTests.NewFolder();
+            using (var form = new BackupSetting(_word.Word.ActiveDocument))
+            {
+                form.Show();
+                Assert.EndsWith(Path.Combine("Temp", "backup") + Path.DirectorySeparatorChar, Find<TextBox>(form, "DocPath").Text.Replace('\\', Path.DirectorySeparatorChar));
+                Find<TextBox>(form, "DocPath").Text = folder;
+                Find<CheckBox>(form, "isBackUp_checkBox").Checked = true;
+                Find<Button>(form, "bt_OK").PerformClick();
+            }
+            XElement config = XElement.Load(Path.Combine(FileSetting.destPath, "BrabeDex.Plugin.Journal.Config.xml"));
+            Assert.Equal(folder, (string)config.Element("BackupFolderName"));
+            Assert.Equal("0", (string)config.Element("IsWarning"));
+            using (var form = new BackupSetting(_word.Word.ActiveDocument))
+            {
+                Assert.Equal(folder, Find<TextBox>(form, "DocPath").Text);
+            }
+        }
+
+        private class RibbonControl : Microsoft.Office.Core.IRibbonControl
+        {
+            public RibbonControl(string id) { Id = id; }
+            public string Id { get; private set; }
+        }
+
+        private static string TextOf(Control c)
+        {
+            return c.Text + string.Concat(c.Controls.Cast<Control>().Select(TextOf));
+        }
+
+        [Fact]
+        public void ClearMarkButton_RemovesTheReviewMarksOfTheDocument()
+        {
+            const string ns = "http://www.founder.com/review";
+            int port = OssPeers.FreePort();
+            var server = new ReviewGateway.ReviewServer(port, new[] { "13800000001:secret" }, 5);
+            server.Start();
+            var seen = new System.Collections.Generic.List<string>();
+            var timer = new Timer { Interval = 300 };
+            // Closes the message boxes; the progress form closes itself when the work is done.
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !(f is ProcessForm));
+                if (form == null) return;
+                seen.Add(TextOf(form));
+                form.BeginInvoke((Action)form.Close);
+            };
+            try
+            {
+                FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
+                FileSetting.SetSetting("UserLogin", "ReviewUser", "13800000001");
+                FileSetting.SetSetting("UserLogin", "ReviewPass", HardInfoClass.Encrypt("secret"));
+                object path = WordAddInTests.NewDocx(LibraryTests.NewFolder(), "期刊稿件的正文，其中有一处错字。"), m = Type.Missing;
+                Word.Document doc = _word.Word.Documents.Open(ref path, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m);
+                object start = 11, end = 13;
+                object range = doc.Range(ref start, ref end);
+                Word.ContentControl cc = doc.ContentControls.Add(Word.WdContentControlType.wdContentControlRichText, ref range);
+                cc.Tag = ns;
+                Utility.SaveReviewTreeToDocx(doc, "<ReviewRoot xmlns='" + ns + "'><Review id='" + cc.ID + "' inspectType='错别字' content='错字'/></ReviewRoot>", ns);
+                doc.Save();
+                timer.Start();
+                PluginRibbonContainer.Instance.OnClickButton(new RibbonControl("ClearMark"));
+                Assert.Contains("全部清除成功。", string.Join("|", seen));
+                Word.Document cleared = _word.Word.ActiveDocument;
+                Assert.Equal(path, cleared.FullName);
+                Assert.Equal(0, cleared.CustomXMLParts.SelectByNamespace(ns).Count);
+                Assert.Equal(0, cleared.ContentControls.Count);
+            }
+            finally
+            {
+                timer.Dispose();
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void FreeCheckOfThePermissionForm_RunsTheJournalWordCheck_AndMarksItsFindings()
+        {
+            const string ns = "http://www.founder.com/wordDic";
+            int port = OssPeers.FreePort();
+            var server = new ReviewGateway.ReviewServer(port, new[] { "13800000001:secret" }, 5);
+            server.Start();
+            var timer = new Timer { Interval = 300 };
+            // Takes the free check offered by the licence form; closes the other forms.
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (form is PermissionForm)
+                    form.BeginInvoke((Action)(() => ((Button)form.Controls.Find("btChar", true)[0]).PerformClick()));
+                else if (form != null)
+                    form.BeginInvoke((Action)form.Close);
+            };
+            try
+            {
+                FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
+                FileSetting.SetSetting("UserLogin", "ReviewUser", "13800000001");
+                FileSetting.SetSetting("UserLogin", "ReviewPass", HardInfoClass.Encrypt("secret"));
+                object path = WordAddInTests.NewDocx(LibraryTests.NewFolder(), "期刊稿件的正文里有重复重复的字词。"), m = Type.Missing;
+                Word.Document doc = _word.Word.Documents.Open(ref path, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m);
+                timer.Start();
+                PluginRibbonContainer.Instance.OnClickButton(new RibbonControl("WordDicCheck"));
+                XElement review = XElement.Parse(doc.CustomXMLParts.SelectByNamespace(ns)[1].XML).Elements().Single();
+                Assert.Equal("重复重复", (string)review.Attribute("content"));
+                Word.ContentControl cc = doc.ContentControls.Cast<Word.ContentControl>().Single();
+                Assert.Equal((string)review.Attribute("id"), cc.ID);
+                Assert.Equal("重复重复", cc.Range.Text);
+            }
+            finally
+            {
+                timer.Dispose();
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void DocumentEvents_PressTheToggleOfAVisiblePane_AndCloseRemovesThePanes()
+        {
+            object path = WordAddInTests.NewDocx(LibraryTests.NewFolder(), "期刊稿件正文"), m = Type.Missing, save = Word.WdSaveOptions.wdDoNotSaveChanges;
+            Word.Document doc = _word.Word.Documents.Open(ref path, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m);
+            PluginApplication app = PluginManager.pluginList.OfType<JournalPlugIn>().Single().GetApplication().CesApplication;
+            CustomTaskPane pane = app.AddPane(new UserControl { Tag = "OutLineCheck" }, "大纲检查");
+            pane.Visible = true;
+            PluginRibbon._pressedState["OutLineCheck"] = false;
+            // A review announces the changed document; the journal events press the toggles of its visible panes.
+            new ContentControlEvent().SendUndoRedoMessage(doc.FullName, "ReviewUndo");
+            Assert.Equal(true, PluginRibbon._pressedState["OutLineCheck"]);
+            doc.Close(ref save, ref m, ref m);
+            Assert.DoesNotContain(pane, app.Panes);
+        }
+    }
+}
