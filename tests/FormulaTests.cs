@@ -20,7 +20,7 @@ namespace Tests
     /// <summary>Job W19: the formula recognition pane adds a tagged picture of the article, recognises it at the gateway stand-in, and deletes the row.</summary>
     public class FormulaTests : PdfServerTest
     {
-        private const string Ns = "http://www.founder.com/formula";
+        private const string Ns = "http://www.brabedex.com/formula";
         private readonly Word.Application _word = new Word.Application();
         private readonly Form _host = new Form();
         private Word.Document _doc;
@@ -140,6 +140,14 @@ namespace Tests
             pane.Controls.Find("flowLayoutPanel1", true).Single().Controls.OfType<Button>().Single(b => b.Text == text).PerformClick();
         }
 
+        /// <summary>The grid's mouse event on its first row, as a click there raises it.</summary>
+        private void RaiseOnFirstRow(string handler, EventArgs e)
+        {
+            DataGridView grid = _pane.Controls.Find("dgvImage", true).OfType<DataGridView>().Single();
+            grid.CurrentCell = grid.Rows[0].Cells[2];
+            typeof(DataGridView).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { e });
+        }
+
         private XElement SavedState()
         {
             return XElement.Parse(_doc.CustomXMLParts.SelectByNamespace(Ns)[1].XML);
@@ -161,8 +169,26 @@ namespace Tests
             Assert.Equal("$x^{2}+1$", File.ReadAllText(Path.Combine(dir, "result", "P1_Latex.xml")));
             Assert.Equal("<math xmlns=\"http://www.w3.org/1998/Math/MathML\"><mi>x</mi><mn>2</mn><mo>+</mo><mn>1</mn></math>",
                 File.ReadAllText(Path.Combine(dir, "result", "P1_mathml.xml")));
-            // 本机没有 MathType 渲染：结果图转换失败的状态随记录存入文档
-            Assert.Equal("TurnPngImgFail", (string)SavedState().Elements().Single().Attribute("ResultdisplayType"));
+            Assert.Equal("BigRealImg", (string)SavedState().Elements().Single().Attribute("ResultdisplayType"));
+            Assert.True(File.Exists(Path.Combine(dir, "resultImage", "P1.jpg")));
+        }
+
+        [Fact]
+        public void Update_ReplacesThePictureByTheRecognisedEquation()
+        {
+            LogIn();
+            OpenPane(NewArticle("x^{2}"));
+            Click(_pane, "添加");
+            Click(_pane, "识别");
+            // 用户点选该行（图片列），再点“更新”
+            RaiseOnFirstRow("OnCellMouseClick", new DataGridViewCellMouseEventArgs(2, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+            Click(_pane, "更新");
+
+            Word.InlineShape equation = _doc.InlineShapes.Cast<Word.InlineShape>().Single();
+            Assert.Equal(Word.WdInlineShapeType.wdInlineShapeEmbeddedOLEObject, equation.Type);
+            Assert.Equal("FounderCES;id:P1", equation.AlternativeText);
+            Assert.Equal("设/为公式\r", _doc.Content.Text);
+            Assert.Equal("true", (string)SavedState().Elements().Single().Attribute("isFormula"));
         }
 
         [Fact]
@@ -230,6 +256,27 @@ namespace Tests
             Assert.Equal("msoCTPDockPositionRight", BrabeDex.Common.FileSetting.GetSystemSetting("FormRecognitionDockPosition"));
             Assert.Equal("320", BrabeDex.Common.FileSetting.GetSystemSetting("FormRecognitionWidth"));
             pane.Dispose();
+        }
+
+        [Fact]
+        public void EditingAResult_InsertsTheEditedEquation()
+        {
+            LogIn();
+            OpenPane(NewArticle("x^{2}"));
+            Click(_pane, "添加");
+            Click(_pane, "识别");
+            RaiseOnFirstRow("OnCellDoubleClick", new DataGridViewCellEventArgs(2, 0));
+
+            FormulaIntermForm editor = Application.OpenForms.OfType<FormulaIntermForm>().Single();
+            TextBox latex = editor.Controls.OfType<TextBox>().Single();
+            Assert.Equal("$x^{2}$", latex.Text);
+            latex.Text = "$x^{3}$";
+            editor.Controls.OfType<Button>().Single(b => b.Text == "插入").PerformClick();
+            editor.Dispose();
+
+            Word.InlineShape equation = _doc.InlineShapes.Cast<Word.InlineShape>().Single();
+            Assert.Equal(Word.WdInlineShapeType.wdInlineShapeEmbeddedOLEObject, equation.Type);
+            Assert.Equal("$x^{3}$", File.ReadAllText(Path.Combine((string)SavedState().Attribute("documentDir"), "result", "P1_Latex.xml")));
         }
     }
 }

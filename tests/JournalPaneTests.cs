@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using BrabeDex.BusinessLogic;
 using BrabeDex.Common;
 using BrabeDex.Plugin.Core;
 using BrabeDex.Plugin.Journal;
@@ -16,7 +15,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace Tests
 {
-    /// <summary>Jobs W8 and W18: the word/symbol check pane (modify, clear, ignore, XLSX export) and the errata pane, on findings marked in a document of the Word stand-in.</summary>
+    /// <summary>Jobs W8 and W18: the word/symbol check pane (modify, connector picker, clear, ignore, false-positive feedback, XLSX export, document-to-grid navigation) and the errata pane, on findings marked in a document of the Word stand-in.</summary>
     public class JournalPaneTests : IDisposable
     {
         private const string Ns = "http://www.founder.com/wordDic";
@@ -65,11 +64,24 @@ namespace Tests
             _doc.CustomXMLParts.Add(root.ToString());
         }
 
-        /// <summary>Answers the modal forms the panes open: the save dialog gets _saveAs, message boxes are closed; the progress form closes itself.</summary>
+        /// <summary>Answers the modal forms the panes open: the connector picker takes "～", the login dialog logs in, the save dialog gets _saveAs, message boxes are closed; the progress form closes itself.</summary>
         private void AnswerOpenForms()
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != _host && f.Visible && !(f is ProcessForm)).ToList())
             {
+                if (form is ConnectorTypes)
+                {
+                    ((RadioButton)form.Controls.Find("rbWholeKreakLine", true)[0]).Checked = true;
+                    ((Button)form.Controls.Find("btOK", true)[0]).PerformClick();
+                    continue;
+                }
+                if (form is ReviewLogin)
+                {
+                    form.Controls.Find("UserName", true)[0].Text = "13800000001";
+                    form.Controls.Find("Password", true)[0].Text = "secret";
+                    ((Button)form.Controls.Find("OkBtn", true)[0]).PerformClick();
+                    continue;
+                }
                 var controls = All(form).ToList();
                 Button save = controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save");
                 if (save == null)
@@ -146,6 +158,35 @@ namespace Tests
         }
 
         [Fact]
+        public void Modify_JoinsARangeWithThePickedConnector()
+        {
+            Mark("时间为1990-2000年。", new[] { "连接符号检查", "1990-2000", "1990～2000" });
+            WordDicPanel pane = Tab("标点符号");
+            Tick(pane, 0);
+            Find<Button>(pane, "btnModify").PerformClick();
+
+            Assert.Equal("时间为1990～2000年。\r", _doc.Content.Text);
+            Assert.Empty(_doc.ContentControls);
+        }
+
+        [Fact]
+        public void EnteringAMarkInTheDocument_TicksItsRow_AndRecordsTheOperation()
+        {
+            Mark("他们在在这里做做事。", new[] { "错别字", "在在", "在" }, new[] { "错别字", "做做", "做" });
+            WordDicPanel pane = Tab("错别字");
+            var ids = _doc.ContentControls.Cast<Word.ContentControl>().Select(c => c.ID).ToList();
+            object start = 7, end = 7;
+            _doc.Range(ref start, ref end).Select();
+
+            DataGridView grid = Find<DataGridView>(pane, "dgvSymbol");
+            Assert.True(grid.Rows[1].Selected);
+            Assert.True(Convert.ToBoolean(grid.Rows[1].Cells[0].Value));
+            string current = null, previous = null;
+            Utility.ReadOperationRecord(_doc, "", ref current, ref previous);
+            Assert.Equal(new[] { ids[1], ids[0] }, new[] { current, previous });
+        }
+
+        [Fact]
         public void Clear_KeepsTheText_AndRemovesOnlyThatMark()
         {
             Mark("他们在在这里做做事。", new[] { "错别字", "在在", "在" }, new[] { "错别字", "做做", "做" });
@@ -192,6 +233,33 @@ namespace Tests
                 Assert.Equal("00FF0000", marked.RunProperties.GetFirstChild<S.Color>().Rgb.Value);
             }
             File.Delete(_saveAs);
+            Assert.True(Find<Button>(pane, "btnExport").Enabled);
+        }
+
+        [Fact]
+        public void Feedback_PostsTheTickedFindingAsAFalsePositive()
+        {
+            int port = OssPeers.FreePort();
+            var server = new ReviewGateway.ReviewServer(port, new[] { "13800000001:secret" }, 5);
+            server.Start();
+            try
+            {
+                FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
+                Mark("他们在在这里做做事。\r第二段。", new[] { "错别字", "在在", "在" }, new[] { "错别字", "做做", "做" });
+                WordDicPanel pane = Tab("错别字");
+                Tick(pane, 1);
+                Find<Button>(pane, "btnFeedback").PerformClick();
+
+                var problem = server.Problems.Single();
+                Assert.Equal("做做", (string)problem["problemDesc"]);
+                Assert.Equal("做", (string)problem["problemOpinion"]);
+                Assert.Equal(StringDefinition.typeDict["错别字"].ToString(), (string)problem["errorType"]);
+                Assert.Equal("他们在在这里做做事。", (string)problem["detail"]);
+            }
+            finally
+            {
+                server.Stop();
+            }
         }
 
         [Fact]

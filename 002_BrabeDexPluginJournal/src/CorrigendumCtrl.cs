@@ -76,6 +76,7 @@ namespace BrabeDex.Plugin.Journal
             _pageRangedict = new Dictionary<int, PageStruct>();
             _scaleY = 1f;
             this.SizeChanged += CorrigendumCtrl_SizeChanged;
+            _document.ContentControlOnEnter += ActiveDocument_ContentControlOnEnter;
             Init(isToggleBotton, buttonid);
         }
 

@@ -26,6 +26,7 @@ namespace BrabeDex.Plugin.Journal
         private const string ReferenceCheckButton = "ReferenceCheck";
         private const string PageElementCheckButton = "PageElementCheck";
         private const string SubjectTermCheckButton = "SubjectTermCheck";
+        private const string FormulaRecognitionButton = "FormulaRecognition";
 
 
         private const string hstyOneClickTgButton = "hstyOneClick";
@@ -231,6 +232,10 @@ namespace BrabeDex.Plugin.Journal
             {
                 _paneTitles.Add(ReferenceDupButton, "参考文献查重");
             }
+            if (!_paneTitles.Contains(FormulaRecognitionButton))
+            {
+                _paneTitles.Add(FormulaRecognitionButton, "公式识别");
+            }
             if (!_paneTitles.Contains(PageElementCheckButton))
             {
                 _paneTitles.Add(PageElementCheckButton, "版面要素");
@@ -349,6 +354,10 @@ namespace BrabeDex.Plugin.Journal
             {
                 new SettingForm().ShowDialog();
             }
+            else if (control.Id == FormulaRecognitionButton)//公式识别
+            {
+                _journalPlugIn._formulaRecognitPane = GetCustomPane(control.Id, true, false);
+            }
 
         }
 
@@ -420,6 +429,9 @@ namespace BrabeDex.Plugin.Journal
                             break;
                         case SubjectTermCheckButton:
                             c = new WordDicPanel(PluginRibbon._plugIn.GetApplication(), isToggleBotton, "http://www.founder.com/subjectTerm", SubjectTermCheckButton);
+                            break;
+                        case FormulaRecognitionButton:
+                            c = new FormulaRecognition(PluginRibbon._plugIn.GetApplication(), isToggleBotton, "http://www.brabedex.com/formula");
                             break;
                     }
 

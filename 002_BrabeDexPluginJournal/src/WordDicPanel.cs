@@ -79,6 +79,7 @@ namespace BrabeDex.Plugin.Journal
             _nameSpace = nameSpace;
             this.charsPane = cp;
             this.SizeChanged += new System.EventHandler(this.CorrigendumCtrl_SizeChanged2);
+            _document.ContentControlOnEnter += ActiveDocument_ContentControlOnEnter;
             catagarylst = cagrylst;
         }
 
@@ -1733,6 +1734,11 @@ namespace BrabeDex.Plugin.Journal
                 {
                     Logger.LogException(ex);
                     MessageBoxEx.Show("结果导出失败，请确认文件是否被占用。", MessageBoxButtons.OK, MessageBoxIcon.Warning, false);
+                }
+                finally
+                {
+                    btnExport.Text = "导出结果";
+                    btnExport.Enabled = true;
                 }
             }
         }

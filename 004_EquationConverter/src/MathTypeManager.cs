@@ -12,11 +12,6 @@ namespace EquationConverter
     /// </summary>
     public class MathTypeManager
     {
-        // SDK 的源/目标类型：文本、本地文件、剪贴板
-        private const short SrcText = 1;
-        private const short DstFile = 3;
-        private const short DstClipboard = 4;
-
         /// <summary>
         /// 连接不上SDK时抛出异常
         /// </summary>
@@ -32,12 +27,12 @@ namespace EquationConverter
         {
             if (File.Exists(outPath))
                 File.Delete(outPath);
-            return Translate(textType, inTextPath, DstFile, (short)fileType, outPath) && File.Exists(outPath);
+            return Translate(textType, inTextPath, MathTypeSDK.TargetFile, (short)fileType, outPath) && File.Exists(outPath);
         }
 
         public bool LocalToClipboard(TextFileTypeEnum textType, string inTextPath)
         {
-            return Translate(textType, inTextPath, DstClipboard, 0, null) && Clipboard.ContainsData(DataFormats.MetafilePict);
+            return Translate(textType, inTextPath, MathTypeSDK.TargetClipboard, 0, null) && Clipboard.ContainsData(DataFormats.MetafilePict);
         }
 
         private bool Translate(TextFileTypeEnum textType, string inTextPath, short dstType, short dstFmt, string dstPath)
@@ -54,7 +49,7 @@ namespace EquationConverter
                     return false;
                 MTAPI_DIMS dims = new MTAPI_DIMS();
                 StringBuilder dst = new StringBuilder(src.Length * 2 + 1024);
-                return MathTypeSDK.Instance.MTXFormEqnMgn(SrcText, (short)textType, src, src.Length, dstType, dstFmt, dst, dst.Capacity, dstPath, ref dims) == 0;
+                return MathTypeSDK.Instance.MTXFormEqnMgn(MathTypeSDK.SourceText, (short)textType, src, src.Length, dstType, dstFmt, dst, dst.Capacity, dstPath, ref dims) == 0;
             }
             finally
             {

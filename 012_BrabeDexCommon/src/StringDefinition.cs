@@ -45,8 +45,8 @@ namespace BrabeDex.Common
         /// <summary>
         /// 体例检查结果与编号检查结果在文档自定义XML中的命名空间
         /// </summary>
-        public static string StyleNameSpace = "http://www.founder.com/style";
-        public static string SerialCheckNameSpace = "http://www.founder.com/serialCheck";
+        public static string StyleNameSpace = "http://www.brabedex.com/style";
+        public static string SerialCheckNameSpace = "http://www.brabedex.com/serialCheck";
         /// <summary>
         /// 字词符号审校类型（全部、默认勾选）
         /// </summary>

@@ -13,6 +13,11 @@ namespace MTSDKDN
     {
         public static readonly MathTypeSDK Instance = new MathTypeSDK();
 
+        /// <summary>源类型：公式文本（LaTeX 或 MathML）；其他源类型为 MTEF 数据。目标类型：文件、剪贴板。</summary>
+        public const short SourceText = 1;
+        public const short TargetFile = 3;
+        public const short TargetClipboard = 4;
+
         // 当前的输出翻译器；null 表示输出原生公式数据（Base64 MTEF）
         private string m_translator;
 
@@ -44,7 +49,7 @@ namespace MTSDKDN
         }
 
         /// <summary>
-        /// 源与目标的类型/格式不作区分：源总是内存中的 MTEF 字节，结果写入 dst。
+        /// 公式文本源交给 EquationRenderer 排成公式写到文件或剪贴板；其他源是内存中的 MTEF 字节，结果写入 dst。
         /// 未设翻译器时输出 Base64 MTEF，否则输出 MathML 2；无法解析的数据返回 -1。
         /// </summary>
         public int MTXFormEqnMgn(short srcType, short srcFmt, byte[] src, int srcLen, short dstType, short dstFmt,
@@ -53,6 +58,10 @@ namespace MTSDKDN
             if (src == null || srcLen <= 0)
             {
                 return -1;
+            }
+            if (srcType == SourceText)
+            {
+                return EquationRenderer.Render(src, srcLen, dstType, dstFmt, dstPath);
             }
             if (m_translator == null)
             {

@@ -278,7 +278,7 @@ namespace Microsoft.Office.Interop.Word
                     : WordprocessingDocument.Create(FullName, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
                 {
                     MainDocumentPart main = package.MainDocumentPart ?? package.AddMainDocumentPart();
-                    main.Document = new W.Document(BuildBody());
+                    main.Document = new W.Document(BuildBody(main));
                     SaveXmlParts(main);
                     main.Document.Save();
                 }

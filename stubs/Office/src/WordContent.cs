@@ -73,15 +73,34 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
+        /// <summary>Selects [start, end); a selection that moves into a content control raises the document's ContentControlOnEnter.</summary>
         internal void Select(Document doc, int start, int end)
         {
             SetActive(doc);
+            ContentControl before = _selection == null || _selection.Document != doc ? null : doc.ControlAt(_selection.Start);
             _selection = new Selection(doc, start, end);
+            ContentControl entered = doc.ControlAt(start);
+            if (entered != null && entered != before)
+                doc.OnContentControlEnter(entered);
         }
     }
 
+    public delegate void DocumentEvents2_ContentControlOnEnterEventHandler(ContentControl ContentControl);
+
     public partial class Document
     {
+        public event DocumentEvents2_ContentControlOnEnterEventHandler ContentControlOnEnter;
+
+        internal ContentControl ControlAt(int position)
+        {
+            return Controls.FirstOrDefault(c => c.Start <= position && position < c.End);
+        }
+
+        internal void OnContentControlEnter(ContentControl control)
+        {
+            ContentControlOnEnter?.Invoke(control);
+        }
+
         internal readonly List<ContentControl> Controls = new List<ContentControl>();
         internal List<FormatSpan> Formats = new List<FormatSpan>();
         internal readonly List<CustomXMLPart> XmlParts = new List<CustomXMLPart>();

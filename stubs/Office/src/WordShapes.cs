@@ -131,9 +131,22 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        /// <summary>The body Save writes: the paragraphs' text, with each loaded picture's drawing at its "/".</summary>
-        internal W.Body BuildBody()
+        /// <summary>
+        /// The body Save writes: the paragraphs' text, with each picture's or object's XML at its "/". A pasted equation gets its
+        /// picture as an image part of main and a w:object of its own.
+        /// </summary>
+        internal W.Body BuildBody(MainDocumentPart main)
         {
+            foreach (InlineShape shape in InlineShapeList.Where(s => s.DrawingXml == null))
+            {
+                bool wmf = shape.Picture.Length > 4 && BitConverter.ToUInt32(shape.Picture, 0) == 0x9AC6CDD7;
+                ImagePart image = main.AddImagePart(wmf ? ImagePartType.Wmf : ImagePartType.Png);
+                using (var ms = new MemoryStream(shape.Picture))
+                    image.FeedData(ms);
+                shape.DrawingXml = "<w:object xmlns:w='http://schemas.openxmlformats.org/wordprocessingml/2006/main' xmlns:v='urn:schemas-microsoft-com:vml' xmlns:o='urn:schemas-microsoft-com:office:office' xmlns:r='http://schemas.openxmlformats.org/officeDocument/2006/relationships'>"
+                    + "<v:shape style='width:" + shape.Width + "pt;height:" + shape.Height + "pt'><v:imagedata r:id='" + main.GetIdOfPart(image) + "'/></v:shape>"
+                    + "<o:OLEObject Type='Embed' ProgID='" + shape.OLEFormat.ProgID + "' DrawAspect='Content'/></w:object>";
+            }
             var body = new W.Body();
             int start = 0;
             foreach (string text in Paragraphs)
@@ -398,18 +411,12 @@ namespace Microsoft.Office.Interop.Word
                 Clipboard.SetImage(new Bitmap(image));
         }
 
-        /// <summary>Pastes the equation picture on the clipboard as an OLE equation at the range.</summary>
+        /// <summary>Pastes the equation on the clipboard (its metafile) as an OLE equation object at the range.</summary>
         public void Paste()
         {
-            if (!Clipboard.ContainsImage())
-                throw new COMException("命令失败：剪贴板中没有可粘贴的内容。");
-            byte[] picture;
-            using (Image image = Clipboard.GetImage())
-            using (var ms = new MemoryStream())
-            {
-                image.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-                picture = ms.ToArray();
-            }
+            byte[] picture = Clipboard.GetData(DataFormats.MetafilePict) as byte[];
+            if (picture == null)
+                throw new COMException("命令失败：剪贴板中没有可粘贴的公式。");
             Document.AddShape(Start, picture, "Equation.DSMT4");
             End = Start + 1;
         }
