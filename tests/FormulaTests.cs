@@ -81,24 +81,10 @@ namespace Tests
         /// </summary>
         private static string NewEquationArticle()
         {
-            var ms = new MemoryStream();
-            var w = new BinaryWriter(ms);
-            w.Write(0x9AC6CDD7); w.Write(0); w.Write((short)0); w.Write((short)400); w.Write((short)200); w.Write((short)1440); w.Write(0);
-            byte[] head = ms.ToArray();
-            ushort sum = 0;
-            for (int i = 0; i < 20; i += 2) sum ^= BitConverter.ToUInt16(head, i);
-            w.Write(sum);
-            byte[] comment = Encoding.ASCII.GetBytes("Equation\0").Concat(BitConverter.GetBytes(Mtef('x').Length)).Concat(Mtef('x')).ToArray();
-            w.Write((short)1); w.Write((short)9); w.Write((short)0x300); w.Write(0); w.Write((short)0); w.Write(5 + (comment.Length + 1) / 2); w.Write((short)0);
-            w.Write(5); w.Write((short)0x020C); w.Write((short)200); w.Write((short)400);
-            w.Write(7); w.Write((short)0x041B); w.Write((short)150); w.Write((short)350); w.Write((short)50); w.Write((short)50);
-            w.Write(5 + (comment.Length + 1) / 2); w.Write((short)0x0626); w.Write((short)15); w.Write((short)comment.Length); w.Write(comment);
-            if (comment.Length % 2 == 1) w.Write((byte)0);
-            w.Write(3); w.Write((short)0);
-            byte[] wmf = ms.ToArray();
-            BitConverter.GetBytes((wmf.Length - 22) / 2).CopyTo(wmf, 28);
-
-            string folder = LibraryTests.NewFolder(), bin = Path.Combine(folder, "ole.bin");
+            string folder = LibraryTests.NewFolder(), bin = Path.Combine(folder, "ole.bin"), tex = Path.Combine(folder, "x.tex");
+            File.WriteAllText(tex, "$x$");
+            new EquationConverter.MathTypeManager().LocalToFile(EquationConverter.TextFileTypeEnum.TeX, EquationConverter.FileTypeEnum.WMF, tex, tex + ".wmf");
+            byte[] wmf = File.ReadAllBytes(tex + ".wmf");
             using (RootStorage root = RootStorage.Create(bin))
             using (CfbStream stream = root.CreateStream("Equation Native"))
             {

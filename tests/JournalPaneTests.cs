@@ -16,10 +16,9 @@ using Word = Microsoft.Office.Interop.Word;
 namespace Tests
 {
     /// <summary>Jobs W8 and W18: the word/symbol check pane (modify, connector picker, clear, ignore, false-positive feedback, XLSX export, document-to-grid navigation) and the errata pane, on findings marked in a document of the Word stand-in.</summary>
-    public class JournalPaneTests : IDisposable
+    public class JournalPaneTests : PdfServerTest
     {
         private const string Ns = "http://www.founder.com/wordDic";
-        private readonly string _pluginName = PluginName._pluginName;
         private readonly Word.Application _word = new Word.Application();
         private readonly PluginApplication _app;
         private readonly Form _host = new Form();
@@ -27,20 +26,18 @@ namespace Tests
         private string _saveAs;
         private Word.Document _doc;
 
-        public JournalPaneTests()
+        public JournalPaneTests() : base("13800000001:secret:审校", 5)   // own settings, ignore list and gateway
         {
-            PluginName._pluginName = "BrabeDexPane" + Guid.NewGuid().ToString("N");   // own settings and ignore list
             _answer.Tick += (sender, e) => AnswerOpenForms();
             _answer.Start();
             _app = new PluginApplication(_word, new CustomTaskPaneCollection());
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             _answer.Dispose();
             _host.Dispose();
-            try { Directory.Delete(Path.GetDirectoryName(FileSetting.destPath.TrimEnd(Path.DirectorySeparatorChar)), true); } catch { }
-            PluginName._pluginName = _pluginName;
+            base.Dispose();
         }
 
         /// <summary>A document whose findings (type, content, suggestion) are marked as a check leaves them: a titled content control each and a Review in the tree.</summary>
@@ -121,11 +118,6 @@ namespace Tests
             tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Text == title);
             Application.DoEvents();
             return tabs.SelectedTab.Controls.OfType<WordDicPanel>().Single();
-        }
-
-        private static T Find<T>(Control pane, string name) where T : Control
-        {
-            return (T)pane.Controls.Find(name, true).Single();
         }
 
         /// <summary>Ticks a row the way a click in the tick column does.</summary>
@@ -239,27 +231,16 @@ namespace Tests
         [Fact]
         public void Feedback_PostsTheTickedFindingAsAFalsePositive()
         {
-            int port = OssPeers.FreePort();
-            var server = new ReviewGateway.ReviewServer(port, new[] { "13800000001:secret" }, 5);
-            server.Start();
-            try
-            {
-                FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
-                Mark("他们在在这里做做事。\r第二段。", new[] { "错别字", "在在", "在" }, new[] { "错别字", "做做", "做" });
-                WordDicPanel pane = Tab("错别字");
-                Tick(pane, 1);
-                Find<Button>(pane, "btnFeedback").PerformClick();
+            Mark("他们在在这里做做事。\r第二段。", new[] { "错别字", "在在", "在" }, new[] { "错别字", "做做", "做" });
+            WordDicPanel pane = Tab("错别字");
+            Tick(pane, 1);
+            Find<Button>(pane, "btnFeedback").PerformClick();
 
-                var problem = server.Problems.Single();
-                Assert.Equal("做做", (string)problem["problemDesc"]);
-                Assert.Equal("做", (string)problem["problemOpinion"]);
-                Assert.Equal(StringDefinition.typeDict["错别字"].ToString(), (string)problem["errorType"]);
-                Assert.Equal("他们在在这里做做事。", (string)problem["detail"]);
-            }
-            finally
-            {
-                server.Stop();
-            }
+            var problem = _server.Problems.Single();
+            Assert.Equal("做做", (string)problem["problemDesc"]);
+            Assert.Equal("做", (string)problem["problemOpinion"]);
+            Assert.Equal(StringDefinition.typeDict["错别字"].ToString(), (string)problem["errorType"]);
+            Assert.Equal("他们在在这里做做事。", (string)problem["detail"]);
         }
 
         [Fact]

@@ -110,13 +110,29 @@ namespace Tests
             return c.Text + string.Concat(c.Controls.Cast<Control>().Select(TextOf));
         }
 
+        /// <summary>Starts the gateway stand-in with user 13800000001/secret and points the settings at it.</summary>
+        private static ReviewGateway.ReviewServer StartServer()
+        {
+            int port = OssPeers.FreePort();
+            var server = new ReviewGateway.ReviewServer(port, new[] { "13800000001:secret" }, 5);
+            server.Start();
+            FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
+            FileSetting.SetSetting("UserLogin", "ReviewUser", "13800000001");
+            FileSetting.SetSetting("UserLogin", "ReviewPass", HardInfoClass.Encrypt("secret"));
+            return server;
+        }
+
+        private Word.Document Open(string text)
+        {
+            object path = WordAddInTests.NewDocx(LibraryTests.NewFolder(), text), m = Type.Missing;
+            return _word.Word.Documents.Open(ref path, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m);
+        }
+
         [Fact]
         public void ClearMarkButton_RemovesTheReviewMarksOfTheDocument()
         {
             const string ns = "http://www.founder.com/review";
-            int port = OssPeers.FreePort();
-            var server = new ReviewGateway.ReviewServer(port, new[] { "13800000001:secret" }, 5);
-            server.Start();
+            var server = StartServer();
             var seen = new System.Collections.Generic.List<string>();
             var timer = new Timer { Interval = 300 };
             // Closes the message boxes; the progress form closes itself when the work is done.
@@ -129,11 +145,8 @@ namespace Tests
             };
             try
             {
-                FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
-                FileSetting.SetSetting("UserLogin", "ReviewUser", "13800000001");
-                FileSetting.SetSetting("UserLogin", "ReviewPass", HardInfoClass.Encrypt("secret"));
-                object path = WordAddInTests.NewDocx(LibraryTests.NewFolder(), "期刊稿件的正文，其中有一处错字。"), m = Type.Missing;
-                Word.Document doc = _word.Word.Documents.Open(ref path, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m);
+                Word.Document doc = Open("期刊稿件的正文，其中有一处错字。");
+                string path = doc.FullName;
                 object start = 11, end = 13;
                 object range = doc.Range(ref start, ref end);
                 Word.ContentControl cc = doc.ContentControls.Add(Word.WdContentControlType.wdContentControlRichText, ref range);
@@ -159,9 +172,7 @@ namespace Tests
         public void FreeCheckOfThePermissionForm_RunsTheJournalWordCheck_AndMarksItsFindings()
         {
             const string ns = "http://www.founder.com/wordDic";
-            int port = OssPeers.FreePort();
-            var server = new ReviewGateway.ReviewServer(port, new[] { "13800000001:secret" }, 5);
-            server.Start();
+            var server = StartServer();
             var timer = new Timer { Interval = 300 };
             // Takes the free check offered by the licence form; closes the other forms.
             timer.Tick += (s, e) =>
@@ -174,11 +185,7 @@ namespace Tests
             };
             try
             {
-                FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
-                FileSetting.SetSetting("UserLogin", "ReviewUser", "13800000001");
-                FileSetting.SetSetting("UserLogin", "ReviewPass", HardInfoClass.Encrypt("secret"));
-                object path = WordAddInTests.NewDocx(LibraryTests.NewFolder(), "期刊稿件的正文里有重复重复的字词。"), m = Type.Missing;
-                Word.Document doc = _word.Word.Documents.Open(ref path, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m);
+                Word.Document doc = Open("期刊稿件的正文里有重复重复的字词。");
                 timer.Start();
                 PluginRibbonContainer.Instance.OnClickButton(new RibbonControl("WordDicCheck"));
                 XElement review = XElement.Parse(doc.CustomXMLParts.SelectByNamespace(ns)[1].XML).Elements().Single();
@@ -197,8 +204,8 @@ namespace Tests
         [Fact]
         public void DocumentEvents_PressTheToggleOfAVisiblePane_AndCloseRemovesThePanes()
         {
-            object path = WordAddInTests.NewDocx(LibraryTests.NewFolder(), "期刊稿件正文"), m = Type.Missing, save = Word.WdSaveOptions.wdDoNotSaveChanges;
-            Word.Document doc = _word.Word.Documents.Open(ref path, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m);
+            object m = Type.Missing, save = Word.WdSaveOptions.wdDoNotSaveChanges;
+            Word.Document doc = Open("期刊稿件正文");
             PluginApplication app = PluginManager.pluginList.OfType<JournalPlugIn>().Single().GetApplication().CesApplication;
             CustomTaskPane pane = app.AddPane(new UserControl { Tag = "OutLineCheck" }, "大纲检查");
             pane.Visible = true;

@@ -26,7 +26,7 @@ namespace BrabeDex.Plugin.Journal
         private const string ReferenceCheckButton = "ReferenceCheck";
         private const string PageElementCheckButton = "PageElementCheck";
         private const string SubjectTermCheckButton = "SubjectTermCheck";
-        private const string FormulaRecognitionButton = "FormulaRecognition";
+        private const string FormulaRecognitionButton = "FormRecognition";
 
 
         private const string hstyOneClickTgButton = "hstyOneClick";
@@ -66,6 +66,7 @@ namespace BrabeDex.Plugin.Journal
             : base(plugIn)
         {
             _journalPlugIn = plugIn;
+            QueueEvent.NodeSelected += CustomPane;//队列栏选中的检查项打开对应窗格
             if (WordProccess.IsWPSApplication(_journalPlugIn.GetApplication().CesApplication.Application))
             {
                 FileSetting.GetSystemSetting("FormRecognition").Equals("1");

@@ -48,18 +48,12 @@ namespace BrabeDex.Common
         }
 
         /// <summary>
-        /// 登录状态改变（设置窗口中退出登录）
-        /// </summary>
-        public static event EventHandler<LoginOutEventArgs> LoginOut;
-
-        /// <summary>
-        /// 退出登录时清除登录凭据，并通知订阅者（如菜单切换登录/退出按钮）
+        /// 退出登录时清除登录凭据
         /// </summary>
         public static void OnLoginOut(LoginOutEventArgs e)
         {
             if (!e.IsLogin)
                 FileSetting.SetSetting("UserLogin", "AuthToken", "");
-            LoginOut?.Invoke(null, e);
         }
 
         /// <summary>
@@ -126,9 +120,6 @@ namespace BrabeDex.Common
         }
 
         /// <summary>
-        /// CSV 字段：含逗号、引号或换行时加引号，引号双写
-        /// </summary>
-        /// <summary>
         /// 文档的文件名（extension为false时不带扩展名），用于提交给服务端
         /// </summary>
         public static string GetDocxRealName(string fileName, bool extension)
@@ -136,6 +127,9 @@ namespace BrabeDex.Common
             return extension ? System.IO.Path.GetFileName(fileName) : System.IO.Path.GetFileNameWithoutExtension(fileName);
         }
 
+        /// <summary>
+        /// CSV 字段：含逗号、引号或换行时加引号，引号双写
+        /// </summary>
         public static string CvsString(string str)
         {
             str = str ?? "";

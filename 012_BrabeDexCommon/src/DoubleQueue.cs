@@ -3,18 +3,21 @@ using System.Collections.Generic;
 namespace BrabeDex.Common
 {
     /// <summary>
-    /// 首尾相接的双向队列：结果窗格顶部“上一项/下一项”按序号取相邻的检查
+    /// 首尾相接的双向队列：结果窗格顶部“上一项/下一项”按检查的序号取相邻的检查
     /// </summary>
     public class DoubleQueue<T>
     {
         private readonly List<DbNode<T>> _nodes = new List<DbNode<T>>();
+        private readonly List<int> _numbers = new List<int>();
 
-        public int Count { get { return _nodes.Count; } }
-
-        public void Add(T data)
+        /// <summary>
+        /// 按序号从小到大加入，number为该项的序号（从1起）
+        /// </summary>
+        public void Add(T data, int number)
         {
             DbNode<T> node = new DbNode<T>(data);
             _nodes.Add(node);
+            _numbers.Add(number);
             for (int i = 0; i < _nodes.Count; i++)
             {
                 _nodes[i].Next = _nodes[(i + 1) % _nodes.Count];
@@ -31,19 +34,19 @@ namespace BrabeDex.Common
         }
 
         /// <summary>
-        /// 第index项（从1起）的前一项
+        /// 序号为number的项的前一项
         /// </summary>
-        public DbNode<T> GetPrevNode(int index)
+        public DbNode<T> GetPrevNode(int number)
         {
-            return _nodes[(index - 1) % _nodes.Count].Prev;
+            return _nodes[_numbers.IndexOf(number)].Prev;
         }
 
         /// <summary>
-        /// 第index项（从1起）的后一项
+        /// 序号为number的项的后一项
         /// </summary>
-        public DbNode<T> GetNextNode(int index)
+        public DbNode<T> GetNextNode(int number)
         {
-            return _nodes[(index - 1) % _nodes.Count].Next;
+            return _nodes[_numbers.IndexOf(number)].Next;
         }
     }
 }

@@ -3,9 +3,6 @@ namespace BrabeDex.Common
     public static partial class MessageUtility
     {
         /// <summary>
-        /// 审校严格程度：H / M / L，未设置时为 M
-        /// </summary>
-        /// <summary>
         /// 错误报告：写入日志（show为true时同时提示用户），file为随报告附带的文件
         /// </summary>
         public static void SendMailMethod(MessageData data, bool show = false, string file = "")
@@ -15,6 +12,9 @@ namespace BrabeDex.Common
                 MessageBoxEx.Show(data.Function + "出错，已记录错误信息。", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning, false);
         }
 
+        /// <summary>
+        /// 审校严格程度：H / M / L，未设置时为 M
+        /// </summary>
         public static string GetStrictness()
         {
             string strictness = FileSetting.GetSetting("ReviewProperty", "strictness");

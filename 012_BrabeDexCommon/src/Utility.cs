@@ -31,9 +31,6 @@ namespace BrabeDex.Common
         public static ReviewUserType UserType = ReviewUserType.普通;
 
         /// <summary>
-        /// 专业版（permission 或 orgId 为 1）为 High，否则为 Low
-        /// </summary>
-        /// <summary>
         /// 文档中某命名空间的自定义XML部件（byRoot为true时只取根名为root的）的根节点；没有时返回新的空根节点
         /// </summary>
         public static System.Xml.XmlNode LoadDocCustomTree(Microsoft.Office.Interop.Word.Document doc, string ns, bool byRoot = true, string root = "ReviewRoot")
@@ -96,6 +93,9 @@ namespace BrabeDex.Common
             return info;
         }
 
+        /// <summary>
+        /// 专业版（permission 或 orgId 为 1）为 High，否则为 Low
+        /// </summary>
         public static ReviewVersion GetReviewVersion()
         {
             bool pro = "1".Equals(FileSetting.GetSetting("UserLogin", "permission")) || "1".Equals(FileSetting.GetSetting("UserLogin", "orgId"));

@@ -60,7 +60,7 @@ namespace BrabeDex.Common
         }
 
         /// <summary>
-        /// 文档可否审校：.docx为非兼容模式；.doc为兼容模式，需另存为.docx（tip为true时提示）
+        /// 文档可否审校：.docx与.doc可以（兼容模式由其后的保存处理）；其他格式不可，需另存为.docx（tip为true时提示）
         /// </summary>
         public static bool WordCompatibilityMode(Word.Document doc, bool tip)
         {

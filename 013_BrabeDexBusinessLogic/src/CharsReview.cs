@@ -15,20 +15,14 @@ namespace BrabeDex.BusinessLogic
     /// </summary>
     public class CharsReview
     {
-        private readonly Word.Application _application;
         private readonly Word.Document _document;
         private readonly ReviewOptions _option;
-        private readonly bool _isDoc;
-        private readonly string _originFile;
         private readonly bool _oneClick;
 
         public CharsReview(Word.Application application, Word.Document document, ReviewOptions option, bool isDoc, string originFile, bool oneClick = false)
         {
-            _application = application;
             _document = document;
             _option = option;
-            _isDoc = isDoc;
-            _originFile = originFile;
             _oneClick = oneClick;
         }
 

@@ -8,16 +8,12 @@ namespace BrabeDex.BusinessLogic
     /// </summary>
     public class ContentControlEvent
     {
-        public List<string> ReviewErrorTypes;
-
         public ContentControlEvent()
-            : this(new List<string>())
         {
         }
 
         public ContentControlEvent(List<string> reviewErrorTypes)
         {
-            ReviewErrorTypes = reviewErrorTypes;
         }
 
         public void SendUndoRedoMessage(string docName, string kind)

@@ -10,17 +10,11 @@ namespace BrabeDex.BusinessLogic
     /// </summary>
     public class DuplicateReview
     {
-        private readonly Word.Application _application;
         private readonly Word.Document _document;
-        private readonly bool _isDoc;
-        private readonly string _originFile;
 
         public DuplicateReview(Word.Application application, Word.Document document, bool isDoc, string originFile)
         {
-            _application = application;
             _document = document;
-            _isDoc = isDoc;
-            _originFile = originFile;
         }
 
         public DupReview Review()

@@ -8,11 +8,8 @@ namespace BrabeDex.BusinessLogic
     /// </summary>
     public class NameSort : Form
     {
-        private readonly IPluginApplication _application;
-
         public NameSort(IPluginApplication application)
         {
-            _application = application;
             Text = "样式管理";
         }
     }

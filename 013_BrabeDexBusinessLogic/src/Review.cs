@@ -5,8 +5,6 @@ namespace BrabeDex.BusinessLogic
     /// </summary>
     public class Review
     {
-        public string id;
         public string inspectType;
-        public string content;
     }
 }

@@ -6,14 +6,12 @@ namespace BrabeDex.BusinessLogic
     public class ReviewOptions
     {
         public string ControlId;
-        public string ToggleButtonId;
         public string NameSpace;
         public string Title;
 
         public ReviewOptions(string controlId, string toggleButtonId, string nameSpace, string title)
         {
             ControlId = controlId;
-            ToggleButtonId = toggleButtonId;
             NameSpace = nameSpace;
             Title = title;
         }

@@ -16,21 +16,13 @@ namespace BrabeDex.BusinessLogic
     /// </summary>
     public class StyleReview
     {
-        private readonly Word.Application _application;
         private readonly Word.Document _document;
-        private readonly bool _isDoc;
-        private readonly string _originFile;
         private readonly bool _oneClick;
-        private readonly string _controlId;
 
         public StyleReview(Word.Application application, Word.Document document, bool isDoc, string originFile, bool oneClick = false, string controlId = "")
         {
-            _application = application;
             _document = document;
-            _isDoc = isDoc;
-            _originFile = originFile;
             _oneClick = oneClick;
-            _controlId = controlId;
         }
 
         public StyleResult Review(string controlId)

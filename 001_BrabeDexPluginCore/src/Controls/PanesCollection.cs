@@ -5,7 +5,7 @@ using Word = Microsoft.Office.Interop.Word;
 namespace BrabeDex.Plugin.Core.Controls
 {
     /// <summary>
-    /// 文档中已有结果的检查窗格（按钮id），按结果窗格顶部队列栏的顺序
+    /// 文档中已有结果的检查窗格（按钮id），按结果窗格顶部队列栏的顺序，序号（从1起）同队列栏
     /// </summary>
     public class PanesCollection
     {
@@ -22,10 +22,10 @@ namespace BrabeDex.Plugin.Core.Controls
         public DoubleQueue<string> PanesQueue(Word.Document doc)
         {
             DoubleQueue<string> queue = new DoubleQueue<string>();
-            foreach (var pane in Panes)
+            for (int i = 0; i < Panes.Length; i++)
             {
-                if (doc.CustomXMLParts.SelectByNamespace(pane.Value).Count > 0)
-                    queue.Add(pane.Key);
+                if (doc.CustomXMLParts.SelectByNamespace(Panes[i].Value).Count > 0)
+                    queue.Add(Panes[i].Key, i + 1);
             }
             return queue;
         }

@@ -15,7 +15,7 @@ namespace MTSDKDN
     static class EquationRenderer
     {
         /// <summary>
-        /// 按目标写出公式：文件（格式 0=EPS、1=GIF、2=WMF）或剪贴板（图元文件格式为带 MTEF 的 WMF，另附位图）
+        /// 按目标写出公式：文件（格式 0=EPS、1=GIF、2=WMF）或剪贴板（图元文件格式为带 MTEF 的 WMF）
         /// </summary>
         public static int Render(byte[] src, int srcLen, short dstType, short dstFmt, string dstPath)
         {
@@ -28,7 +28,6 @@ namespace MTSDKDN
             {
                 var data = new DataObject();
                 data.SetData(DataFormats.MetafilePict, wmf);
-                data.SetImage(Bitmap(text));
                 Clipboard.SetDataObject(data);
                 return 0;
             }

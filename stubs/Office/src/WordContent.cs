@@ -19,9 +19,6 @@ namespace Microsoft.Office.Interop.Word
     {
         wdAuto = 0,
         wdNoHighlight = 0,
-        wdBlack = 1,
-        wdBlue = 2,
-        wdRed = 6,
         wdYellow = 7
     }
 
@@ -34,8 +31,7 @@ namespace Microsoft.Office.Interop.Word
 
     public enum WdContentControlType
     {
-        wdContentControlRichText = 0,
-        wdContentControlText = 1
+        wdContentControlRichText = 0
     }
 
     /// <summary>A stretch of the text that moves with edits made before or inside it.</summary>
@@ -185,7 +181,7 @@ namespace Microsoft.Office.Interop.Word
             End = Math.Max(Start, Math.Min(end, length));
         }
 
-        public Document Document { get { return _doc; } }
+        internal Document Document { get { return _doc; } }
         public int Start { get; set; }
         public int End { get; set; }
         public WdStoryType StoryType { get { return WdStoryType.wdMainTextStory; } }
@@ -246,9 +242,9 @@ namespace Microsoft.Office.Interop.Word
             End = end;
         }
 
-        public Document Document { get; private set; }
-        public int Start { get; private set; }
-        public int End { get; private set; }
+        internal Document Document { get; private set; }
+        internal int Start { get; private set; }
+        internal int End { get; private set; }
         public Range Range { get { return new Range(Document, Start, End); } }
     }
 
@@ -332,7 +328,7 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public string XML { get { return _xml.OuterXml; } }
-        public string NamespaceURI { get { return _xml.DocumentElement.NamespaceURI; } }
+        internal string NamespaceURI { get { return _xml.DocumentElement.NamespaceURI; } }
         public string RootName { get { return _xml.DocumentElement.LocalName; } }
 
         public void Delete()

@@ -31,23 +31,16 @@ namespace Microsoft.Office.Interop.Word
 
     public enum WdRevisionType
     {
-        wdNoRevision = 0,
-        wdRevisionInsert = 1,
         wdRevisionDelete = 2
     }
 
     public enum WdCollapseDirection
     {
-        wdCollapseEnd = 0,
         wdCollapseStart = 1
     }
 
     public enum WdBaselineAlignment
     {
-        wdBaselineAlignTop = 0,
-        wdBaselineAlignCenter = 1,
-        wdBaselineAlignBaseline = 2,
-        wdBaselineAlignFarEast50 = 3,
         wdBaselineAlignAuto = 4
     }
 

@@ -17,10 +17,7 @@ namespace Microsoft.Office.Interop.Word
                 {
                     using (var reader = new StreamReader(part.GetStream()))
                     {
-                        string xml = reader.ReadToEnd();
-                        var check = new XmlDocument();
-                        try { check.LoadXml(xml); } catch (XmlException) { continue; }
-                        XmlParts.Add(new CustomXMLPart(this, xml));
+                        try { XmlParts.Add(new CustomXMLPart(this, reader.ReadToEnd())); } catch (XmlException) { }
                     }
                 }
             }

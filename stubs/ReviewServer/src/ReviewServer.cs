@@ -141,9 +141,10 @@ namespace ReviewGateway
                 // 期刊插件的文稿审校：正文按 ReviewRules 检查，返回各类型查到的文字与查重明细
                 if (user == null) { Reply(ctx, "10067", "登录信息已失效，请重新登录。", null); return; }
                 JObject req = JObject.Parse(Encoding.UTF8.GetString(body));
-                var pages = req["texts"] != null ? req["texts"].Select(t => (string)t).ToList() : new List<string> { (string)req["text"] };
+                var pages = req["texts"].Select(t => (string)t).ToList();
                 JArray dup;
                 var found = ReviewRules.Check(pages, (string)req["reviewType"], out dup);
+                _used[user.Id + DateTime.Today.ToString("yyyyMMdd")] = Used(user) + 1;   // 客户端审校计入每日次数
                 Reply(ctx, "0", "", new JObject { ["found"] = JObject.FromObject(found), ["docsim"] = dup });
             }
             else if (path == "/book-review-api/api/review/formula")
