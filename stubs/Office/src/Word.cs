@@ -199,6 +199,7 @@ namespace Microsoft.Office.Interop.Word
                 doc = new Document(_app, path, paragraphs, readOnly);
                 doc.LoadShapes(path);
                 doc.LoadXmlParts(path);
+                doc.LoadControls(path);
                 _docs.Add(doc);
                 _app.OnOpened(doc, false);
             }
@@ -279,6 +280,7 @@ namespace Microsoft.Office.Interop.Word
                 {
                     MainDocumentPart main = package.MainDocumentPart ?? package.AddMainDocumentPart();
                     main.Document = new W.Document(BuildBody(main));
+                    SaveControls(main.Document.Body);
                     SaveXmlParts(main);
                     main.Document.Save();
                 }
