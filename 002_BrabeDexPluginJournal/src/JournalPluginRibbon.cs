@@ -249,6 +249,10 @@ namespace BrabeDex.Plugin.Journal
             {
                 _paneTitles.Add(OneClickCheckButton, "一键审校");
             }
+            if (!_paneTitles.Contains("DupCheck"))
+            {
+                _paneTitles.Add("DupCheck", "上下文查重");
+            }
             base.InitPaneTitles();
         }
 
@@ -433,6 +437,9 @@ namespace BrabeDex.Plugin.Journal
                             break;
                         case FormulaRecognitionButton:
                             c = new FormulaRecognition(PluginRibbon._plugIn.GetApplication(), isToggleBotton, "http://www.brabedex.com/formula");
+                            break;
+                        case "DupCheck"://上下文查重
+                            c = new CheckResultCtrl(PluginRibbon._plugIn.GetApplication(), _journalPlugIn, name, isToggleBotton, id);
                             break;
                     }
 

@@ -6,7 +6,7 @@ using Word = Microsoft.Office.Interop.Word;
 namespace BrabeDex.BusinessLogic
 {
     /// <summary>
-    /// 上下文查重：文稿中再次出现的句子（5字以上）由审校服务找出，计为重复
+    /// 上下文查重：文稿中再次出现的句子（5字以上）由审校服务找出，计为重复；基准句与重复句存入文档（checkId为DupCheck），供上下文查重窗格读取
     /// </summary>
     public class DuplicateReview
     {
@@ -23,6 +23,7 @@ namespace BrabeDex.BusinessLogic
             if (data == null)
                 return new DupReview();
             JArray dup = (JArray)data["docsim"];
+            StyleReview.SaveToDocument(_document, "DupCheck", dup.Select(d => new[] { "Review", (string)d["percDes"], (string)d["content"] }));
             return new DupReview
             {
                 ReviewSuccessed = true,

@@ -59,7 +59,7 @@ namespace ReviewGateway
 
         /// <summary>
         /// Findings per review type named in reviewType ("a#b|c|d#docsim"): a group without sub-types is counted
-        /// under its own name, otherwise each sub-type is. logicCheck = sentences with unpaired brackets or quotes;
+        /// under its own name, otherwise each sub-type is. logicCheck = sentences with unpaired brackets or quotes; the StyleRules types apply their own rule;
         /// docsim = sentences (5+ chars) that occur again; other types take CharRules in turn.
         /// </summary>
         public static Dictionary<string, List<string>> Check(List<string> pages, string reviewType, out JArray dupDetail)
@@ -97,6 +97,10 @@ namespace ReviewGateway
                                 if (!first) found[type].Add(s.Item3);
                             }
                         }
+                    }
+                    else if (StyleRules.Rules.ContainsKey(type))
+                    {
+                        found[type] = StyleRules.Check(type, pages);
                     }
                     else
                     {

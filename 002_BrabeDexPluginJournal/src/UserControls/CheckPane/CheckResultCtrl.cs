@@ -11,7 +11,7 @@ namespace BrabeDex.Plugin.Journal.UserControls.CheckPane
 {
     /// <summary>
     /// 体例检查结果窗格：列出文档中保存的该检查按钮（checkId）的结果（类型、内容）；IsAccessible表示有结果；
-    /// “重新检查”再次执行该检查并刷新窗格
+    /// “重新检查”再次执行该检查（上下文查重DupCheck再次查重）并刷新窗格
     /// </summary>
     public class CheckResultCtrl : UserControl
     {
@@ -28,7 +28,11 @@ namespace BrabeDex.Plugin.Journal.UserControls.CheckPane
             _list.Columns.Add("类型", 120);
             _list.Columns.Add("内容", 360);
             Button refresh = new Button { Text = "重新检查", Dock = DockStyle.Top };
-            refresh.Click += (s, e) => new JournalReviewClass(_plugin).OnClickStyle(_checkId, true);
+            refresh.Click += (s, e) =>
+            {
+                if (_checkId == "DupCheck") new JournalReviewClass(_plugin).OnClickDup();
+                else new JournalReviewClass(_plugin).OnClickStyle(_checkId, true);
+            };
             Controls.Add(_list);
             Controls.Add(refresh);
             try
