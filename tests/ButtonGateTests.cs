@@ -52,12 +52,6 @@ namespace Tests
             public override void OnClickButton(IRibbonControl control) { Clicks.Add(control.Id); }
         }
 
-        private class Control : IRibbonControl
-        {
-            public Control(string id) { Id = id; }
-            public string Id { get; private set; }
-        }
-
         /// <summary>Starts the stand-in with user 13800000001/secret, points HttpHost at it and stores the user's credentials.</summary>
         private void StartServer(int dailyLimit, string storedPassword, string updateVersion = "")
         {
@@ -102,7 +96,7 @@ namespace Tests
             timer.Start();
             try
             {
-                PluginRibbonContainer.Instance.OnClickButton(new Control(id));
+                PluginRibbonContainer.Instance.OnClickButton(new RibbonControl(id));
             }
             finally
             {

@@ -99,12 +99,6 @@ namespace Tests
             }
         }
 
-        private class RibbonControl : Microsoft.Office.Core.IRibbonControl
-        {
-            public RibbonControl(string id) { Id = id; }
-            public string Id { get; private set; }
-        }
-
         private static string TextOf(Control c)
         {
             return c.Text + string.Concat(c.Controls.Cast<Control>().Select(TextOf));

@@ -45,12 +45,6 @@ namespace Tests
             else form.Close();
         }
 
-        private class RibbonControl : Microsoft.Office.Core.IRibbonControl
-        {
-            public RibbonControl(string id) { Id = id; }
-            public string Id { get; private set; }
-        }
-
         private Word.Document Open(string path)
         {
             object file = path, m = Type.Missing;

@@ -19,6 +19,13 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace Tests
 {
+    /// <summary>A ribbon control as the ribbon hands it to the callbacks: only its id.</summary>
+    internal class RibbonControl : Microsoft.Office.Core.IRibbonControl
+    {
+        public RibbonControl(string id) { Id = id; }
+        public string Id { get; private set; }
+    }
+
     /// <summary>Word starting the add-in once: a blank document, the ribbon object and its XML, then Startup.</summary>
     public class WordAddInFixture
     {
@@ -48,12 +55,6 @@ namespace Tests
         public WordAddInTests(WordAddInFixture word)
         {
             _word = word;
-        }
-
-        private class Control : IRibbonControl
-        {
-            public Control(string id) { Id = id; }
-            public string Id { get; private set; }
         }
 
         internal static string NewDocx(string dir, string text)
@@ -113,10 +114,10 @@ namespace Tests
         [Fact]
         public void GetVisibleAndGetEnabled_AnswerFromTheMenuXml()
         {
-            Assert.True(_word.Ribbon.GetVisible(new Control("MachineUpLoadToServer")));
-            Assert.True(_word.Ribbon.GetEnabled(new Control("MachineUpLoadToServer")));
-            Assert.False(_word.Ribbon.GetVisible(new Control("NoSuchControl")));
-            Assert.False(_word.Ribbon.GetEnabled(new Control("NoSuchControl")));
+            Assert.True(_word.Ribbon.GetVisible(new RibbonControl("MachineUpLoadToServer")));
+            Assert.True(_word.Ribbon.GetEnabled(new RibbonControl("MachineUpLoadToServer")));
+            Assert.False(_word.Ribbon.GetVisible(new RibbonControl("NoSuchControl")));
+            Assert.False(_word.Ribbon.GetEnabled(new RibbonControl("NoSuchControl")));
         }
 
         private class SpyEvent : PluginEvent
@@ -205,7 +206,7 @@ namespace Tests
                 var machine = PluginRibbonContainer.Instance.Ribbons.OfType<MachinePluginRibbon>().Single();
                 machine.OPenDocument("{'articlesavepath':'" + article + "','articleid':'A7','uuid':'U7'}");
                 timer.Start();
-                _word.Ribbon.OnClickButton(new Control("MachineUpLoadToServer"));
+                _word.Ribbon.OnClickButton(new RibbonControl("MachineUpLoadToServer"));
             }
             finally
             {
