@@ -13,31 +13,10 @@ namespace Tests
 {
     /// <summary>Jobs W9, W10, W13 behind the licence check: the journal ribbon's subject-term and one-click checks, and a history toggle re-opening the saved results.</summary>
     [Collection("Word add-in")]
-    public class JournalCheckTests : PdfServerTest
+    public class JournalCheckTests : JournalRibbonTest
     {
-        private readonly WordAddInFixture _word;
-        private readonly JournalPlugIn _plugin = PluginManager.pluginList.OfType<JournalPlugIn>().Single();
-        private readonly JournalPluginRibbon _ribbon;
-        private readonly Timer _answer = OnModal(form => form.BeginInvoke((Action)form.Close));   // closes the message boxes
-
-        public JournalCheckTests(WordAddInFixture word) : base("13800000001:secret:审校", 5)
+        public JournalCheckTests(WordAddInFixture word) : base(word, form => form.Close())   // closes the message boxes
         {
-            _word = word;
-            LogIn();
-            _ribbon = (JournalPluginRibbon)_plugin.GetRibbon();
-            PluginRibbon._plugIn = _plugin;   // another test's ribbon may have reset the shared plug-in
-        }
-
-        public override void Dispose()
-        {
-            _answer.Dispose();
-            base.Dispose();
-        }
-
-        private Word.Document Open(string path)
-        {
-            object file = path, m = Type.Missing;
-            return _word.Word.Documents.Open(ref file, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m);
         }
 
         private static DataGridView Grid(CustomTaskPane pane)
@@ -87,6 +66,36 @@ namespace Tests
             CustomTaskPane pane = _plugin.GetApplication().CesApplication.GetPane("学术名词");
             Assert.True(pane.Visible);
             Assert.Equal("细胞细胞", Grid(pane).Rows[0].Cells["Content"].Value);
+        }
+    }
+
+    /// <summary>Shared by the journal ribbon tests: a logged-in user at the gateway stand-in, the loaded journal plug-in and its ribbon, modal forms handed to answer.</summary>
+    public abstract class JournalRibbonTest : PdfServerTest
+    {
+        private readonly WordAddInFixture _word;
+        protected readonly JournalPlugIn _plugin = PluginManager.pluginList.OfType<JournalPlugIn>().Single();
+        protected readonly JournalPluginRibbon _ribbon;
+        private readonly Timer _answer;
+
+        protected JournalRibbonTest(WordAddInFixture word, Action<Form> answer) : base("13800000001:secret:审校", 5)
+        {
+            _word = word;
+            _answer = OnModal(form => form.BeginInvoke(answer, form));
+            LogIn();
+            _ribbon = (JournalPluginRibbon)_plugin.GetRibbon();
+            PluginRibbon._plugIn = _plugin;   // another test's ribbon may have reset the shared plug-in
+        }
+
+        public override void Dispose()
+        {
+            _answer.Dispose();
+            base.Dispose();
+        }
+
+        protected Word.Document Open(string path)
+        {
+            object file = path, m = Type.Missing;
+            return _word.Word.Documents.Open(ref file, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m);
         }
     }
 }

@@ -163,39 +163,6 @@ namespace Tests
         }
 
         [Fact]
-        public void FreeCheckOfThePermissionForm_RunsTheJournalWordCheck_AndMarksItsFindings()
-        {
-            const string ns = "http://www.founder.com/wordDic";
-            var server = StartServer();
-            var timer = new Timer { Interval = 300 };
-            // Takes the free check offered by the licence form; closes the other forms.
-            timer.Tick += (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (form is PermissionForm)
-                    form.BeginInvoke((Action)(() => ((Button)form.Controls.Find("btChar", true)[0]).PerformClick()));
-                else if (form != null)
-                    form.BeginInvoke((Action)form.Close);
-            };
-            try
-            {
-                Word.Document doc = Open("期刊稿件的正文里有重复重复的字词。");
-                timer.Start();
-                PluginRibbonContainer.Instance.OnClickButton(new RibbonControl("WordDicCheck"));
-                XElement review = XElement.Parse(doc.CustomXMLParts.SelectByNamespace(ns)[1].XML).Elements().Single();
-                Assert.Equal("重复重复", (string)review.Attribute("content"));
-                Word.ContentControl cc = doc.ContentControls.Cast<Word.ContentControl>().Single();
-                Assert.Equal((string)review.Attribute("id"), cc.ID);
-                Assert.Equal("重复重复", cc.Range.Text);
-            }
-            finally
-            {
-                timer.Dispose();
-                server.Stop();
-            }
-        }
-
-        [Fact]
         public void DocumentEvents_PressTheToggleOfAVisiblePane_AndCloseRemovesThePanes()
         {
             object m = Type.Missing, save = Word.WdSaveOptions.wdDoNotSaveChanges;

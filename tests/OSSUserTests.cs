@@ -1,5 +1,6 @@
 extern alias oss;
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -20,8 +21,7 @@ namespace Tests
         public OssPeers()
         {
             Directory.CreateDirectory(Path.Combine(Dir, "ftp"));
-            int s3Port = FreePort();
-            FounderOSSUser.ServiceURL = "http://127.0.0.1:" + s3Port;
+            int s3Port = new Uri(ConfigurationManager.AppSettings["S3ServiceURL"]).Port;
             _s3 = Start("moto_server", "-H 127.0.0.1 -p " + s3Port);
             _ftp = Start("ftp-srv", "ftp://127.0.0.1:" + FtpPort + " --root \"" + Path.Combine(Dir, "ftp") + "\" --username ftpuser --password ftppass --pasv-url 127.0.0.1");
             WaitFor(s3Port);

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using BrabeDex.BusinessLogic;
 using BrabeDex.Common;
@@ -110,10 +108,7 @@ namespace Tests
         protected PdfServerTest(string user, int dailyLimit)
         {
             PluginName._pluginName = "BrabeDexPdfTest" + Guid.NewGuid().ToString("N");
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = OssPeers.FreePort();
             _user = user.Split(':');
             _server = new ReviewGateway.ReviewServer(port, new[] { user }, dailyLimit);
             _server.Start();

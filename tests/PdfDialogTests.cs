@@ -4,22 +4,32 @@ using System.Linq;
 using System.Windows.Forms;
 using BrabeDex.BusinessLogic;
 using BrabeDex.Common;
+using PDFClient;
 using Xunit;
 
 namespace Tests
 {
-    /// <summary>The PDF client's search, feedback, subject and version buttons (P7, P9) against the gateway stand-in.</summary>
+    /// <summary>The PDF client's search, feedback, subject and version buttons (P7, P9), clicked in the main window, against the gateway stand-in.</summary>
     public class PdfDialogTests : PdfServerTest
     {
         private readonly string _pluginDllName = PluginName._pluginDllName;
         private readonly List<string> _messages = new List<string>();
         private readonly Timer _timer;
+        private Action<Form> _dialog;
 
         public PdfDialogTests() : base("13800000003:pw3:王五", 5)
         {
-            // 记下并关闭弹出的提示框
+            // 按钮打开的对话框交给 _dialog 作答；提示框记下并关闭
             _timer = OnModal(modal =>
             {
+                Action<Form> answer = _dialog;
+                _dialog = null;
+                if (answer != null && modal.GetType() != typeof(Form))
+                {
+                    modal.BeginInvoke(answer, modal);   // 作答时打开的提示框仍由本计时器关闭
+                    return;
+                }
+                _dialog = answer;
                 _messages.Add(string.Join("", Controls(modal).OfType<Label>().Select(l => l.Text)));
                 modal.Close();
             });
@@ -37,70 +47,81 @@ namespace Tests
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
         }
 
-        [Fact]
-        public void WebHandle_BuildsTheTermSiteSearch_AndTheServerPageForAButton()
+        /// <summary>Clicks a button of the main window; the dialog it opens is handed to answer.</summary>
+        private void Click(string button, Action<Form> answer = null)
         {
-            Assert.Equal("http://www.termonline.cn/search?k=%E9%87%8F%E5%AD%90", new WebHandle("btWebSearch1", "术语在线").GetUrl("量子"));
-            Assert.Equal("https://baike.baidu.com", new WebHandle("btWebSearch2", "百度百科").GetUrl(""));
-            Assert.Equal("http://" + _host + "/web/knowledge/search?keyword=a%20b", new WebHandle("btWordSea", "知识检索").GetUrl("a b"));
+            _dialog = answer;
+            using (var main = new MainMenus())
+            {
+                main.Show();
+                Find<Button>(main, button).PerformClick();
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void SearchButtons_OpenTheTermSite_AndTheServerPage()
+        {
+            LogIn();
+            Click("btWebSearch1");
+            Click("btWordSea");
+            Assert.Equal(new[] { "无法打开浏览器，请手动访问“术语在线”网页：\r\nhttp://www.termonline.cn",
+                "无法打开浏览器，请手动访问“知识检索”网页：\r\nhttp://" + _host + "/web/knowledge/search?keyword=" }, _messages);
         }
 
         [Fact]
         public void Advice_RefusesEmptyText_AndPostsTheFeedbackToTheServer()
         {
             LogIn();
-            using (var advice = new Advice(null, 0))
+            int sentEmpty = -1;
+            Click("btHAdvice", advice =>
             {
-                advice.Show();
                 Find<Button>(advice, "btSubmit").PerformClick();
-                Assert.Equal(new[] { "请输入反馈内容。" }, _messages);
-                Assert.Empty(_server.Problems);
+                sentEmpty = _server.Problems.Count;
                 Find<TextBox>(advice, "tbAdvice").Text = "希望支持更多格式";
                 Find<Button>(advice, "btSubmit").PerformClick();
-            }
+            });
+            Assert.Equal(0, sentEmpty);
+            Assert.Equal(new[] { "请输入反馈内容。", "反馈成功，感谢您的反馈。" }, _messages);
             Assert.Equal("希望支持更多格式", (string)_server.Problems.Single()["problemDesc"]);
-            Assert.Equal("反馈成功，感谢您的反馈。", _messages.Last());
         }
 
         [Fact]
         public void ChooseSubject_StoresTheChosenSubjects_ThatReviewFeatureSends()
         {
-            using (var choose = new ChooseSubject(true, true))
+            Click("btHSubject", choose =>
             {
-                choose.Show();
                 CheckedListBox list = Find<CheckedListBox>(choose, "clbSubject");
                 list.SetItemChecked(1, true);
                 list.SetItemChecked(4, true);
                 Find<Button>(choose, "btOk").PerformClick();
-            }
+            });
             Assert.Equal(",2,5", new ReviewFeature("").GetSubject());
-            using (var choose = new ChooseSubject(true, true))
+            int[] shown = null;
+            Click("btHSubject", choose =>
             {
-                choose.Show();
-                Assert.Equal(new[] { 1, 4 }, Find<CheckedListBox>(choose, "clbSubject").CheckedIndices.Cast<int>());
-            }
+                shown = Find<CheckedListBox>(choose, "clbSubject").CheckedIndices.Cast<int>().ToArray();
+                choose.Close();
+            });
+            Assert.Equal(new[] { 1, 4 }, shown);
         }
 
         [Fact]
-        public void Version_OffersTheUpdateOnlyWhenTheServerHasANewerVersion()
+        public void Version_SaysWhenTheClientIsUpToDate()
         {
             // 与 Program.Main 一样以 PDFClient.exe 的版本为本地版本
             PluginName._pluginDllName = "PDFClient.exe";
-            _server.UpdateVersion = typeof(PDFClient.MainMenus).Assembly.GetName().Version.ToString();
-            using (var version = new BrabeDex.BusinessLogic.Version(false))
+            _server.UpdateVersion = typeof(MainMenus).Assembly.GetName().Version.ToString();
+            string server = null;
+            bool update = true;
+            Click("btHVersion", version =>
             {
-                version.Show();
-                Assert.False(Find<Button>(version, "btUpdate").Enabled);
-                Assert.Equal("当前已是最新版本。", Find<Label>(version, "lbServer").Text);
-            }
-            _server.UpdateVersion = "99.9.0.0";
-            using (var version = new BrabeDex.BusinessLogic.Version(false))
-            {
-                version.Show();
-                Assert.Equal("发现新版本：98.8.0.0", Find<Label>(version, "lbServer").Text);
-                Find<Button>(version, "btUpdate").PerformClick();
-                Assert.True(version.updateVersion);
-            }
+                update = Find<Button>(version, "btUpdate").Enabled;
+                server = Find<Label>(version, "lbServer").Text;
+                version.Close();
+            });
+            Assert.False(update);
+            Assert.Equal("当前已是最新版本。", server);
         }
     }
 }

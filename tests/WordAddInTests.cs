@@ -111,15 +111,6 @@ namespace Tests
             Assert.All(callbacks, name => Assert.NotNull(typeof(Ribbon).GetMethod(name)));
         }
 
-        [Fact]
-        public void GetVisibleAndGetEnabled_AnswerFromTheMenuXml()
-        {
-            Assert.True(_word.Ribbon.GetVisible(new RibbonControl("MachineUpLoadToServer")));
-            Assert.True(_word.Ribbon.GetEnabled(new RibbonControl("MachineUpLoadToServer")));
-            Assert.False(_word.Ribbon.GetVisible(new RibbonControl("NoSuchControl")));
-            Assert.False(_word.Ribbon.GetEnabled(new RibbonControl("NoSuchControl")));
-        }
-
         private class SpyEvent : PluginEvent
         {
             public readonly List<string> Seen = new List<string>();

@@ -87,7 +87,7 @@ namespace BrabeDex.Plugin.Journal
 
         protected override void InitEnableState()
         {
-            base.InitEnableState();
+            base.InitPressedState();
         }
 
         protected override void InitImages()

@@ -360,7 +360,7 @@ namespace BrabeDex.Plugin.Journal
                 // part deletion below.
                 saveModified = true;
                 package.MainDocumentPart.Document.Save();
-                package.Save();
+                package.Package.Flush();
                 if (FormHandle.WordkerCancelled(ref bgWorker))
                     saveModified = false;
                 // The copy is reopened only when something changed and the run was not cancelled.

@@ -578,7 +578,7 @@ namespace PDFClient
             _pdfExePath = setSetting;
             if (string.IsNullOrEmpty(setSetting))
             {
-                setSetting = Logic.FileOperation.GetPdfApp();
+                setSetting = FileOperation.GetPdfApp();
             }
             else
             {

@@ -114,7 +114,7 @@ namespace BrabeDex.Common
         }
 
         /// <summary>
-        /// 审校结果树（http://www.founder.com/review）
+        /// 审校结果树（命名空间 ReviewNameSpace）
         /// </summary>
         public static XmlNode LoadReviewCustomTree(Word.Document doc, bool isToggle)
         {

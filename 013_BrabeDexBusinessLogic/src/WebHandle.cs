@@ -41,7 +41,7 @@ namespace BrabeDex.BusinessLogic
         /// <summary>
         /// 按钮对应的网址，content 为检索词（可为空）；未知按钮返回空串
         /// </summary>
-        public string GetUrl(string content)
+        private string GetUrl(string content)
         {
             string word = Uri.EscapeDataString(content ?? string.Empty);
             if (Sites.ContainsKey(_name))

@@ -331,8 +331,8 @@ namespace OSSUserLib
         AmazonS3Config config = new AmazonS3Config { ServiceURL = ServiceURL };
 
         /// <summary>
-        /// S3 服务地址：配置文件 appSettings 的 S3ServiceURL，未配置时为 http://oss.fzyun.io
+        /// S3 服务地址：配置文件 appSettings 的 S3ServiceURL，未配置时为原来的固定地址
         /// </summary>
-        public static string ServiceURL = ConfigurationManager.AppSettings["S3ServiceURL"] ?? "http://oss.fzyun.io";
+        internal static readonly string ServiceURL = ConfigurationManager.AppSettings["S3ServiceURL"] ?? "http://oss.fzyun.io";
     }
 }

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
-using System.Web;
 
 namespace ReviewGateway
 {
@@ -104,9 +103,8 @@ namespace ReviewGateway
                     ctx.Request.InputStream.CopyTo(ms);
                     body = ms.ToArray();
                 }
-                string raw = ctx.Request.RawUrl;
-                string path = raw.Split('?')[0];
-                var query = HttpUtility.ParseQueryString(raw.Contains("?") ? raw.Substring(raw.IndexOf('?') + 1) : "", Encoding.UTF8);
+                string path = ctx.Request.RawUrl.Split('?')[0];
+                var query = ctx.Request.QueryString;
                 lock (_lock)
                 {
                     Route(ctx, path, query, body);
@@ -194,7 +192,7 @@ namespace ReviewGateway
             else if (path.StartsWith("/web/"))
             {
                 // 检索、在线审校、词库管理、客服与帮助网页：只回一页写明所开的地址
-                Send(ctx, Encoding.UTF8.GetBytes("<html><body><p>" + HttpUtility.HtmlEncode(HttpUtility.UrlDecode(ctx.Request.RawUrl)) + "</p></body></html>"), "text/html; charset=utf-8");
+                Send(ctx, Encoding.UTF8.GetBytes("<html><body><p>" + WebUtility.HtmlEncode(WebUtility.UrlDecode(ctx.Request.RawUrl)) + "</p></body></html>"), "text/html; charset=utf-8");
             }
             else
             {
