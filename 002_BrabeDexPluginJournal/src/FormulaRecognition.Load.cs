@@ -46,11 +46,13 @@ namespace BrabeDex.Plugin.Journal
         }
 
         /// <summary>
-        /// 收集文档中替换文字带标记（FounderCES;id:…）的嵌入图片与公式，进度在fromPct到toPct之间
+        /// 收集文档中替换文字带标记（FounderCES;id:…）的嵌入图片与公式，未带标记的嵌入图片与公式先写入标记（有写入时保存文档），
+        /// 进度在fromPct到toPct之间
         /// </summary>
         private void IdentifyImage(Document document, int fromPct, int toPct, BackgroundWorker worker)
         {
             _imagesMap.Clear();
+            bool tagged = false;
             InlineShapes inlineShapes = document.InlineShapes;
             for (int i = 1; i <= inlineShapes.Count; i++)
             {
@@ -58,17 +60,19 @@ namespace BrabeDex.Plugin.Journal
                     return;
                 InlineShape inlineShape = inlineShapes[i];
                 string text = inlineShape.AlternativeText ?? string.Empty;
-                if (text.Contains(ImageProperty.Tag))
+                if (text.Contains(ImageProperty.Tag) || inlineShape.Type == WdInlineShapeType.wdInlineShapePicture || FormulaHelp.IsFormulaInlineShape(document, inlineShape))
                 {
-                    ImageProperty imageProperty = new ImageProperty();
-                    imageProperty.Deserialize(text);
-                    if (!string.IsNullOrEmpty(imageProperty.Id) && !_imagesMap.ContainsKey(imageProperty.Id))
+                    ImageProperty imageProperty = null;
+                    FormulaHelp.SetInlineShapeAlterText(ref inlineShape, ref imageProperty, ref tagged);
+                    if (!_imagesMap.ContainsKey(imageProperty.Id))
                     {
                         _imagesMap[imageProperty.Id] = new ImageInfo { isInline = true, inlineShape = inlineShape, imageProperty = imageProperty };
                     }
                 }
                 FormHandle.CalcuWorkerProgress(ref worker, i, inlineShapes.Count, fromPct, toPct);
             }
+            if (tagged)
+                FormulaHelp.SaveDocument(document);
         }
 
         /// <summary>

@@ -200,8 +200,10 @@ namespace BrabeDex.Plugin.Journal
             {
                 // If no document is active, the exception also skips the _nameSpace assignment and
                 // leaves it empty. RecognResult_load and RecognResult_Save both use that field.
+                // IsAccessible then stays false, and the ribbon keeps the pane hidden.
                 _document = (_pluginApplication.CesApplication.Application as Application).ActiveDocument;
                 _nameSpace = nameSpace;
+                this.IsAccessible = true;
             }
             catch (Exception ex)
             {
@@ -259,11 +261,11 @@ namespace BrabeDex.Plugin.Journal
                         {
                             string imageId = xnFormula.Attributes["id"].Value.ToString();
                             // The paths are rebuilt from the id: originImage\<id>.jpg,
-                            // resultImage\<id>.png, and result\<id>_mathml.xml and <id>_Latex.xml.
+                            // resultImage\<id>.jpg, and result\<id>_mathml.xml and <id>_Latex.xml.
                             // Only the flags and the display type come from the XML, and
                             // inlineShape is not stored.
                             string originalJpgPath = Path.Combine(_originImageDir, imageId + ".jpg");
-                            string imageResultPath = Path.Combine(_resultImageDir, imageId + ".png");
+                            string imageResultPath = Path.Combine(_resultImageDir, imageId + ".jpg");
                             string resultMathml = Path.Combine(_resultDir, imageId + "_mathml.xml");
                             string resultLaTeX = Path.Combine(_resultDir, imageId + "_Latex.xml");
                             FormulaImageInfo picInfo = new FormulaImageInfo();

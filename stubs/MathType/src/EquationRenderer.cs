@@ -1,4 +1,4 @@
-// Stand-in for the MathType SDK's equation typesetting: a LaTeX or MathML text becomes MTEF (one line of characters) and a picture of its text (WMF carrying the MTEF, GIF, EPS) or an equation on the clipboard.
+// Stand-in for the MathType SDK's equation typesetting: a LaTeX or MathML text becomes MTEF (one line of characters) and a picture of its text (WMF carrying the MTEF, GIF, EPS) or an equation on the clipboard (its picture and its object data).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -9,6 +9,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using OpenMcdf;
 
 namespace MTSDKDN
 {
@@ -23,11 +24,12 @@ namespace MTSDKDN
             if (tokens.Count == 0)
                 return -1;
             string text = string.Concat(tokens);
-            byte[] wmf = Wmf(text, Mtef(tokens));
+            byte[] mtef = Mtef(tokens), wmf = Wmf(text, mtef);
             if (dstType == MathTypeSDK.TargetClipboard)
             {
                 var data = new DataObject();
                 data.SetData(DataFormats.MetafilePict, wmf);
+                data.SetData("Embed Source", Storage(mtef));
                 Clipboard.SetDataObject(data);
                 return 0;
             }
@@ -70,6 +72,20 @@ namespace MTSDKDN
                 mtef.AddRange(new byte[] { 2, 0, (byte)(char.IsLetter(c) ? 0x83 : char.IsDigit(c) ? 0x88 : 0x86), (byte)c, (byte)(c >> 8) });
             mtef.AddRange(new byte[] { 0, 0 });
             return mtef.ToArray();
+        }
+
+        // 公式对象的存储（OLE 复合文档）："Equation Native" 流为 28 字节文件头（cbHdr、版本、剪贴板格式、MTEF 长度、保留字）与 MTEF
+        private static byte[] Storage(byte[] mtef)
+        {
+            byte[] native = new byte[28 + mtef.Length];
+            native[0] = 28;
+            BitConverter.GetBytes(mtef.Length).CopyTo(native, 8);
+            mtef.CopyTo(native, 28);
+            var ms = new MemoryStream();
+            using (RootStorage root = RootStorage.Create(ms, OpenMcdf.Version.V3, StorageModeFlags.LeaveOpen))
+            using (CfbStream stream = root.CreateStream("Equation Native"))
+                stream.Write(native, 0, native.Length);
+            return ms.ToArray();
         }
 
         // 可放置的 WMF：窗口范围、公式文字（TEXTOUT）、装着 MTEF 的注释记录

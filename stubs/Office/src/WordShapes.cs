@@ -126,7 +126,7 @@ namespace Microsoft.Office.Interop.Word
 
         /// <summary>
         /// The body Save writes: the paragraphs' text, with each picture's or object's XML at its "/". A pasted equation gets its
-        /// picture as an image part of main and a w:object of its own.
+        /// picture as an image part of main, its object data as an embedded object part and a w:object of its own.
         /// </summary>
         internal W.Body BuildBody(MainDocumentPart main)
         {
@@ -136,9 +136,17 @@ namespace Microsoft.Office.Interop.Word
                 ImagePart image = main.AddImagePart(wmf ? ImagePartType.Wmf : ImagePartType.Png);
                 using (var ms = new MemoryStream(shape.Picture))
                     image.FeedData(ms);
+                string data = "";
+                if (shape.ObjectData != null)
+                {
+                    EmbeddedObjectPart ole = main.AddEmbeddedObjectPart("application/vnd.openxmlformats-officedocument.oleObject");
+                    using (var ms = new MemoryStream(shape.ObjectData))
+                        ole.FeedData(ms);
+                    data = " r:id='" + main.GetIdOfPart(ole) + "'";
+                }
                 shape.DrawingXml = "<w:object xmlns:w='http://schemas.openxmlformats.org/wordprocessingml/2006/main' xmlns:v='urn:schemas-microsoft-com:vml' xmlns:o='urn:schemas-microsoft-com:office:office' xmlns:r='http://schemas.openxmlformats.org/officeDocument/2006/relationships'>"
                     + "<v:shape style='width:" + shape.Width + "pt;height:" + shape.Height + "pt'><v:imagedata r:id='" + main.GetIdOfPart(image) + "'/></v:shape>"
-                    + "<o:OLEObject Type='Embed' ProgID='" + shape.OLEFormat.ProgID + "' DrawAspect='Content'/></w:object>";
+                    + "<o:OLEObject Type='Embed' ProgID='" + shape.OLEFormat.ProgID + "' DrawAspect='Content'" + data + "/></w:object>";
             }
             var body = new W.Body();
             int start = 0;
@@ -217,6 +225,8 @@ namespace Microsoft.Office.Interop.Word
 
         /// <summary>The picture file's bytes.</summary>
         internal byte[] Picture;
+        /// <summary>A pasted equation's object data (an OLE compound file), null otherwise.</summary>
+        internal byte[] ObjectData;
         public OLEFormat OLEFormat { get; private set; }
         public WdInlineShapeType Type { get { return OLEFormat == null ? WdInlineShapeType.wdInlineShapePicture : WdInlineShapeType.wdInlineShapeEmbeddedOLEObject; } }
         public float Width { get; set; }
@@ -404,13 +414,13 @@ namespace Microsoft.Office.Interop.Word
                 Clipboard.SetImage(new Bitmap(image));
         }
 
-        /// <summary>Pastes the equation on the clipboard (its metafile) as an OLE equation object at the range.</summary>
+        /// <summary>Pastes the equation on the clipboard (its metafile and its "Embed Source" object data) as an OLE equation object at the range.</summary>
         public void Paste()
         {
             byte[] picture = Clipboard.GetData(DataFormats.MetafilePict) as byte[];
             if (picture == null)
                 throw new COMException("命令失败：剪贴板中没有可粘贴的公式。");
-            Document.AddShape(Start, picture, "Equation.DSMT4");
+            Document.AddShape(Start, picture, "Equation.DSMT4").ObjectData = Clipboard.GetData("Embed Source") as byte[];
             End = Start + 1;
         }
     }
