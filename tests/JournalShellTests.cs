@@ -123,9 +123,10 @@ namespace Tests
         }
 
         [Fact]
-        public void ClearMarkButton_RemovesTheReviewMarksOfTheDocument()
+        public void ErrataToggle_ListsTheWordFindings_AndClearMarkClosesItAndRemovesTheMarksOfEveryCheck()
         {
-            const string ns = "http://www.founder.com/review";
+            string[] namespaces = { "http://www.founder.com/wordDic", "http://www.founder.com/subjectTerm", "http://www.founder.com/review" };
+            JournalPlugIn plugin = PluginManager.pluginList.OfType<JournalPlugIn>().Single();
             var server = StartServer();
             var seen = new System.Collections.Generic.List<string>();
             var timer = new Timer { Interval = 300 };
@@ -141,18 +142,29 @@ namespace Tests
             {
                 Word.Document doc = Open("期刊稿件的正文，其中有一处错字。");
                 string path = doc.FullName;
-                object start = 11, end = 13;
-                object range = doc.Range(ref start, ref end);
-                Word.ContentControl cc = doc.ContentControls.Add(Word.WdContentControlType.wdContentControlRichText, ref range);
-                cc.Tag = ns;
-                Utility.SaveReviewTreeToDocx(doc, "<ReviewRoot xmlns='" + ns + "'><Review id='" + cc.ID + "' inspectType='错别字' content='错字'/></ReviewRoot>", ns);
+                // Each check marks a finding as the checks do: a content control tagged with its namespace, and a Review of it.
+                for (int i = 0; i < namespaces.Length; i++)
+                {
+                    object start = 13 - 4 * i, end = 15 - 4 * i;
+                    object range = doc.Range(ref start, ref end);
+                    Word.ContentControl cc = doc.ContentControls.Add(Word.WdContentControlType.wdContentControlRichText, ref range);
+                    cc.Tag = namespaces[i];
+                    cc.Title = "错别字";
+                    Utility.SaveReviewTreeToDocx(doc, "<ReviewRoot xmlns='" + namespaces[i] + "'><Review id='" + cc.ID + "' inspectType='错别字' content='" + cc.Range.Text + "'/></ReviewRoot>", namespaces[i]);
+                }
                 doc.Save();
                 timer.Start();
+                PluginRibbonContainer.Instance.OnClickToggleBotton(new RibbonControl("CorrigendumButton"), true);
+                CustomTaskPane pane = plugin.GetApplication().CesApplication.GetPane("勘误列表");
+                Assert.True(pane.Visible);
+                Assert.Equal(new object[] { "错字" }, Find<DataGridView>(pane.Control, "dgvSymbol").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Content"].Value));
+
                 PluginRibbonContainer.Instance.OnClickButton(new RibbonControl("ClearMark"));
                 Assert.Contains("全部清除成功。", string.Join("|", seen));
+                Assert.Null(plugin._CorrigendumPane);
                 Word.Document cleared = _word.Word.ActiveDocument;
                 Assert.Equal(path, cleared.FullName);
-                Assert.Equal(0, cleared.CustomXMLParts.SelectByNamespace(ns).Count);
+                Assert.All(namespaces, ns => Assert.Equal(0, cleared.CustomXMLParts.SelectByNamespace(ns).Count));
                 Assert.Equal(0, cleared.ContentControls.Count);
             }
             finally

@@ -27,6 +27,7 @@ namespace BrabeDex.Plugin.Journal
         private const string PageElementCheckButton = "PageElementCheck";
         private const string SubjectTermCheckButton = "SubjectTermCheck";
         private const string FormulaRecognitionButton = "FormRecognition";
+        private const string CorrigendumButton = "CorrigendumButton";
 
 
         private const string hstyOneClickTgButton = "hstyOneClick";
@@ -249,6 +250,10 @@ namespace BrabeDex.Plugin.Journal
             {
                 _paneTitles.Add(OneClickCheckButton, "一键审校");
             }
+            if (!_paneTitles.Contains(CorrigendumButton))
+            {
+                _paneTitles.Add(CorrigendumButton, "勘误列表");
+            }
             if (!_paneTitles.Contains("DupCheck"))
             {
                 _paneTitles.Add("DupCheck", "上下文查重");
@@ -353,7 +358,7 @@ namespace BrabeDex.Plugin.Journal
             }
             else if (control.Id == "ClearMark")//清除标记
             {
-                new JournalReviewClass(_journalPlugIn).ModifyAll(null);
+                new JournalReviewClass(_journalPlugIn).ModifyAll(_journalPlugIn._CorrigendumPane);
             }
             else if (control.Id == "UserSet")//设置
             {
@@ -437,6 +442,9 @@ namespace BrabeDex.Plugin.Journal
                             break;
                         case FormulaRecognitionButton:
                             c = new FormulaRecognition(PluginRibbon._plugIn.GetApplication(), isToggleBotton, "http://www.brabedex.com/formula");
+                            break;
+                        case CorrigendumButton:
+                            c = new CorrigendumCtrl(PluginRibbon._plugIn.GetApplication(), isToggleBotton, "http://www.founder.com/wordDic", CorrigendumButton);
                             break;
                         case "DupCheck"://上下文查重
                             c = new CheckResultCtrl(PluginRibbon._plugIn.GetApplication(), _journalPlugIn, name, isToggleBotton, id);
@@ -596,6 +604,10 @@ namespace BrabeDex.Plugin.Journal
                 if (control.Id == hstySubjectTermTgButton)
                 {
                     _journalPlugIn._SubjectTermCheckPane = GetCustomPane(SubjectTermCheckButton, pressed, true);
+                }
+                if (control.Id == CorrigendumButton)
+                {
+                    _journalPlugIn._CorrigendumPane = GetCustomPane(CorrigendumButton, pressed, true);
                 }
             }
             catch (Exception ex)

@@ -341,9 +341,11 @@ namespace BrabeDex.Plugin.Journal
                 progressPercentage = 65;
                 if (!FormHandle.ReportProgress(ref bgWorker, progressPercentage))
                     return;
-                // This deletes the remaining knowledge content controls in both the Word document
-                // and the package, after the tree-driven deletions above.
+                // This deletes the remaining knowledge content controls, and those of the word and
+                // subject-term checks, in both the Word document and the package.
                 ReviewCommonLogic.AllContentControlDelete(wordDocument, package, "http://www.founder.com/knowledge");
+                ReviewCommonLogic.AllContentControlDelete(wordDocument, package, "http://www.founder.com/wordDic");
+                ReviewCommonLogic.AllContentControlDelete(wordDocument, package, "http://www.founder.com/subjectTerm");
                 progressPercentage = 75;
                 if (!FormHandle.ReportProgress(ref bgWorker, progressPercentage))
                     return;
@@ -447,6 +449,8 @@ namespace BrabeDex.Plugin.Journal
                     Common.Utility.DeleteCustomXMLPart(wordDocument, "http://www.founder.com/review", "ReviewRoot");
                     Common.Utility.DeleteCustomXMLPart(wordDocument, "http://www.founder.com/format", "ReviewRoot");
                     Common.Utility.DeleteCustomXMLPart(wordDocument, "http://www.founder.com/knowledge", "ReviewRoot");
+                    Common.Utility.DeleteCustomXMLPart(wordDocument, "http://www.founder.com/wordDic", "ReviewRoot");
+                    Common.Utility.DeleteCustomXMLPart(wordDocument, "http://www.founder.com/subjectTerm", "ReviewRoot");
                     Common.Utility.DeleteCustomXMLPart(wordDocument, "http://www.founder.com/operation", "ReviewRoot");
                     Common.Utility.DeleteCustomXMLPart(wordDocument, StringDefinition.StyleNameSpace, "ReviewRoot");
                     Common.Utility.DeleteCustomXMLPart(wordDocument, "http://www.founder.com/doc", "ReviewRoot");
