@@ -79,23 +79,52 @@ namespace Tests
         }
 
         [Fact]
-        public void BackupSetting_StartsFromTheDefaultFolder_AndKeepsTheChosenOne()
+        public void BackupSetting_OpenedFromTheSettingDialog_KeepsTheChosenFolder_WhereTheNextCheckBacksUp()
         {
-            string folder = LibraryTests.NewFolder();
-            using (var form = new BackupSetting(_word.Word.ActiveDocument))
+            string folder = LibraryTests.NewFolder(), shown = null;
+            JournalPlugIn plugin = PluginManager.pluginList.OfType<JournalPlugIn>().Single();
+            PluginRibbon._plugIn = plugin;   // another test's ribbon may have reset the shared plug-in
+            var server = StartServer();
+            var timer = new Timer { Interval = 300 };
+            // Chooses the folder in the backup dialog; closes the other forms.
+            timer.Tick += (s, e) =>
             {
-                form.Show();
-                Assert.EndsWith(Path.Combine("Temp", "backup") + Path.DirectorySeparatorChar, Find<TextBox>(form, "DocPath").Text.Replace('\\', Path.DirectorySeparatorChar));
-                Find<TextBox>(form, "DocPath").Text = folder;
-                Find<CheckBox>(form, "isBackUp_checkBox").Checked = true;
-                Find<Button>(form, "bt_OK").PerformClick();
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (form is BackupSetting && shown == null)
+                {
+                    shown = Find<TextBox>(form, "DocPath").Text;
+                    Find<TextBox>(form, "DocPath").Text = folder;
+                    Find<CheckBox>(form, "isBackUp_checkBox").Checked = true;
+                    form.BeginInvoke((Action)Find<Button>(form, "bt_OK").PerformClick);
+                }
+                else if (form != null && !(form is BackupSetting))
+                    form.BeginInvoke((Action)form.Close);
+            };
+            try
+            {
+                Open("本文讨论细胞细胞的分裂过程。");
+                timer.Start();
+                using (var form = new SettingForm())
+                {
+                    form.Show();
+                    Find<TabControl>(form, "tabSetup").SelectedTab = Find<TabPage>(form, "pageReviewServer");
+                    Find<Button>(form, "butBackupSetting").PerformClick();
+                    Assert.Equal(folder, Find<TextBox>(form, "tbReviewBakFile").Text);
+                }
+                Assert.EndsWith(Path.Combine("Temp", "backup") + Path.DirectorySeparatorChar, shown.Replace('\\', Path.DirectorySeparatorChar));
+                XElement config = XElement.Load(Path.Combine(FileSetting.destPath, "BrabeDex.Plugin.Journal.Config.xml"));
+                Assert.Equal(folder, (string)config.Element("BackupFolderName"));
+                Assert.Equal("0", (string)config.Element("IsWarning"));
+
+                // The gate signs the user in and the licence refuses; the check then runs behind it, backing the article up first.
+                PluginRibbonContainer.Instance.OnClickButton(new RibbonControl("SubjectTermCheck"));
+                ((JournalPluginRibbon)plugin.GetRibbon()).OnClickButton(new RibbonControl("SubjectTermCheck"));
+                Assert.Single(Directory.GetFiles(folder, "article_*.docx"));
             }
-            XElement config = XElement.Load(Path.Combine(FileSetting.destPath, "BrabeDex.Plugin.Journal.Config.xml"));
-            Assert.Equal(folder, (string)config.Element("BackupFolderName"));
-            Assert.Equal("0", (string)config.Element("IsWarning"));
-            using (var form = new BackupSetting(_word.Word.ActiveDocument))
+            finally
             {
-                Assert.Equal(folder, Find<TextBox>(form, "DocPath").Text);
+                timer.Dispose();
+                server.Stop();
             }
         }
 

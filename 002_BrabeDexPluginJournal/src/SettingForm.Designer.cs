@@ -73,6 +73,7 @@ namespace BrabeDex.Plugin.Journal
             this.pageReviewServer = new System.Windows.Forms.TabPage();
             this.groupBox17 = new System.Windows.Forms.GroupBox();
             this.butReviewBakFile = new System.Windows.Forms.Button();
+            this.butBackupSetting = new System.Windows.Forms.Button();
             this.tbReviewBakFile = new System.Windows.Forms.TextBox();
             this.label16 = new System.Windows.Forms.Label();
             this.groupBox14 = new System.Windows.Forms.GroupBox();
@@ -725,6 +726,7 @@ namespace BrabeDex.Plugin.Journal
             // groupBox17
             // 
             this.groupBox17.Controls.Add(this.butReviewBakFile);
+            this.groupBox17.Controls.Add(this.butBackupSetting);
             this.groupBox17.Controls.Add(this.tbReviewBakFile);
             this.groupBox17.Controls.Add(this.label16);
             this.groupBox17.Location = new System.Drawing.Point(6, 250);
@@ -747,13 +749,23 @@ namespace BrabeDex.Plugin.Journal
             this.butReviewBakFile.UseVisualStyleBackColor = true;
             this.butReviewBakFile.Click += new System.EventHandler(this.butReviewBakFile_Click);
             // 
+            // butBackupSetting
+            // 
+            this.butBackupSetting.Location = new System.Drawing.Point(360, 15);
+            this.butBackupSetting.Name = "butBackupSetting";
+            this.butBackupSetting.Size = new System.Drawing.Size(84, 25);
+            this.butBackupSetting.TabIndex = 3;
+            this.butBackupSetting.Text = "备份设置";
+            this.butBackupSetting.UseVisualStyleBackColor = true;
+            this.butBackupSetting.Click += new System.EventHandler(this.butBackupSetting_Click);
+            // 
             // tbReviewBakFile
             // 
             this.tbReviewBakFile.Enabled = false;
             this.tbReviewBakFile.Location = new System.Drawing.Point(95, 18);
             this.tbReviewBakFile.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.tbReviewBakFile.Name = "tbReviewBakFile";
-            this.tbReviewBakFile.Size = new System.Drawing.Size(338, 21);
+            this.tbReviewBakFile.Size = new System.Drawing.Size(255, 21);
             this.tbReviewBakFile.TabIndex = 1;
             // 
             // label16
@@ -1002,6 +1014,7 @@ namespace BrabeDex.Plugin.Journal
         private System.Windows.Forms.TabPage pageReviewServer;
         private System.Windows.Forms.GroupBox groupBox17;
         private System.Windows.Forms.Button butReviewBakFile;
+        private System.Windows.Forms.Button butBackupSetting;
         private System.Windows.Forms.TextBox tbReviewBakFile;
         private System.Windows.Forms.Label label16;
         private System.Windows.Forms.GroupBox groupBox14;

@@ -927,6 +927,14 @@ namespace BrabeDex.Plugin.Journal
             System.Diagnostics.Process.Start("explorer.exe", tbReviewBakFile.Text.Trim());
         }
 
+        //备份设置
+        private void butBackupSetting_Click(object sender, EventArgs e)
+        {
+            Microsoft.Office.Interop.Word.Application word = Core.PluginRibbon._plugIn.GetApplication().CesApplication.Application;
+            new BackupSetting(word.Documents.Count > 0 ? word.ActiveDocument : null).ShowDialog();
+            tbReviewBakFile.Text = BusinessLogic.ReviewCommonLogic.BackupFolder();
+        }
+
         private void SaveReviewServer()
         {
             SaveProofreadUrl();
@@ -968,10 +976,9 @@ namespace BrabeDex.Plugin.Journal
 
         private void LoadTabReviewServer()
         {
-            // The backup folder is <My Documents>\<plugin name>\BakFile; it is created if missing
-            // so the open-folder button has a folder to open.
-            string tempPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),
-                    string.Format(@"{0}\{1}", Common.PluginName._pluginName, "BakFile"));
+            // The backup folder is the one chosen in BackupSetting; it is created if missing so the
+            // open-folder button has a folder to open.
+            string tempPath = BusinessLogic.ReviewCommonLogic.BackupFolder();
             if (!System.IO.Directory.Exists(tempPath))
             {
                 Directory.CreateDirectory(tempPath);

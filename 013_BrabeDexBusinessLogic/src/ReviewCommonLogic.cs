@@ -27,7 +27,23 @@ namespace BrabeDex.BusinessLogic
         }
 
         /// <summary>
-        /// 审校前保存文稿并在 我的文档\插件名\BakFile 下留一份带时间的备份；失败时提示并返回false
+        /// 备份设置（BackupSetting）所选的备份文件夹：AppData\BrabeDex.Plugin.Journal.Config.xml 的 BackupFolderName，
+        /// backup（默认）为 我的文档\插件名\Temp\backup
+        /// </summary>
+        public static string BackupFolder()
+        {
+            string folder = "backup", config = Path.Combine(FileSetting.destPath, "BrabeDex.Plugin.Journal.Config.xml");
+            if (File.Exists(config))
+            {
+                XmlDocument xml = new XmlDocument();
+                xml.Load(config);
+                folder = xml.SelectSingleNode("Config/BackupFolderName").InnerText;
+            }
+            return folder == "backup" ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), PluginName._pluginName, "Temp", "backup") : folder;
+        }
+
+        /// <summary>
+        /// 审校前保存文稿并在备份文件夹（BackupFolder）下留一份带时间的备份；失败时提示并返回false
         /// </summary>
         public static bool SaveAndbakFile(Word.Document document)
         {
@@ -35,7 +51,7 @@ namespace BrabeDex.BusinessLogic
             {
                 if (!document.Saved)
                     document.Save();
-                string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), PluginName._pluginName, "BakFile");
+                string dir = BackupFolder();
                 Directory.CreateDirectory(dir);
                 File.Copy(document.FullName, Path.Combine(dir, Path.GetFileNameWithoutExtension(document.FullName) + DateTime.Now.ToString("_yyyyMMddHHmmss") + Path.GetExtension(document.FullName)), true);
                 return true;
