@@ -79,23 +79,52 @@ namespace Tests
         }
 
         [Fact]
-        public void BackupSetting_StartsFromTheDefaultFolder_AndKeepsTheChosenOne()
+        public void BackupSetting_OpenedFromTheSettingDialog_KeepsTheChosenFolder_WhereTheNextCheckBacksUp()
         {
-            string folder = LibraryTests.NewFolder();
-            using (var form = new BackupSetting(_word.Word.ActiveDocument))
+            string folder = LibraryTests.NewFolder(), shown = null;
+            JournalPlugIn plugin = PluginManager.pluginList.OfType<JournalPlugIn>().Single();
+            PluginRibbon._plugIn = plugin;   // another test's ribbon may have reset the shared plug-in
+            var server = StartServer();
+            var timer = new Timer { Interval = 300 };
+            // Chooses the folder in the backup dialog; closes the other forms.
+            timer.Tick += (s, e) =>
             {
-                form.Show();
-                Assert.EndsWith(Path.Combine("Temp", "backup") + Path.DirectorySeparatorChar, Find<TextBox>(form, "DocPath").Text.Replace('\\', Path.DirectorySeparatorChar));
-                Find<TextBox>(form, "DocPath").Text = folder;
-                Find<CheckBox>(form, "isBackUp_checkBox").Checked = true;
-                Find<Button>(form, "bt_OK").PerformClick();
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (form is BackupSetting && shown == null)
+                {
+                    shown = Find<TextBox>(form, "DocPath").Text;
+                    Find<TextBox>(form, "DocPath").Text = folder;
+                    Find<CheckBox>(form, "isBackUp_checkBox").Checked = true;
+                    form.BeginInvoke((Action)Find<Button>(form, "bt_OK").PerformClick);
+                }
+                else if (form != null && !(form is BackupSetting))
+                    form.BeginInvoke((Action)form.Close);
+            };
+            try
+            {
+                Open("本文讨论细胞细胞的分裂过程。");
+                timer.Start();
+                using (var form = new SettingForm())
+                {
+                    form.Show();
+                    Find<TabControl>(form, "tabSetup").SelectedTab = Find<TabPage>(form, "pageReviewServer");
+                    Find<Button>(form, "butBackupSetting").PerformClick();
+                    Assert.Equal(folder, Find<TextBox>(form, "tbReviewBakFile").Text);
+                }
+                Assert.EndsWith(Path.Combine("Temp", "backup") + Path.DirectorySeparatorChar, shown.Replace('\\', Path.DirectorySeparatorChar));
+                XElement config = XElement.Load(Path.Combine(FileSetting.destPath, "BrabeDex.Plugin.Journal.Config.xml"));
+                Assert.Equal(folder, (string)config.Element("BackupFolderName"));
+                Assert.Equal("0", (string)config.Element("IsWarning"));
+
+                // The gate signs the user in and the licence refuses; the check then runs behind it, backing the article up first.
+                PluginRibbonContainer.Instance.OnClickButton(new RibbonControl("SubjectTermCheck"));
+                ((JournalPluginRibbon)plugin.GetRibbon()).OnClickButton(new RibbonControl("SubjectTermCheck"));
+                Assert.Single(Directory.GetFiles(folder, "article_*.docx"));
             }
-            XElement config = XElement.Load(Path.Combine(FileSetting.destPath, "BrabeDex.Plugin.Journal.Config.xml"));
-            Assert.Equal(folder, (string)config.Element("BackupFolderName"));
-            Assert.Equal("0", (string)config.Element("IsWarning"));
-            using (var form = new BackupSetting(_word.Word.ActiveDocument))
+            finally
             {
-                Assert.Equal(folder, Find<TextBox>(form, "DocPath").Text);
+                timer.Dispose();
+                server.Stop();
             }
         }
 
@@ -123,9 +152,10 @@ namespace Tests
         }
 
         [Fact]
-        public void ClearMarkButton_RemovesTheReviewMarksOfTheDocument()
+        public void ErrataToggle_ListsTheWordFindings_AndClearMarkClosesItAndRemovesTheMarksOfEveryCheck()
         {
-            const string ns = "http://www.founder.com/review";
+            string[] namespaces = { "http://www.founder.com/wordDic", "http://www.founder.com/subjectTerm", "http://www.founder.com/review" };
+            JournalPlugIn plugin = PluginManager.pluginList.OfType<JournalPlugIn>().Single();
             var server = StartServer();
             var seen = new System.Collections.Generic.List<string>();
             var timer = new Timer { Interval = 300 };
@@ -141,18 +171,29 @@ namespace Tests
             {
                 Word.Document doc = Open("期刊稿件的正文，其中有一处错字。");
                 string path = doc.FullName;
-                object start = 11, end = 13;
-                object range = doc.Range(ref start, ref end);
-                Word.ContentControl cc = doc.ContentControls.Add(Word.WdContentControlType.wdContentControlRichText, ref range);
-                cc.Tag = ns;
-                Utility.SaveReviewTreeToDocx(doc, "<ReviewRoot xmlns='" + ns + "'><Review id='" + cc.ID + "' inspectType='错别字' content='错字'/></ReviewRoot>", ns);
+                // Each check marks a finding as the checks do: a content control tagged with its namespace, and a Review of it.
+                for (int i = 0; i < namespaces.Length; i++)
+                {
+                    object start = 13 - 4 * i, end = 15 - 4 * i;
+                    object range = doc.Range(ref start, ref end);
+                    Word.ContentControl cc = doc.ContentControls.Add(Word.WdContentControlType.wdContentControlRichText, ref range);
+                    cc.Tag = namespaces[i];
+                    cc.Title = "错别字";
+                    Utility.SaveReviewTreeToDocx(doc, "<ReviewRoot xmlns='" + namespaces[i] + "'><Review id='" + cc.ID + "' inspectType='错别字' content='" + cc.Range.Text + "'/></ReviewRoot>", namespaces[i]);
+                }
                 doc.Save();
                 timer.Start();
+                PluginRibbonContainer.Instance.OnClickToggleBotton(new RibbonControl("CorrigendumButton"), true);
+                CustomTaskPane pane = plugin.GetApplication().CesApplication.GetPane("勘误列表");
+                Assert.True(pane.Visible);
+                Assert.Equal(new object[] { "错字" }, Find<DataGridView>(pane.Control, "dgvSymbol").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Content"].Value));
+
                 PluginRibbonContainer.Instance.OnClickButton(new RibbonControl("ClearMark"));
                 Assert.Contains("全部清除成功。", string.Join("|", seen));
+                Assert.Null(plugin._CorrigendumPane);
                 Word.Document cleared = _word.Word.ActiveDocument;
                 Assert.Equal(path, cleared.FullName);
-                Assert.Equal(0, cleared.CustomXMLParts.SelectByNamespace(ns).Count);
+                Assert.All(namespaces, ns => Assert.Equal(0, cleared.CustomXMLParts.SelectByNamespace(ns).Count));
                 Assert.Equal(0, cleared.ContentControls.Count);
             }
             finally
