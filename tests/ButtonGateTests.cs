@@ -53,14 +53,15 @@ namespace Tests
         }
 
         /// <summary>Starts the stand-in with user 13800000001/secret, points HttpHost at it and stores the user's credentials.</summary>
-        private void StartServer(int dailyLimit, string storedPassword, string updateVersion = "")
+        internal static ReviewGateway.ReviewServer StartServer(int dailyLimit, string storedPassword, string updateVersion = "")
         {
             int port = OssPeers.FreePort();
-            _server = new ReviewGateway.ReviewServer(port, new[] { "13800000001:secret:张三" }, dailyLimit) { UpdateVersion = updateVersion };
-            _server.Start();
+            var server = new ReviewGateway.ReviewServer(port, new[] { "13800000001:secret:张三" }, dailyLimit) { UpdateVersion = updateVersion };
+            server.Start();
             FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
             FileSetting.SetSetting("UserLogin", "ReviewUser", "13800000001");
             FileSetting.SetSetting("UserLogin", "ReviewPass", HardInfoClass.Encrypt(storedPassword));
+            return server;
         }
 
         private Word.Document Open(string text, bool readOnly = false)
@@ -130,7 +131,7 @@ namespace Tests
         [Fact]
         public void ExpiredToken_LogsInAgainSilently_ThenTheValidTokenLetsClicksThrough()
         {
-            StartServer(20, "secret");
+            _server = StartServer(20, "secret");
             Open("一篇足够长的稿件正文，用来检查登录。");
             FileSetting.SetSetting("UserLogin", "AuthToken", "expired");
             Assert.Empty(Click("AdviceButton"));
@@ -149,7 +150,7 @@ namespace Tests
         [Fact]
         public void WrongStoredPassword_BringsUpReviewLogin_WhichRefusesAWrongPasswordAndLogsInAKnownUser()
         {
-            StartServer(20, "wrong");
+            _server = StartServer(20, "wrong");
             Open("一篇足够长的稿件正文，用来检查登录框。");
             var seen = Click("AdviceButton", LogIn("bad"), f => f.Close(), LogIn("secret"));
             Assert.Equal(3, seen.Count);
@@ -164,7 +165,7 @@ namespace Tests
         [Fact]
         public void UsedUpDailyQuota_IsRefused()
         {
-            StartServer(0, "secret");
+            _server = StartServer(0, "secret");
             Open("一篇足够长的稿件正文，用来检查每日次数。");
             var seen = Click("TxtDuplicate");
             Assert.Equal(new[] { "Form: 您每日可使用的审校次数上限为0次（“客户端”与“平台”之和），今日已使用0次，升级为专业版用户即可获得不限次使用权限。确定" }, seen.Select(t => t.Replace("  ", "")));
@@ -174,7 +175,7 @@ namespace Tests
         [Fact]
         public void UserWithoutTheLicence_IsBlockedByProductLimited_OrSentToTheFreeCheck()
         {
-            StartServer(20, "secret");
+            _server = StartServer(20, "secret");
             Open("一篇足够长的稿件正文，用来检查专业版权限。");
             var seen = Click("OneClickCheck", f => f.Close());
             Assert.Equal("0", FileSetting.GetSetting("UserLogin", "permission"));
@@ -192,7 +193,7 @@ namespace Tests
         [Fact]
         public void UpdateAfterLogin_FindsTheNewerVersion_UnpacksTheArchive_StartsSetupAndClosesWord()
         {
-            StartServer(20, "secret", "2.1.0.1");   // BrabeDex.Main is 2.1.0.0
+            _server = StartServer(20, "secret", "2.1.0.1");   // BrabeDex.Main is 2.1.0.0
             Word.Document doc = Open("一篇足够长的稿件正文，用来检查在线升级。");
             string setup = Path.Combine(FileManager.GetWordTemp(), "Setup"), error;
             Assert.True(new UpdateForm(_word.Word).IsUpdate(false, out error), error);

@@ -84,7 +84,7 @@ namespace Tests
             string folder = LibraryTests.NewFolder(), shown = null;
             JournalPlugIn plugin = PluginManager.pluginList.OfType<JournalPlugIn>().Single();
             PluginRibbon._plugIn = plugin;   // another test's ribbon may have reset the shared plug-in
-            var server = StartServer();
+            var server = ButtonGateTests.StartServer(5, "secret");
             var timer = new Timer { Interval = 300 };
             // Chooses the folder in the backup dialog; closes the other forms.
             timer.Tick += (s, e) =>
@@ -133,18 +133,6 @@ namespace Tests
             return c.Text + string.Concat(c.Controls.Cast<Control>().Select(TextOf));
         }
 
-        /// <summary>Starts the gateway stand-in with user 13800000001/secret and points the settings at it.</summary>
-        private static ReviewGateway.ReviewServer StartServer()
-        {
-            int port = OssPeers.FreePort();
-            var server = new ReviewGateway.ReviewServer(port, new[] { "13800000001:secret" }, 5);
-            server.Start();
-            FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
-            FileSetting.SetSetting("UserLogin", "ReviewUser", "13800000001");
-            FileSetting.SetSetting("UserLogin", "ReviewPass", HardInfoClass.Encrypt("secret"));
-            return server;
-        }
-
         private Word.Document Open(string text)
         {
             object path = WordAddInTests.NewDocx(LibraryTests.NewFolder(), text), m = Type.Missing;
@@ -156,7 +144,7 @@ namespace Tests
         {
             string[] namespaces = { "http://www.founder.com/wordDic", "http://www.founder.com/subjectTerm", "http://www.founder.com/review" };
             JournalPlugIn plugin = PluginManager.pluginList.OfType<JournalPlugIn>().Single();
-            var server = StartServer();
+            var server = ButtonGateTests.StartServer(5, "secret");
             var seen = new System.Collections.Generic.List<string>();
             var timer = new Timer { Interval = 300 };
             // Closes the message boxes; the progress form closes itself when the work is done.

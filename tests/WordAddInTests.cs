@@ -164,10 +164,8 @@ namespace Tests
         [Fact]
         public void UploadButton_LetsTheUserPickAJournal_AndSubmitsTheWorkflowArticle()
         {
-            int port = OssPeers.FreePort();
-            var server = new ReviewGateway.ReviewServer(port, new[] { "13800000001:secret" }, 20);
+            var server = ButtonGateTests.StartServer(20, "secret");
             server.Magazines.AddRange(new[] { "J1:期刊一", "J2:期刊二" });
-            server.Start();
             var answered = new List<string>();
             var timer = new Timer { Interval = 200 };
             // Answers the modal forms: picks the first journal in the picker, then closes the result message.
@@ -189,10 +187,7 @@ namespace Tests
             };
             try
             {
-                FileSetting.SetSetting("ReviewProperty", "HttpHost", "127.0.0.1:" + port);
                 FileSetting.SetSetting("UserLogin", "AuthToken", "");
-                FileSetting.SetSetting("UserLogin", "ReviewUser", "13800000001");
-                FileSetting.SetSetting("UserLogin", "ReviewPass", HardInfoClass.Encrypt("secret"));
                 string article = NewDocx(LibraryTests.NewFolder(), "工作流稿件正文");
                 var machine = PluginRibbonContainer.Instance.Ribbons.OfType<MachinePluginRibbon>().Single();
                 machine.OPenDocument("{'articlesavepath':'" + article + "','articleid':'A7','uuid':'U7'}");
