@@ -129,6 +129,12 @@ namespace Tests
                 .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(0, row, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
         }
 
+        /// <summary>The findings the pane's grid shows.</summary>
+        private static string[] Contents(Control pane)
+        {
+            return Find<DataGridView>(pane, "dgvSymbol").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["Content"].Value).ToArray();
+        }
+
         private string Tree()
         {
             return Utility.GetPackInfoPart(_doc, Ns);
@@ -183,14 +189,15 @@ namespace Tests
         {
             Mark("他们在在这里做做事。", new[] { "错别字", "在在", "在" }, new[] { "错别字", "做做", "做" });
             WordDicPanel pane = Tab("错别字");
-            Tick(pane, 1);
+            Tick(pane, 0);
             Find<Button>(pane, "btnReset").PerformClick();
 
             Assert.Equal("他们在在这里做做事。\r", _doc.Content.Text);
-            Assert.Equal(new[] { "在在" }, _doc.ContentControls.Cast<Word.ContentControl>().Select(c => c.Range.Text));
-            object start = 6, end = 8;
+            Assert.Equal(new[] { "做做" }, _doc.ContentControls.Cast<Word.ContentControl>().Select(c => c.Range.Text));
+            Assert.Equal(new[] { "做做" }, Contents(pane));
+            object start = 2, end = 4;
             Assert.Equal(Word.WdColorIndex.wdNoHighlight, _doc.Range(ref start, ref end).HighlightColorIndex);
-            Assert.DoesNotContain("content=\"做做\"", Tree());
+            Assert.DoesNotContain("content=\"在在\"", Tree());
         }
 
         [Fact]
@@ -202,6 +209,7 @@ namespace Tests
             Find<Button>(pane, "btnLocalIgnore").PerformClick();
 
             Assert.Equal(new[] { "敏感" }, _doc.ContentControls.Cast<Word.ContentControl>().Select(c => c.Range.Text));
+            Assert.Equal(new[] { "敏感" }, Contents(pane));
             Assert.DoesNotContain("content=\"秘密\"", Tree());
             Assert.Contains(IgnoreClass.LoadIgnoreWords().Rows.Cast<System.Data.DataRow>(), r => (string)r["words"] == "秘密" && (string)r["type"] == "敏感词");
         }
@@ -254,6 +262,7 @@ namespace Tests
 
             Assert.Equal("温度为30°C左右，湿度为50％。\r", _doc.Content.Text);
             Assert.Equal(new[] { "％" }, _doc.ContentControls.Cast<Word.ContentControl>().Select(c => c.Range.Text));
+            Assert.Equal(new[] { "％" }, Contents(pane));
             Assert.DoesNotContain("content=\"℃\"", Tree());
         }
     }

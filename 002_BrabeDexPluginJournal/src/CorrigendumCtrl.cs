@@ -752,7 +752,7 @@ namespace BrabeDex.Plugin.Journal
                                 contentControlDict[contentId].Title = contentControlDict[contentId].Title.Replace(',' + typeStr, "");
                             }
                         }
-                        dgvSymbol.Rows.RemoveAt(rowNum);
+                        ((DataRowView)dgvSymbol.Rows[rowNum].DataBoundItem).Delete();
                         // RemoveAt shifts the later rows up, so the index is stepped back to avoid
                         // skipping the next row.
                         i--;
@@ -1167,7 +1167,7 @@ namespace BrabeDex.Plugin.Journal
                     if (ignoreTitle.Contains(content))
                     {
                         var deleteNum = dgvSymbol.Rows[i].Index;
-                        dgvSymbol.Rows.RemoveAt(deleteNum);
+                        ((DataRowView)dgvSymbol.Rows[deleteNum].DataBoundItem).Delete();
                         //在删除行之后对循环数减一以便误差控制
                         i--;
                     }

@@ -791,7 +791,7 @@ namespace BrabeDex.Plugin.Journal
                             // Removing the row shifts the rows below it up by one, so rowIndex is
                             // stepped back. Without that, the row that moves into this slot would
                             // be skipped.
-                            dgvSymbol.Rows.RemoveAt(anchorNum);
+                            ((DataRowView)dgvSymbol.Rows[anchorNum].DataBoundItem).Delete();
                             rowIndex--;
                         }
                     }
@@ -1212,7 +1212,7 @@ namespace BrabeDex.Plugin.Journal
                     if (ignoreTitle.Contains(content))
                     {
                         var anchor = dgvSymbol.Rows[i].Index;
-                        dgvSymbol.Rows.RemoveAt(anchor);
+                        ((DataRowView)dgvSymbol.Rows[anchor].DataBoundItem).Delete();
                         i--;
                     }
                 }
