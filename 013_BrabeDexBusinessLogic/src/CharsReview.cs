@@ -3,6 +3,7 @@ using Founder.Proofread.Log;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Xml;
 using Word = Microsoft.Office.Interop.Word;
@@ -10,7 +11,7 @@ using Word = Microsoft.Office.Interop.Word;
 namespace BrabeDex.BusinessLogic
 {
     /// <summary>
-    /// 字词符号、学术名词审校：文稿文字交审校服务，查到的每处文字加内容控件（Tag为结果命名空间，Title为检查类型），
+    /// 字词符号、学术名词审校：文稿文字交审校服务，查到的每处文字（本机忽略的词条除外）加一个内容控件（Tag为结果命名空间，Title为逗号连接的检查类型），
     /// 并记入文档自定义XML（ReviewRoot下的Review节点：id为内容控件ID、inspectType、content）
     /// </summary>
     public class CharsReview
@@ -55,6 +56,8 @@ namespace BrabeDex.BusinessLogic
             tree.RemoveAll();
 
             List<string> errorTypes = new List<string>();
+            HashSet<string> ignored = new HashSet<string>(IgnoreClass.LoadIgnoreWords().Rows.Cast<DataRow>().Select(r => r["type"] + "|" + r["words"]));
+            Dictionary<string, Word.ContentControl> marks = new Dictionary<string, Word.ContentControl>();
             foreach (JProperty type in ((JObject)data["found"]).Properties())
             {
                 int from = 0;
@@ -66,11 +69,20 @@ namespace BrabeDex.BusinessLogic
                     if (at < 0 || found.Length == 0)
                         continue;
                     from = at + found.Length;
-                    object start = at, end = at + found.Length;
-                    object range = _document.Range(ref start, ref end);
-                    Word.ContentControl cc = _document.ContentControls.Add(Word.WdContentControlType.wdContentControlRichText, ref range);
-                    cc.Tag = _option.NameSpace;
-                    cc.Title = type.Name;
+                    if (ignored.Contains(type.Name + "|" + found))
+                        continue;
+                    // 同一处文字只加一个内容控件，Title 以逗号连接各类型
+                    Word.ContentControl cc;
+                    if (marks.TryGetValue(at + "," + from, out cc))
+                        cc.Title += "," + type.Name;
+                    else
+                    {
+                        object start = at, end = from;
+                        object range = _document.Range(ref start, ref end);
+                        cc = marks[at + "," + from] = _document.ContentControls.Add(Word.WdContentControlType.wdContentControlRichText, ref range);
+                        cc.Tag = _option.NameSpace;
+                        cc.Title = type.Name;
+                    }
                     XmlElement node = tree.OwnerDocument.CreateElement("Review", _option.NameSpace);
                     node.SetAttribute("id", cc.ID);
                     node.SetAttribute("inspectType", type.Name);
