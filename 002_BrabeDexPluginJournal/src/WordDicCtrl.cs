@@ -117,6 +117,13 @@ namespace BrabeDex.Plugin.Journal
                     this.IsAccessible = false;
                     return;
                 }
+                // A clean result is told once here, and no tab is built to tell it again.
+                if (!charsPane.HasData(root))
+                {
+                    MessageBoxEx.Show("稿件无错误", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, false);
+                    this.IsAccessible = false;
+                    return;
+                }
                 this.IsAccessible = true;
 
                 // An empty document body (Start equal to End) also returns before tabs are built.

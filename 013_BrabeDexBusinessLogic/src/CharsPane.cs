@@ -29,7 +29,7 @@ namespace BrabeDex.BusinessLogic
         /// </summary>
         public bool HasExecute(XmlNode root)
         {
-            return root != null;
+            return _document.CustomXMLParts.SelectByNamespace(_nameSpace).Count > 0;
         }
 
         /// <summary>
