@@ -168,7 +168,7 @@ namespace BrabeDex.Common
         public static Dictionary<string, int> typeDict = new Dictionary<string, int>
         {
             { "错别字", 1 }, { "标点符号", 2 }, { "量和单位", 3 }, { "千分位检查", 4 }, { "敏感词", 5 }, { "连接符号检查", 6 },
-            { "全半角检查", 7 }, { "四分空检查", 8 }, { "非法字符检查", 9 }, { "其他", 10 },
+            { "全半角检查", 7 }, { "四分空检查", 8 }, { "非法字符检查", 9 }, { "其他", 10 }, { "学术名词", 11 },
         };
         #endregion
     }
