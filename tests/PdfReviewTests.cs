@@ -35,7 +35,7 @@ namespace Tests
         private string Pdf(string name)
         {
             string file = Path.Combine(_dir, name);
-            File.WriteAllBytes(file, ReviewGateway.ReviewRules.Pdf(new List<string> { "The same sentence twice.", "A bracket (left open.", "The same sentence twice." }));
+            File.WriteAllBytes(file, ReviewGateway.ReviewRules.Pdf(new List<string> { "The same sentence, written out twice.", "A bracket (left open.", "The same sentence, written out twice." }));
             return file;
         }
 

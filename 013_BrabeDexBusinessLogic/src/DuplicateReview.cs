@@ -6,7 +6,7 @@ using Word = Microsoft.Office.Interop.Word;
 namespace BrabeDex.BusinessLogic
 {
     /// <summary>
-    /// 上下文查重：文稿中再次出现的句子（5字以上）由审校服务找出，计为重复；基准句与重复句存入文档（checkId为DupCheck），供上下文查重窗格读取
+    /// 上下文查重：文稿中再次出现的句子（不少于设置的查重字数）由审校服务找出，计为重复；基准句与重复句存入文档（checkId为DupCheck），供上下文查重窗格读取
     /// </summary>
     public class DuplicateReview
     {

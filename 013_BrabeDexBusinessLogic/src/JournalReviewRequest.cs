@@ -5,14 +5,18 @@ using System.Collections.Generic;
 namespace BrabeDex.BusinessLogic
 {
     /// <summary>
-    /// 期刊审校请求：把文稿文字交给审校服务，返回各类型查到的文字（found）与查重明细（docsim）；失败时返回null
+    /// 期刊审校请求：把文稿文字（及查重字数）交给审校服务，返回各类型查到的文字（found）与查重明细（docsim）；失败时返回null
     /// </summary>
     internal static class JournalReviewRequest
     {
         public static JObject Review(string reviewType, List<string> texts)
         {
             string url = "http://" + FileSetting.GetSetting("ReviewProperty", "HttpHost") + "/book-review-api/api/journal/review";
-            JObject body = new JObject { ["reviewType"] = reviewType, ["texts"] = new JArray(texts.ToArray()) };
+            // 查重的句长下限取设置中的查重字数，与PDF审校一样
+            int senLen;
+            if (!int.TryParse(FileSetting.GetSystemSetting("DupCharNumber"), out senLen))
+                senLen = 30;
+            JObject body = new JObject { ["reviewType"] = reviewType, ["texts"] = new JArray(texts.ToArray()), ["senLengthLimit"] = senLen };
             string response = Http.HttpPostRequest(url, body.ToString(), "journalReview");
             if (string.IsNullOrEmpty(response))
             {

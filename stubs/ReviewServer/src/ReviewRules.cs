@@ -60,9 +60,9 @@ namespace ReviewGateway
         /// <summary>
         /// Findings per review type named in reviewType ("a#b|c|d#docsim"): a group without sub-types is counted
         /// under its own name, otherwise each sub-type is. logicCheck = sentences with unpaired brackets or quotes; the StyleRules types apply their own rule;
-        /// docsim = sentences (5+ chars) that occur again; other types take CharRules in turn.
+        /// docsim = sentences of senLengthLimit or more chars that occur again; other types take CharRules in turn.
         /// </summary>
-        public static Dictionary<string, List<string>> Check(List<string> pages, string reviewType, out JArray dupDetail)
+        public static Dictionary<string, List<string>> Check(List<string> pages, string reviewType, int senLengthLimit, out JArray dupDetail)
         {
             var sentences = new List<Tuple<int, int, string>>();   // page, index, text
             for (int p = 0; p < pages.Count; p++)
@@ -88,7 +88,7 @@ namespace ReviewGateway
                     else if (type == "docsim")
                     {
                         found[type] = new List<string>();
-                        foreach (var g in sentences.Where(s => s.Item3.Length >= 5).GroupBy(s => s.Item3).Where(g => g.Count() > 1))
+                        foreach (var g in sentences.Where(s => s.Item3.Length >= senLengthLimit).GroupBy(s => s.Item3).Where(g => g.Count() > 1))
                         {
                             foreach (var s in g)
                             {

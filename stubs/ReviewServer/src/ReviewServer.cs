@@ -143,7 +143,7 @@ namespace ReviewGateway
                 JObject req = JObject.Parse(Encoding.UTF8.GetString(body));
                 var pages = req["texts"].Select(t => (string)t).ToList();
                 JArray dup;
-                var found = ReviewRules.Check(pages, (string)req["reviewType"], out dup);
+                var found = ReviewRules.Check(pages, (string)req["reviewType"], (int)req["senLengthLimit"], out dup);
                 _used[user.Id + DateTime.Today.ToString("yyyyMMdd")] = Used(user) + 1;   // 客户端审校计入每日次数
                 Reply(ctx, "0", "", new JObject { ["found"] = JObject.FromObject(found), ["docsim"] = dup });
             }
@@ -324,7 +324,7 @@ namespace ReviewGateway
                     }
                     _used[user.Id + DateTime.Today.ToString("yyyyMMdd")] = Used(user) + 1;
                     job = new Job { Id = Guid.NewGuid().ToString("N"), UserId = user.Id, FileName = (string)req["fileName"] };
-                    Review(job, file, (string)req["reviewType"] ?? "", (string)req["fileName"] ?? file.Name);
+                    Review(job, file, (string)req["reviewType"] ?? "", (int)req["senLengthLimit"], (string)req["fileName"] ?? file.Name);
                     _jobs[job.Id] = job;
                     Reply(ctx, "0", "", job.Id);
                     break;
@@ -350,7 +350,7 @@ namespace ReviewGateway
         }
 
         /// <summary>审校：由上传文件的文字按 ReviewRules 计数，生成标记 PDF、报告 PDF 与查重明细。</summary>
-        private void Review(Job job, StoredFile file, string reviewType, string fileName)
+        private void Review(Job job, StoredFile file, string reviewType, int senLengthLimit, string fileName)
         {
             if (Encoding.GetEncoding(28591).GetString(file.Data).Contains("/Encrypt"))
             {
@@ -364,7 +364,7 @@ namespace ReviewGateway
                 return;
             }
             JArray dup;
-            Dictionary<string, List<string>> found = ReviewRules.Check(pages, reviewType, out dup);
+            Dictionary<string, List<string>> found = ReviewRules.Check(pages, reviewType, senLengthLimit, out dup);
             JObject counts = new JObject();
             foreach (var kv in found) counts[kv.Key] = kv.Value.Count;
             counts["total"] = found.Values.Sum(v => v.Count);
