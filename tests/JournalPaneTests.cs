@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -15,19 +16,24 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace Tests
 {
-    /// <summary>Jobs W8 and W18: the word/symbol check pane (modify, connector picker, clear, ignore, false-positive feedback, XLSX export, document-to-grid navigation) and the errata pane, on findings marked in a document of the Word stand-in.</summary>
+    /// <summary>Jobs W8 and W18: the word/symbol check pane (modify, connector picker, clear, ignore, false-positive feedback, XLSX export, document-to-grid navigation) and the errata pane, on findings marked in a document of the Word stand-in;
+    /// W8, W13, W15 through the journal ribbon behind the licence check: what the word/symbol check marks, a clean article, the 查重字数 of the duplicate check.</summary>
+    [Collection("Word add-in")]
     public class JournalPaneTests : PdfServerTest
     {
         private const string Ns = "http://www.founder.com/wordDic";
-        private readonly Word.Application _word = new Word.Application();
+        private readonly Word.Application _word;
         private readonly PluginApplication _app;
+        private readonly JournalPlugIn _plugin = PluginManager.pluginList.OfType<JournalPlugIn>().Single();
+        private readonly List<string> _messages = new List<string>();
         private readonly Form _host = new Form();
         private readonly Timer _answer = new Timer { Interval = 300 };
         private string _saveAs;
         private Word.Document _doc;
 
-        public JournalPaneTests() : base("13800000001:secret:审校", 5)   // own settings, ignore list and gateway
+        public JournalPaneTests(WordAddInFixture word) : base("13800000001:secret:审校", 5)   // own settings, ignore list and gateway
         {
+            _word = word.Word;
             _answer.Tick += (sender, e) => AnswerOpenForms();
             _answer.Start();
             _app = new PluginApplication(_word, new CustomTaskPaneCollection());
@@ -64,7 +70,7 @@ namespace Tests
         /// <summary>Answers the modal forms the panes open: the connector picker takes "～", the login dialog logs in, the save dialog gets _saveAs, message boxes are closed; the progress form closes itself.</summary>
         private void AnswerOpenForms()
         {
-            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != _host && f.Visible && !(f is ProcessForm)).ToList())
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !(f is ProcessForm)).ToList())
             {
                 if (form is ConnectorTypes)
                 {
@@ -83,6 +89,7 @@ namespace Tests
                 Button save = controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save");
                 if (save == null)
                 {
+                    _messages.AddRange(controls.OfType<Label>().Select(l => l.Text));
                     form.Close();
                     continue;
                 }
@@ -133,6 +140,16 @@ namespace Tests
         private static string[] Contents(Control pane)
         {
             return Find<DataGridView>(pane, "dgvSymbol").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["Content"].Value).ToArray();
+        }
+
+        /// <summary>Opens an article with the text and clicks the check on the journal ribbon, as a logged-in user without the licence.</summary>
+        private void Check(string id, string text)
+        {
+            LogIn();
+            PluginRibbon._plugIn = _plugin;   // another test's ribbon may have reset the shared plug-in
+            object file = WordAddInTests.NewDocx(LibraryTests.NewFolder(), text), m = Type.Missing;
+            _doc = _word.Documents.Open(ref file, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m, ref m);
+            _plugin.GetRibbon().OnClickButton(new RibbonControl(id));
         }
 
         private string Tree()
@@ -264,6 +281,43 @@ namespace Tests
             Assert.Equal(new[] { "％" }, _doc.ContentControls.Cast<Word.ContentControl>().Select(c => c.Range.Text));
             Assert.Equal(new[] { "％" }, Contents(pane));
             Assert.DoesNotContain("content=\"℃\"", Tree());
+        }
+
+        [Fact]
+        public void WordDicCheck_MarksATextOnceForAllItsTypes_SkipsWordsIgnoredForTheirType_AndClearsOneTypeOfAMark()
+        {
+            FileSetting.SetSetting("ReviewProperty", StringDefinition.CharsCheckKey, "错别字|标点符号|量和单位|千分位检查|敏感词");   // the stand-in's fifth type repeats the first's rule
+            IgnoreClass.SetReviewIgnoreAllType("敏感词", "讨论讨论");
+            Check("WordDicCheck", "本文讨论讨论细胞，研究研究方法。");
+
+            Func<string[]> marks = () => _doc.ContentControls.Cast<Word.ContentControl>().Select(c => c.Range.Text + ":" + c.Title).ToArray();
+            Assert.Equal(new[] { "讨论讨论:错别字", "研究研究:错别字,敏感词" }, marks());
+            string id = _doc.ContentControls.Cast<Word.ContentControl>().Last().ID;
+            Assert.Equal(new[] { "错别字", "敏感词" }, XElement.Parse(Tree()).Elements().Where(r => (string)r.Attribute("id") == id).Select(r => (string)r.Attribute("inspectType")));
+            WordDicPanel pane = Tab("敏感词");
+            Tick(pane, 0);
+            Find<Button>(pane, "btnReset").PerformClick();
+            Assert.Equal(new[] { "讨论讨论:错别字", "研究研究:错别字" }, marks());
+        }
+
+        [Fact]
+        public void WordDicCheck_OnACleanArticle_SaysSoOnceAndShowsNoPane_AsDoesItsHistoryToggle()
+        {
+            Check("WordDicCheck", "本文讨论细胞的分裂。");
+            _plugin.GetRibbon().OnClickToggleBotton(new RibbonControl("hstyWordDic"), true);
+
+            Assert.Equal(new[] { "稿件无错误", "稿件无错误" }, _messages);
+            Assert.False(_plugin.GetApplication().CesApplication.GetPane("字词符号").Visible);
+        }
+
+        [Fact]
+        public void DuplicateCheck_CountsOnlySentencesOfTheSetLength()
+        {
+            const string sentence = "细胞分裂是生命得以延续的基础。", shorter = "细胞在分裂。";
+            FileSetting.SetSystemSetting("DupCharNumber", "15");
+            Check("TxtDuplicate", sentence + shorter + sentence + shorter + sentence);
+
+            Assert.EndsWith("可疑内容2处", _messages.Single());   // the long sentence twice again; the short one is under the limit
         }
     }
 }
