@@ -50,7 +50,7 @@ namespace Tests
         [Fact]
         public void DuplicateChecks_ListTheRepeatedSentences_OfTheDocumentAndOfTheChosenManuscripts()
         {
-            const string sentence = "细胞分裂是生命延续的基础。";
+            const string sentence = "细胞分裂是生命延续的基础，也是生物体生长、发育与繁殖的前提条件。";
             string dir = LibraryTests.NewFolder();
             Open(WordAddInTests.NewDocx(dir, sentence + "本文研究细胞。" + sentence));
             Assert.Equal(new[] { "基准句:" + sentence, "相同:" + sentence }, Check("TxtDuplicate", "上下文查重"));

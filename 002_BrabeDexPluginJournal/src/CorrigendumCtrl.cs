@@ -753,7 +753,7 @@ namespace BrabeDex.Plugin.Journal
                             }
                         }
                         ((DataRowView)dgvSymbol.Rows[rowNum].DataBoundItem).Delete();
-                        // RemoveAt shifts the later rows up, so the index is stepped back to avoid
+                        // Deleting the row shifts the later rows up, so the index is stepped back to avoid
                         // skipping the next row.
                         i--;
                     }
