@@ -59,6 +59,16 @@ namespace Tests
         }
 
         [Fact]
+        public void StyleRepair_KeepsTheExplicitItalic_OfTheCharacterAfterTheStyleByte()
+        {
+            // 显式字体样式改为斜体（样式字节 0x02 紧接着 7 的字符记录），其后是 z
+            byte[] mtef = Mtef.Take(Mtef.Length - 15).Concat(new byte[] { 2, 2, 0x10, 0x7F, (byte)'7', 0, (byte)'7', 0, 2, 0x10, 0x7F, (byte)'z', 0, (byte)'z', 0, 0, 0 }).ToArray();
+            string repaired;
+            using (var rep = new EquationConverter.EquationReplacer(3)) rep.ReplaceEquation(Wmf(mtef), out repaired);
+            Assert.Contains("<mtext>+</mtext><mn mathvariant=\"italic\">7</mn><mi mathvariant=\"italic\">z</mi>", repaired);
+        }
+
+        [Fact]
         public void WmfWithoutMtef_GivesEmptyResults()
         {
             string wmf = Wmf(null);

@@ -27,9 +27,12 @@ namespace Tests
 
             string dir = NewFolder();
             FrameWork.Logging.LogByPath.Exception("by path " + marker, new InvalidOperationException("boom"), dir);
+            FrameWork.Logging.LogByPath.Info("elsewhere", NewFolder());
+            FrameWork.Logging.LogByPath.Info("back " + marker, dir);
             string text = ReadShared(Path.Combine(dir, "log.txt"));
             Assert.Contains("by path " + marker, text);
             Assert.Contains("boom", text);
+            Assert.Contains("back " + marker, text);
 
             object seen = null; System.Drawing.Color color = System.Drawing.Color.Empty;
             FrameWork.Logging.UiLogEvent handler = (o, c) => { seen = o; color = c; };
@@ -49,6 +52,11 @@ namespace Tests
         [Fact]
         public void ProofreadLogger_AppendsInfoAndThrownExceptionsToLoggerTxt()
         {
+            // Until a folder is set, Logger.txt lies beside the assemblies.
+            string marker = Guid.NewGuid().ToString();
+            Founder.Proofread.Log.Logger.LogAppInfo(marker);
+            Assert.Contains(marker, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logger.txt"), Encoding.GetEncoding("gb2312")));
+
             string dir = NewFolder();
             Assert.True(Founder.Proofread.Log.LogCommon.SetLogPath(dir));
             Founder.Proofread.Log.Logger.LogAppInfo("app info line");

@@ -849,7 +849,7 @@ namespace EquationConverter
                     }
                     else
                     {
-                        FindCharListByFont(bseq2, byteFN, lstb);
+                        FindCharListByFont(bseq1, byteFN, lstb);
                     }
                 }
                 else

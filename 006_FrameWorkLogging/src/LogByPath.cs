@@ -12,7 +12,7 @@ namespace FrameWork.Logging
     {
         /// <summary>
         /// Only the most recent path is cached. Alternating between two paths builds a new writer
-        /// on every call, and the replaced writer is never disposed.
+        /// on every call, and the replaced writer is disposed.
         /// </summary>
         private static string _path = string.Empty;
         private static ILog _logByPath = null;
@@ -37,6 +37,7 @@ namespace FrameWork.Logging
                 // different paths and force a new writer.
                 if (!_path.Equals(path))
                 {
+                    ((Txt)_logByPath).Dispose();
                     _logByPath = (new Factory()).CreateLog(path);
                     _path = path;
                 }
@@ -63,6 +64,7 @@ namespace FrameWork.Logging
             {
                 if (!_path.Equals(path))
                 {
+                    ((Txt)_logByPath).Dispose();
                     _logByPath = (new Factory()).CreateLog(path);
                     _path = path;
                 }
@@ -92,6 +94,7 @@ namespace FrameWork.Logging
             {
                 if (!_path.Equals(path))
                 {
+                    ((Txt)_logByPath).Dispose();
                     _logByPath = (new Factory()).CreateLog(path);
                     _path = path;
                 }
@@ -122,6 +125,7 @@ namespace FrameWork.Logging
             {
                 if (!_path.Equals(path))
                 {
+                    ((Txt)_logByPath).Dispose();
                     _logByPath = (new Factory()).CreateLog(path);
                     _path = path;
                 }
@@ -155,6 +159,7 @@ namespace FrameWork.Logging
             {
                 if (!_path.Equals(path))
                 {
+                    ((Txt)_logByPath).Dispose();
                     _logByPath = (new Factory()).CreateLog(path);
                     _path = path;
                 }
@@ -193,6 +198,7 @@ namespace FrameWork.Logging
             {
                 if (!_path.Equals(path))
                 {
+                    ((Txt)_logByPath).Dispose();
                     _logByPath = (new Factory()).CreateLog(path);
                     _path = path;
                 }
@@ -228,6 +234,7 @@ namespace FrameWork.Logging
             {
                 if (!_path.Equals(path))
                 {
+                    ((Txt)_logByPath).Dispose();
                     _logByPath = (new Factory()).CreateLog(path);
                     _path = path;
                 }
@@ -253,6 +260,7 @@ namespace FrameWork.Logging
             {
                 if (!_path.Equals(path))
                 {
+                    ((Txt)_logByPath).Dispose();
                     _logByPath = (new Factory()).CreateLog(path);
                     _path = path;
                 }

@@ -130,8 +130,7 @@ namespace FrameWork.Logging
         /// </summary>
         public void Dispose()
         {
-            // Only Txt can release the file handle. Nothing held by Log or LogByPath calls this
-            // method.
+            // Only Txt can release the file handle. LogByPath calls this when it changes path.
             if (_sw != null) _sw.Close();
         }
 

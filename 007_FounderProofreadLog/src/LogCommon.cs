@@ -86,17 +86,9 @@ namespace Founder.Proofread.Log
         /// <returns></returns>
         private static string GetAssemblyPath()
         {
-            string path = System.Reflection.Assembly.GetExecutingAssembly().CodeBase;
-            path = path.Substring(8, path.Length - 8);
-            string[] arr = path.Split('/');
-            string rightpath = "";
-            // Rejoins every segment but the last, so the file name falls away and the result ends
-            // with a backslash, e.g. "C:\app\bin\".
-            for (int i = 0; i < arr.Length - 1; i++)
-            {
-                rightpath += arr[i] + "\\";
-            }
-            return rightpath;
+            string path = new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath;
+            // The folder ends with a separator, e.g. "C:\app\bin\" or "/app/bin/".
+            return Path.GetDirectoryName(path) + Path.DirectorySeparatorChar;
         }
 
 
