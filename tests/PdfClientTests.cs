@@ -96,6 +96,34 @@ namespace Tests
             Assert.Equal("", FileSetting.GetSetting("UserLogin", "AuthToken"));
             Assert.Equal("", FileSetting.GetSetting("UserLogin", "userName"));
         }
+
+        [Fact]
+        public void VersionButton_UpdatesToTheNewerVersion_StartsSetupAndClosesTheClient()
+        {
+            string dllName = PluginName._pluginDllName, setup = Path.Combine(Path.GetTempPath(), PluginName._pluginName);
+            PluginName._pluginDllName = "PDFClient.exe";   // as Program.Main
+            _server.UpdateVersion = "99.9.0.0";
+            try
+            {
+                using (var main = new MainMenus())
+                using (OnModal(modal =>
+                {
+                    if (modal is BrabeDex.BusinessLogic.Version) Find<Button>(modal, "btUpdate").PerformClick();
+                    else if (!(modal is UpdateForm)) modal.Close();
+                }))
+                {
+                    main.Show();
+                    Find<Button>(main, "btHVersion").PerformClick();
+                    Assert.True(main.IsDisposed);
+                }
+                Assert.Single(Directory.GetFiles(setup, "setup.exe", SearchOption.AllDirectories));
+            }
+            finally
+            {
+                PluginName._pluginDllName = dllName;
+                try { Directory.Delete(setup, true); } catch { }
+            }
+        }
     }
 
     /// <summary>Shared by the Pdf*Tests: the gateway stand-in on a free loopback port, HttpHost pointed at it, a fresh settings folder.</summary>

@@ -102,11 +102,48 @@ namespace Tests
         }
 
         [Fact]
+        public void MixedChoice_QueuesEveryGoodFile_WithTheItemsTheSettingsShowTicked()
+        {
+            File.WriteAllText(Path.Combine(_dir, "notes.txt"), "not a pdf");
+            Pdf("c.pdf"); Pdf("d.pdf");
+            var messages = new List<string>();
+            int ticks = 0;
+            using (var main = new MainMenus())
+            using (OnModal(modal =>
+            {
+                if (modal is UIMessageForm)
+                {
+                    // the prompt stays open until an upload starts, or two seconds (two ticks of the upload timer)
+                    if (++ticks < 10 && !BasicHandle.DataHandle.HasUploadAndCreate()) return;
+                    messages.Add(((UIMessageForm)modal).MsgText);
+                    modal.Close();
+                    return;
+                }
+                Control[] all = Descendants(modal).ToArray();
+                all.OfType<ComboBox>().Single(b => b.Text == "").Text = string.Join(" ", new[] { "c.pdf", "notes.txt", "d.pdf" }.Select(f => "\"" + Path.Combine(_dir, f) + "\""));
+                all.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+            }))
+            {
+                main.Show();
+                Find<Button>(main, "btRMult").PerformClick();
+            }
+            Assert.Equal(new[] { "请选择.pdf/.S10/.S92/.MPS/.NPS格式的文件进行审校！" }, messages);
+            DataRow[] rows = BasicHandle.DataHandle.PdfTable.Rows.Cast<DataRow>().OrderBy(r => r["file_name"]).ToArray();
+            Assert.Equal(new[] { "c.pdf", "d.pdf" }, rows.Select(r => r["file_name"]));
+            // 审校设置未保存时全部子项选中，审校也带上全部子项
+            Assert.Equal("logicCheck#textCheck|wrongWord|punctuation|number|unit#docsim#knowledgeCheck|history|place|citation", rows[0]["review_type"]);
+        }
+
+        private static IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+
+        [Fact]
         public void DeletedTasks_LoseRowAndFiles_AndARunningJobIsDeletedOnTheServer()
         {
             DataRow done = Run(Pdf("done.pdf"), 1700);
             string[] files = { done["mark_path"].ToString(), done["report_path"].ToString(), done["dup_path"].ToString() };
+            BasicHandle._hasUpdateData = false;
             DataRow running = Run(Pdf("running.pdf"), 1237);
+            Assert.True(BasicHandle._hasUpdateData);   // the upload step (解析中) asks the window to refresh its table
             string jobId = running["job_id"].ToString();
             foreach (string id in new[] { done["pri_id"].ToString(), running["pri_id"].ToString() })
             {

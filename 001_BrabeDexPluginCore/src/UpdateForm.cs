@@ -296,25 +296,29 @@ namespace BrabeDex.Plugin.Core
         {
             try
             {
-                try
+                // PDF客户端没有Word：跳过文档步骤
+                if (_application != null)
                 {
-                    Document doc = _application.ActiveDocument;
-                    string docPath = doc.FullName;
+                    try
+                    {
+                        Document doc = _application.ActiveDocument;
+                        string docPath = doc.FullName;
 
-                    FileSetting.SetSetting("ReviewProperty", StringDefinition.BeforeUpdateDocPath, docPath);
-                    FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateStatus, "false");
-                    if (WordProccess.IsWPSApplication(_application))
-                    {
-                        FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateApp, "wps");
+                        FileSetting.SetSetting("ReviewProperty", StringDefinition.BeforeUpdateDocPath, docPath);
+                        FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateStatus, "false");
+                        if (WordProccess.IsWPSApplication(_application))
+                        {
+                            FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateApp, "wps");
+                        }
+                        else
+                        {
+                            FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateApp, "word");
+                        }
                     }
-                    else
+                    catch (Exception ex)
                     {
-                        FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateApp, "word");
+                        Logger.LogException(ex);
                     }
-                }
-                catch (Exception ex)
-                {
-                    Logger.LogException(ex);
                 }
 
                 string folderPath = Path.Combine(Path.GetDirectoryName(localPath), Path.GetFileNameWithoutExtension(localPath));
@@ -332,6 +336,12 @@ namespace BrabeDex.Plugin.Core
                 System.Diagnostics.Process.Start(setupPath);
 
                 FileSetting.DeleteSetting(StringDefinition.SystemPropertyKey, StringDefinition.UpdateVersionKey);
+                // PDF客户端：启动安装程序后退出（排到消息队列，本窗体关闭后执行）
+                if (_application == null)
+                {
+                    BeginInvoke((Action)System.Windows.Forms.Application.Exit);
+                    return;
+                }
 
                 object saveOption = WdSaveOptions.wdDoNotSaveChanges;
                 object originalFormat = WdOriginalFormat.wdOriginalDocumentFormat;

@@ -245,7 +245,7 @@ namespace Logic
                     }
                     IsUpload = true;
                     Logger.LogAppInfo(string.Format("{0}   获取上传对象", module.FileKey));
-                    BasicHandle.DataHandle.Update(module.PriId, 1105, 35);
+                    BasicHandle.HasUpdateData = BasicHandle.DataHandle.Update(module.PriId, 1105, 35);
                     FileKey key = UploadFile(module);
 
                     if (key == null || (string.IsNullOrEmpty(key.FileId) && string.IsNullOrEmpty(key.FilePath)))

@@ -135,6 +135,8 @@ namespace PDFClient
                         MessageBoxPC.Show("每次选中提交审校最多10个文件。", MessageBoxButtons.OK, MessageBoxIcon.Asterisk,true);
                     }
                     int count = 1;
+                    // 加入队列期间暂停上传：提示框打开时开始的上传会使其后的文件被拒绝
+                    timerUpload.Enabled = false;
                     foreach (string file in openFile.FileNames)
                     {
                        if (count > 10)                       
@@ -158,6 +160,7 @@ namespace PDFClient
                         }
                         count++;
                     }
+                    timerUpload.Enabled = true;
                 }
             }
             catch (Exception ex)

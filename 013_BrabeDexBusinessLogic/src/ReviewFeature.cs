@@ -1,5 +1,6 @@
 using BrabeDex.Common;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace BrabeDex.BusinessLogic
@@ -19,11 +20,12 @@ namespace BrabeDex.BusinessLogic
         public string GetReviewTypes(ReviewRegion region, out bool historyButtonsEnabled, bool isHistory, bool isPdf)
         {
             historyButtonsEnabled = false;
-            string key = _name == "beginReviser" ? StringDefinition.CharsCheckKey
-                : _name == "PoliticsCheck" ? StringDefinition.PoliticsCheckKey : StringDefinition.KnowledgesCheckKey;
-            string types = FileSetting.GetUserCheckSetting("ReviewProperty", key);
-            return string.Join("|", types.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries)
-                .Where(StringDefinition.reviewType.ContainsKey).Select(t => StringDefinition.reviewType[t]));
+            // 未保存设置时与审校设置窗体一样全部选中
+            List<string> all, types;
+            if (_name == "beginReviser") SettingFeature.GetCharTypes(out all, out types);
+            else if (_name == "PoliticsCheck") SettingFeature.GetPoliticTypes(out all, out types);
+            else SettingFeature.GetKnowledgeTypes(out all, out types);
+            return string.Join("|", types.Where(StringDefinition.reviewType.ContainsKey).Select(t => StringDefinition.reviewType[t]));
         }
 
         /// <summary>
