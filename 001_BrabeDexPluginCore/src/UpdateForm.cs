@@ -18,6 +18,7 @@ namespace BrabeDex.Plugin.Core
         private Microsoft.Office.Interop.Word.Application _application;
         public string serverVersion;
         public string localVersion;
+        public bool setupStarted;
         private string serverType;
         public UpdateForm(Microsoft.Office.Interop.Word.Application application)
         {
@@ -336,10 +337,10 @@ namespace BrabeDex.Plugin.Core
                 System.Diagnostics.Process.Start(setupPath);
 
                 FileSetting.DeleteSetting(StringDefinition.SystemPropertyKey, StringDefinition.UpdateVersionKey);
-                // PDF客户端：启动安装程序后退出（排到消息队列，本窗体关闭后执行）
+                // PDF客户端没有Word：由打开本窗体的客户端在窗体关闭后退出
                 if (_application == null)
                 {
-                    BeginInvoke((Action)System.Windows.Forms.Application.Exit);
+                    setupStarted = true;
                     return;
                 }
 

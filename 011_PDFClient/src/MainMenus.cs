@@ -322,6 +322,11 @@ namespace PDFClient
             {
                 UpdateForm updateDialog = new UpdateForm("更新", "取消", true);
                 updateDialog.ShowDialog();
+                // 已启动安装程序：关闭客户端
+                if (updateDialog.setupStarted)
+                {
+                    Close();
+                }
             }
             #endregion
         } 
