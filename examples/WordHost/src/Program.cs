@@ -64,10 +64,12 @@ namespace WordHost
         private readonly object _ribbon;
         private readonly Dictionary<string, KeyValuePair<XElement, ButtonBase>> _controls = new Dictionary<string, KeyValuePair<XElement, ButtonBase>>();
         private readonly Label _document = new Label { Dock = DockStyle.Bottom, Height = 24 };
+        private bool _quit;
 
         public HostForm(Word.Application word, object ribbon, string customUI)
         {
             _word = word;
+            ((Word.ApplicationEvents4_Event)word).Quit += () => _quit = true;
             _ribbon = ribbon;
             Text = "WordHost";
             Width = 800;
@@ -129,6 +131,9 @@ namespace WordHost
             else
                 Call(onAction, new RibbonControl(id));
             RefreshRibbon();
+            // Word quit during the click (the online update quits it while its dialog is open, when Mono drops a close)
+            if (_quit)
+                Close();
         }
 
         public void RefreshRibbon()
