@@ -108,24 +108,34 @@ namespace Tests
             Pdf("c.pdf"); Pdf("d.pdf");
             var messages = new List<string>();
             int ticks = 0;
-            using (var main = new MainMenus())
-            using (OnModal(modal =>
+            // Mono's file dialog keeps the names chosen as a history that later dialogs list: it is put back as it was
+            Type config = typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig");
+            object history = config.GetMethod("GetValue").Invoke(null, new object[] { "FileDialog", "FileNames" });
+            try
             {
-                if (modal is UIMessageForm)
+                using (var main = new MainMenus())
+                using (OnModal(modal =>
                 {
-                    // the prompt stays open until an upload starts, or two seconds (two ticks of the upload timer)
-                    if (++ticks < 10 && !BasicHandle.DataHandle.HasUploadAndCreate()) return;
-                    messages.Add(((UIMessageForm)modal).MsgText);
-                    modal.Close();
-                    return;
+                    if (modal is UIMessageForm)
+                    {
+                        // the prompt stays open until an upload starts, or two seconds (two ticks of the upload timer)
+                        if (++ticks < 10 && !BasicHandle.DataHandle.HasUploadAndCreate()) return;
+                        messages.Add(((UIMessageForm)modal).MsgText);
+                        modal.Close();
+                        return;
+                    }
+                    Control[] all = Descendants(modal).ToArray();
+                    all.OfType<ComboBox>().Single(b => b.Text == "").Text = string.Join(" ", new[] { "c.pdf", "notes.txt", "d.pdf" }.Select(f => "\"" + Path.Combine(_dir, f) + "\""));
+                    all.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                }))
+                {
+                    main.Show();
+                    Find<Button>(main, "btRMult").PerformClick();
                 }
-                Control[] all = Descendants(modal).ToArray();
-                all.OfType<ComboBox>().Single(b => b.Text == "").Text = string.Join(" ", new[] { "c.pdf", "notes.txt", "d.pdf" }.Select(f => "\"" + Path.Combine(_dir, f) + "\""));
-                all.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
-            }))
+            }
+            finally
             {
-                main.Show();
-                Find<Button>(main, "btRMult").PerformClick();
+                config.GetMethod("SetValue").Invoke(null, new[] { "FileDialog", "FileNames", history ?? new string[0] });
             }
             Assert.Equal(new[] { "请选择.pdf/.S10/.S92/.MPS/.NPS格式的文件进行审校！" }, messages);
             DataRow[] rows = BasicHandle.DataHandle.PdfTable.Rows.Cast<DataRow>().OrderBy(r => r["file_name"]).ToArray();
