@@ -18,6 +18,7 @@ namespace BrabeDex.Plugin.Core
         private Microsoft.Office.Interop.Word.Application _application;
         public string serverVersion;
         public string localVersion;
+        public bool setupStarted;
         private string serverType;
         public UpdateForm(Microsoft.Office.Interop.Word.Application application)
         {
@@ -296,25 +297,29 @@ namespace BrabeDex.Plugin.Core
         {
             try
             {
-                try
+                // PDF客户端没有Word：跳过文档步骤
+                if (_application != null)
                 {
-                    Document doc = _application.ActiveDocument;
-                    string docPath = doc.FullName;
+                    try
+                    {
+                        Document doc = _application.ActiveDocument;
+                        string docPath = doc.FullName;
 
-                    FileSetting.SetSetting("ReviewProperty", StringDefinition.BeforeUpdateDocPath, docPath);
-                    FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateStatus, "false");
-                    if (WordProccess.IsWPSApplication(_application))
-                    {
-                        FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateApp, "wps");
+                        FileSetting.SetSetting("ReviewProperty", StringDefinition.BeforeUpdateDocPath, docPath);
+                        FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateStatus, "false");
+                        if (WordProccess.IsWPSApplication(_application))
+                        {
+                            FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateApp, "wps");
+                        }
+                        else
+                        {
+                            FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateApp, "word");
+                        }
                     }
-                    else
+                    catch (Exception ex)
                     {
-                        FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateApp, "word");
+                        Logger.LogException(ex);
                     }
-                }
-                catch (Exception ex)
-                {
-                    Logger.LogException(ex);
                 }
 
                 string folderPath = Path.Combine(Path.GetDirectoryName(localPath), Path.GetFileNameWithoutExtension(localPath));
@@ -332,6 +337,12 @@ namespace BrabeDex.Plugin.Core
                 System.Diagnostics.Process.Start(setupPath);
 
                 FileSetting.DeleteSetting(StringDefinition.SystemPropertyKey, StringDefinition.UpdateVersionKey);
+                // PDF客户端没有Word：由打开本窗体的客户端在窗体关闭后退出
+                if (_application == null)
+                {
+                    setupStarted = true;
+                    return;
+                }
 
                 object saveOption = WdSaveOptions.wdDoNotSaveChanges;
                 object originalFormat = WdOriginalFormat.wdOriginalDocumentFormat;
