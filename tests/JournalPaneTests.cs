@@ -93,7 +93,7 @@ namespace Tests
                     form.Close();
                     continue;
                 }
-                controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Items.Count == 0).Text = _saveAs;
+                controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = _saveAs;
                 save.PerformClick();
             }
         }

@@ -30,7 +30,7 @@ namespace Tests
                     return;
                 }
                 _dialog = answer;
-                _messages.Add(string.Join("", Controls(modal).OfType<Label>().Select(l => l.Text)));
+                _messages.Add(string.Join("", Descendants(modal).OfType<Label>().Select(l => l.Text)));
                 modal.Close();
             });
         }
@@ -40,11 +40,6 @@ namespace Tests
             _timer.Dispose();
             base.Dispose();
             PluginName._pluginDllName = _pluginDllName;
-        }
-
-        private static IEnumerable<Control> Controls(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
         }
 
         /// <summary>Clicks a button of the main window; the dialog it opens is handed to answer.</summary>

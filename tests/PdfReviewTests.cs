@@ -108,34 +108,24 @@ namespace Tests
             Pdf("c.pdf"); Pdf("d.pdf");
             var messages = new List<string>();
             int ticks = 0;
-            // Mono's file dialog keeps the names chosen as a history that later dialogs list: it is put back as it was
-            Type config = typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig");
-            object history = config.GetMethod("GetValue").Invoke(null, new object[] { "FileDialog", "FileNames" });
-            try
+            using (var main = new MainMenus())
+            using (OnModal(modal =>
             {
-                using (var main = new MainMenus())
-                using (OnModal(modal =>
+                if (modal is UIMessageForm)
                 {
-                    if (modal is UIMessageForm)
-                    {
-                        // the prompt stays open until an upload starts, or two seconds (two ticks of the upload timer)
-                        if (++ticks < 10 && !BasicHandle.DataHandle.HasUploadAndCreate()) return;
-                        messages.Add(((UIMessageForm)modal).MsgText);
-                        modal.Close();
-                        return;
-                    }
-                    Control[] all = Descendants(modal).ToArray();
-                    all.OfType<ComboBox>().Single(b => b.Text == "").Text = string.Join(" ", new[] { "c.pdf", "notes.txt", "d.pdf" }.Select(f => "\"" + Path.Combine(_dir, f) + "\""));
-                    all.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
-                }))
-                {
-                    main.Show();
-                    Find<Button>(main, "btRMult").PerformClick();
+                    // the prompt stays open until an upload starts, or two seconds (two ticks of the upload timer)
+                    if (++ticks < 10 && !BasicHandle.DataHandle.HasUploadAndCreate()) return;
+                    messages.Add(((UIMessageForm)modal).MsgText);
+                    modal.Close();
+                    return;
                 }
-            }
-            finally
+                Control[] all = Descendants(modal).ToArray();
+                all.OfType<ComboBox>().Single(b => b.GetType() == typeof(ComboBox) && b.DropDownStyle == ComboBoxStyle.DropDown).Text = string.Join(" ", new[] { "c.pdf", "notes.txt", "d.pdf" }.Select(f => "\"" + Path.Combine(_dir, f) + "\""));
+                all.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+            }))
             {
-                config.GetMethod("SetValue").Invoke(null, new[] { "FileDialog", "FileNames", history ?? new string[0] });
+                main.Show();
+                Find<Button>(main, "btRMult").PerformClick();
             }
             Assert.Equal(new[] { "请选择.pdf/.S10/.S92/.MPS/.NPS格式的文件进行审校！" }, messages);
             DataRow[] rows = BasicHandle.DataHandle.PdfTable.Rows.Cast<DataRow>().OrderBy(r => r["file_name"]).ToArray();
@@ -143,8 +133,6 @@ namespace Tests
             // 审校设置未保存时全部子项选中，审校也带上全部子项
             Assert.Equal("logicCheck#textCheck|wrongWord|punctuation|number|unit#docsim#knowledgeCheck|history|place|citation", rows[0]["review_type"]);
         }
-
-        private static IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
 
         [Fact]
         public void DeletedTasks_LoseRowAndFiles_AndARunningJobIsDeletedOnTheServer()

@@ -297,29 +297,26 @@ namespace BrabeDex.Plugin.Core
         {
             try
             {
-                // PDF客户端没有Word：跳过文档步骤
-                if (_application != null)
+                if (_application != null)   // PDF客户端没有Word：跳过文档步骤
+                try
                 {
-                    try
-                    {
-                        Document doc = _application.ActiveDocument;
-                        string docPath = doc.FullName;
+                    Document doc = _application.ActiveDocument;
+                    string docPath = doc.FullName;
 
-                        FileSetting.SetSetting("ReviewProperty", StringDefinition.BeforeUpdateDocPath, docPath);
-                        FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateStatus, "false");
-                        if (WordProccess.IsWPSApplication(_application))
-                        {
-                            FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateApp, "wps");
-                        }
-                        else
-                        {
-                            FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateApp, "word");
-                        }
-                    }
-                    catch (Exception ex)
+                    FileSetting.SetSetting("ReviewProperty", StringDefinition.BeforeUpdateDocPath, docPath);
+                    FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateStatus, "false");
+                    if (WordProccess.IsWPSApplication(_application))
                     {
-                        Logger.LogException(ex);
+                        FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateApp, "wps");
                     }
+                    else
+                    {
+                        FileSetting.SetSetting("ReviewProperty", StringDefinition.UpdateApp, "word");
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Logger.LogException(ex);
                 }
 
                 string folderPath = Path.Combine(Path.GetDirectoryName(localPath), Path.GetFileNameWithoutExtension(localPath));
