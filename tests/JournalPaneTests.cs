@@ -283,6 +283,44 @@ namespace Tests
             Assert.DoesNotContain("content=\"℃\"", Tree());
         }
 
+        /// <summary>The errata pane the 勘误列表 toggle on the journal ribbon opens.</summary>
+        private CorrigendumCtrl Errata()
+        {
+            _plugin.GetRibbon().OnClickToggleBotton(new RibbonControl("CorrigendumButton"), true);
+            Application.DoEvents();   // runs the check's posted completion, which the test runner waits for
+            return (CorrigendumCtrl)_plugin._CorrigendumPane.Control;
+        }
+
+        [Fact]
+        public void ErrataPane_ClearOnTheFirstRow_KeepsTheNextRowAndItsMark()
+        {
+            Check("WordDicCheck", "本文讨论讨论期刊稿件的校对方法，，并给出实例。\r校对需要细心细心。");
+            CorrigendumCtrl pane = Errata();
+            Assert.Equal(new[] { "讨论讨论", "，，", "细心细心" }, Contents(pane));
+            Tick(pane, 0);
+            Find<Button>(pane, "btnReset").PerformClick();
+
+            Assert.Equal(new[] { "，，", "细心细心" }, Contents(pane));
+            Assert.Equal(new[] { "，，", "细心细心" }, _doc.ContentControls.Cast<Word.ContentControl>().Select(c => c.Range.Text));
+            Assert.StartsWith("本文讨论讨论期刊", _doc.Content.Text);
+        }
+
+        [Fact]
+        public void ErrataPane_QueueBarLeadsToTheDuplicateCheckPane()
+        {
+            const string sentence = "随后将稿件连同审稿单一并送交两位同行专家进行外审，并请专家在三周之内返回书面意见。";
+            Check("WordDicCheck", "本文讨论讨论期刊稿件的校对方法。\r" + sentence + "\r作者修改稿件。" + sentence);
+            _plugin.GetRibbon().OnClickButton(new RibbonControl("TxtDuplicate"));
+            Control queue = Find<UserControl>(Errata(), "queueFrm1");
+            Assert.True(queue.Visible);
+            Button next = Find<Button>(queue, "BtNext");
+            Assert.Equal("上下文查重", next.Text);
+            next.PerformClick();
+
+            Assert.True(_plugin._DupCheckPane.Visible);
+            Assert.Equal(2, Descendants(_plugin._DupCheckPane.Control).OfType<ListView>().Single().Items.Count);   // the sentence and its repeat
+        }
+
         [Fact]
         public void WordDicCheck_MarksATextOnceForAllItsTypes_SkipsWordsIgnoredForTheirType_AndClearsOneTypeOfAMark()
         {

@@ -596,6 +596,9 @@ namespace BrabeDex.Plugin.Journal
                 int rowNum = 0;
                 object begin = 0, end = 0;
                 Microsoft.Office.Interop.Word.Range alterRange = _document.Range(ref begin, ref end);
+                // SelectionChanged is detached while rows are deleted, so the row that becomes
+                // current does not select its mark and get ticked by ContentControlOnEnter.
+                this.dgvSymbol.SelectionChanged -= new EventHandler(dgvSymbol_SelectionChanged);
                 for (int i = 0; i < dgvSymbol.RowCount; i++)
                 {
                     var ischeckBox = dgvSymbol.Rows[i].Cells[0].EditedFormattedValue.ToString();
@@ -758,6 +761,7 @@ namespace BrabeDex.Plugin.Journal
                         i--;
                     }
                 }
+                this.dgvSymbol.SelectionChanged += new EventHandler(dgvSymbol_SelectionChanged);
                 // The selection moves to the last edited range, and the tree is written back to
                 // the document before the view is scrolled.
                 charsPane.SelectAlterRange(begin, end, alterRange);

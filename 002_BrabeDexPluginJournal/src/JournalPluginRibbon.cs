@@ -310,6 +310,14 @@ namespace BrabeDex.Plugin.Journal
                     {
                         _journalPlugIn._SubjectTermCheckPane = GetCustomPane(buttonId, true);
                     }
+                    if (buttonId == CorrigendumButton)
+                    {
+                        _journalPlugIn._CorrigendumPane = GetCustomPane(buttonId, true);
+                    }
+                    if (buttonId == "DupCheck")
+                    {
+                        _journalPlugIn._DupCheckPane = GetCustomPane(buttonId, true);
+                    }
                 }
                 catch (Exception ex)
                 {
