@@ -436,13 +436,12 @@ namespace BrabeDex.Plugin.Core
                     {
                         
                         // Built-in controls carry idMso rather than id, so they are keyed by
-                        // idMso. Add throws on a repeated key, which the caller's catch turns into
-                        // an empty menu.
-                        PluginRibbon.VisibleState.Add(node.Attributes["idMso"].Value, node.Attributes["visible"].Value);
+                        // idMso. A repeated key takes the last value in document order.
+                        PluginRibbon.VisibleState[node.Attributes["idMso"].Value] = node.Attributes["visible"].Value;
                     }
                     if (node.Attributes["enabled"] != null)
                     {
-                        PluginRibbon.EnableState.Add(node.Attributes["idMso"].Value, node.Attributes["enabled"].Value);
+                        PluginRibbon.EnableState[node.Attributes["idMso"].Value] = node.Attributes["enabled"].Value;
                     }
                 }
                 else
