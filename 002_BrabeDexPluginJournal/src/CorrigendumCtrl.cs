@@ -158,9 +158,10 @@ namespace BrabeDex.Plugin.Journal
                     string type = node.Attributes["inspectType"].Value;
                     hasCheckType.Add(type);
                 }
-                // This is the only place the flag is set, and it is only ever set to true. It is
-                // passed into GetContentDict and GetMode and adds the over-limit note in
+                // The flag is set afresh on every call, so a refresh with fewer results drops it. It
+                // is passed into GetContentDict and GetMode and adds the over-limit note in
                 // ShowResultMessage.
+                displayLimit = false;
                 if (nodes.Count > StringDefinition.ResultsDisplayLimit)
                 {
                     displayLimit = true;
@@ -569,6 +570,7 @@ namespace BrabeDex.Plugin.Journal
         //执行修改和清空操作，保证可撤销
         private void ModifyOrClear(bool status, string typeStr = null, Types type = Types.NoConnector)
         {
+            WordState document = null;
             try
             {
                 bool IsModify = true; //状态为修改则为真
@@ -583,7 +585,7 @@ namespace BrabeDex.Plugin.Journal
                 dgvSymbol.ReadOnly = false;
                 // Word settings are saved before any range is edited. InitState near the end of
                 // the try puts them back.
-                WordState document = new WordState(_pluginApplication.CesApplication.Application);
+                document = new WordState(_pluginApplication.CesApplication.Application);
                 document.SaveInitState();
                 document.FinalState();
                 //提取后台内容，附带examine的【审校字词】信息
@@ -778,6 +780,14 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception ex)
             {
+                dgvSymbol.ReadOnly = true;
+                // The loop above may have left the handler detached.
+                this.dgvSymbol.SelectionChanged -= new EventHandler(dgvSymbol_SelectionChanged);
+                this.dgvSymbol.SelectionChanged += new EventHandler(dgvSymbol_SelectionChanged);
+                if (document != null)
+                {
+                    document.InitState();
+                }
                 // When Word reports that a control has been deleted, the user is told to reopen
                 // the list instead of the error being logged.
                 if (ex.Message.Contains("已被删除"))
@@ -1724,69 +1734,76 @@ namespace BrabeDex.Plugin.Journal
         /// </summary>
         private void btnFeedback_Click(object sender, EventArgs e)
         {
-            JArray jArray = new JArray();
-            for (int i = 0, n = dgvSymbol.RowCount; i < n; i++)
+            try
             {
-                if (Convert.ToBoolean(dgvSymbol.Rows[i].Cells[0].Value))
+                JArray jArray = new JArray();
+                for (int i = 0, n = dgvSymbol.RowCount; i < n; i++)
                 {
-                    //取value
-                    var content = dgvSymbol.Rows[i].Cells["Content"].Value.ToString().Replace("【脚注/尾注】", "");
-                    var inspectType = dgvSymbol.Rows[i].Cells["InspectType"].Value.ToString();
-                    // The type must be a key of StringDefinition.typeDict after its bracketed
-                    // suffix is cut, or the lookup below throws.
-                    if (inspectType.Contains('('))
+                    if (Convert.ToBoolean(dgvSymbol.Rows[i].Cells[0].Value))
                     {
-                        inspectType = inspectType.Substring(0, inspectType.IndexOf('('));
+                        //取value
+                        var content = dgvSymbol.Rows[i].Cells["Content"].Value.ToString().Replace("【脚注/尾注】", "");
+                        var inspectType = dgvSymbol.Rows[i].Cells["InspectType"].Value.ToString();
+                        // The type must be a key of StringDefinition.typeDict after its bracketed
+                        // suffix is cut, or the lookup below throws.
+                        if (inspectType.Contains('('))
+                        {
+                            inspectType = inspectType.Substring(0, inspectType.IndexOf('('));
+                        }
+                        var lookup = dgvSymbol.Rows[i].Cells["Lookup"].Value.ToString();
+                        var detail = charsPane.DetailString(dgvSymbol.Rows[i].Cells["ContentId"].Value.ToString(), contentControlDict);
+                        //获取title
+                        JObject jObject = new JObject(
+                                new JProperty("id", 1),
+                                new JProperty("problemDesc", content),
+                                new JProperty("problemOpinion", lookup),
+                                new JProperty("problemTypeId", "1"),
+                                new JProperty("errorType", StringDefinition.typeDict[inspectType].ToString()),
+                                new JProperty("detail", detail)
+                            );
+                        jArray.Add(jObject);
                     }
-                    var lookup = dgvSymbol.Rows[i].Cells["Lookup"].Value.ToString();
-                    var detail = charsPane.DetailString(dgvSymbol.Rows[i].Cells["ContentId"].Value.ToString(), contentControlDict);
-                    //获取title
-                    JObject jObject = new JObject(
-                            new JProperty("id", 1),
-                            new JProperty("problemDesc", content),
-                            new JProperty("problemOpinion", lookup),
-                            new JProperty("problemTypeId", "1"),
-                            new JProperty("errorType", StringDefinition.typeDict[inspectType].ToString()),
-                            new JProperty("detail", detail)
-                        );
-                    jArray.Add(jObject);
                 }
-            }
-            // Nothing checked means nothing is sent and no message is shown.
-            if (jArray.Count == 0)
-            {
-                return;
-            }
-
-            //判断登录环境问题
-            if (!LoginReview.JudgeHttpEnvironment())
-            {
-                return;
-            }
-
-            string urlAddress = "http://" + FileSetting.GetSetting("ReviewProperty", "HttpHost") + "/book-word-provider/word/problem/addProblem";
-            string str = Http.HttpPostRequest(urlAddress, jArray.ToString(), "login", 300000);
-
-            if (!string.IsNullOrEmpty(str))
-            {
-                Logger.LogAppInfo("误报反馈服务器返回参数：" + str);
-                var result = (Newtonsoft.Json.JsonConvert.DeserializeObject(str)) as Newtonsoft.Json.Linq.JToken;
-                var status = result["status"];
-                var res = status.ToString();
-                // Only status "0" counts as success. Any other status logs the server's message.
-                if (res.Equals("0"))
+                // Nothing checked means nothing is sent and no message is shown.
+                if (jArray.Count == 0)
                 {
-                    MessageBoxEx.Show("误报反馈成功。", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, false);
+                    return;
+                }
+
+                //判断登录环境问题
+                if (!LoginReview.JudgeHttpEnvironment())
+                {
+                    return;
+                }
+
+                string urlAddress = "http://" + FileSetting.GetSetting("ReviewProperty", "HttpHost") + "/book-word-provider/word/problem/addProblem";
+                string str = Http.HttpPostRequest(urlAddress, jArray.ToString(), "login", 300000);
+
+                if (!string.IsNullOrEmpty(str))
+                {
+                    Logger.LogAppInfo("误报反馈服务器返回参数：" + str);
+                    var result = (Newtonsoft.Json.JsonConvert.DeserializeObject(str)) as Newtonsoft.Json.Linq.JToken;
+                    var status = result["status"];
+                    var res = status.ToString();
+                    // Only status "0" counts as success. Any other status logs the server's message.
+                    if (res.Equals("0"))
+                    {
+                        MessageBoxEx.Show("误报反馈成功。", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, false);
+                    }
+                    else
+                    {
+                        Logger.LogAppInfo(result["message"].ToString());
+                        MessageBoxEx.Show("数据保存状态失效，请关闭并重新打开勘误表。", MessageBoxButtons.OK, MessageBoxIcon.Warning, false);
+                    }
                 }
                 else
                 {
-                    Logger.LogAppInfo(result["message"].ToString());
-                    MessageBoxEx.Show("数据保存状态失效，请关闭并重新打开勘误表。", MessageBoxButtons.OK, MessageBoxIcon.Warning, false);
+                    MessageBoxEx.Show("网络异常，请稍后重试。", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, false);
                 }
             }
-            else
+            catch (Exception ex)
             {
-                MessageBoxEx.Show("网络异常，请稍后重试。", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, false);
+                Logger.LogException(ex);
             }
         }
 
