@@ -264,8 +264,8 @@ namespace BrabeDex.Plugin.Journal
                 WordProtect wordProtect = new WordProtect(wordDocument);
                 wordProtect.UnProtect();
                 // The global Word state is saved before FinalState switches off automatic
-                // proofing. InitState at the end restores it only when the worker gets that far
-                // without an exception.
+                // proofing. InitState restores it at the end, and also when saving or copying the
+                // manuscript fails.
                 WordState state = new WordState(application);
                 state.SaveInitState(); //保存当前全局状态
                 state.FinalState(); //清除标记时设置全局属性 用于关闭自动查错功能。
@@ -285,6 +285,8 @@ namespace BrabeDex.Plugin.Journal
                 {
                     MessageBoxEx.Show("保存文档失败，请保存后继续操作。", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     Logger.LogException(ex);
+                    wordProtect.Protect();
+                    state.InitState();
                     return;
                 }
 
@@ -296,6 +298,8 @@ namespace BrabeDex.Plugin.Journal
                 if (!bReturn && !String.IsNullOrEmpty(message))
                 {
                     MessageBoxEx.Show(message, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    wordProtect.Protect();
+                    state.InitState();
                     return;
                 }
                 WordprocessingDocument package = null;
@@ -987,114 +991,120 @@ namespace BrabeDex.Plugin.Journal
             {
                 Logger.LogException(ex);
             }
-            ContentControlEvent controlEvent = new ContentControlEvent(reviewErrorTypeList);
-            Microsoft.Office.Interop.Word.Document wordDocument = application.ActiveDocument;//原文稿进入一键审校前的对象；
-            Logger.LogAppInfo("一键审校开始！");
-            string[] tabMenus = { "体例检查", "字符检查", "学术名词" };
-            string userType = FileSetting.GetUserType();
-            // Only checks named in this list run. It currently names all three entries of
-            // tabMenus.
-            List<string> NoticList = new List<string> { "体例检查", "字符检查", "学术名词" };//用户可见的一键审校项目
-            StringBuilder sb = new StringBuilder(); sb.Append("可疑内容包括：");
-            StringBuilder sberror = new StringBuilder(); sberror.Append("审校失败项：");
-            StyleResult result = new StyleResult();
-
-            //*********1、格式体例化一键审校开始****************************************************************************************************
-            if (NoticList.Contains(tabMenus[0]))//一键审校包括体例检查；
-            {
-                StyleReview style = new StyleReview(application, wordDocument, isDoc, originFile, true, controlid);
-                result = style.Review(controlid);//体例检查
-                if (!result.styleSuccessed && !result.IsContinueReview) { Logger.LogAppInfo("一键审校：逻辑检查失败！"); return; }
-                else if (!result.styleSuccessed)//体例审校结束；
-                {
-                    sberror.Append(String.Format("{0}、", tabMenus[0]));
-                }
-                else//审校成功；
-                {
-                    Logger.LogAppInfo(String.Format("体例化成功  Style -> Review Success Time: {0}", DateTime.Now));
-                    ActiveWord(application, originFile);
-                }
-            }
-            //*********2、字词符号一键审校开始****************************************************************************************************
-            CurrentReviewInfo reviewInfo = new CurrentReviewInfo();
-            if (NoticList.Contains(tabMenus[1]))//一键审校包括字词符号；
-            {
-                string controlWordDicId = "OneClick4Wordic";
-                ReviewOptions oneClickWordDic = GetOption(controlWordDicId);
-                // The active document is fetched again for each step, because an earlier step may
-                // have closed and reopened the manuscript.
-                CharsReview charsReviewWordDic = new CharsReview(application, application.ActiveDocument, oneClickWordDic, isDoc, originFile, true);
-                reviewInfo = charsReviewWordDic.Review(controlWordDicId);
-                if (!reviewInfo.IsReviewSuccess && !reviewInfo.IsContinueReview) { Logger.LogAppInfo("一键审校：字符检查失败！"); return; }
-                else if (!reviewInfo.IsReviewSuccess) { sberror.Append("字词符号检查、"); }
-                else 
-                {
-                    Logger.LogAppInfo(String.Format("{0}成功  Char -> Review Success Time: {1}", oneClickWordDic.Title, DateTime.Now));
-                    
-                    ActiveWord(application, originFile);
-                }
-            }
-            //*********3、学术名词一键审校开始****************************************************************************************************
-            CurrentReviewInfo reviewInfo1 = new CurrentReviewInfo();
-            if (NoticList.Contains(tabMenus[2]))//一键审校包括学术名词；
-            {
-                string controlSubjectTermId = "OneClick4Sbject";
-                ReviewOptions oneClickSubjectTerm = GetOption(controlSubjectTermId);
-                CharsReview charsReviewSubType = new CharsReview(application, application.ActiveDocument, oneClickSubjectTerm, isDoc, originFile, true);
-                reviewInfo1 = charsReviewSubType.Review(controlSubjectTermId);
-                if (!reviewInfo1.IsReviewSuccess && !reviewInfo1.IsContinueReview) { Logger.LogAppInfo("一键审校：学术名词检查失败！"); return; }
-                else if (!reviewInfo1.IsReviewSuccess) { sberror.Append("学术名词检查、"); }
-                else 
-                {
-                    Logger.LogAppInfo(String.Format("{0}成功  Char -> Review Success Time: {1}", oneClickSubjectTerm.Title, DateTime.Now));
-                    ActiveWord(application, originFile);
-
-                }
-            }
-            //*********3、学术名词一键审校结束****************************************************************************************************
-            Logger.LogAppInfo("一键审校结束！");
-
-            //*** 计算一键审校审校时间
-            DateTime success = DateTime.Now;
-            TimeSpan durTime = success - start;
-            StringBuilder sbdur = new StringBuilder();
-            sbdur.Append("本次一键审校用时：");
-            if (durTime.Days > 0)
-            {
-                sbdur.Append(String.Format("{0}天", durTime.Days));
-            }
-            if (durTime.Hours > 0)
-            {
-                sbdur.Append(String.Format("{0}时", durTime.Hours));
-            }
-            if (durTime.Minutes > 0)
-            {
-                sbdur.Append(String.Format("{0}分", durTime.Minutes));
-            }
-            if (durTime.Seconds > 0)
-            {
-                sbdur.Append(String.Format("{0}秒", durTime.Seconds));
-            }
-            string VisibleButton = "";
-            // The combined pane is built when the style check succeeded, or when either character
-            // step succeeded and found at least one error.
-            if ((reviewInfo.IsReviewSuccess && reviewInfo.CurrentReivewErrorCount != 0) || (result.styleSuccessed) || (reviewInfo1.IsReviewSuccess && reviewInfo1.CurrentReivewErrorCount != 0))
-            {
-                VisibleButton = "OneClickCheck";
-                _journalPlugIn._OneClickCheckPane = _journalPluginRibbon.GetCustomPane(VisibleButton);
-            }
-            // When no step produced results, the control is invalidated with an empty id.
-            _journalPluginRibbon.InvalidateControl(VisibleButton);
-
-            //*** 最后还原到原始状态
             try
             {
-                _journalPlugIn.GetApplication().CesApplication.Application.Options.SaveInterval = interval;
+                ContentControlEvent controlEvent = new ContentControlEvent(reviewErrorTypeList);
+                Microsoft.Office.Interop.Word.Document wordDocument = application.ActiveDocument;//原文稿进入一键审校前的对象；
+                Logger.LogAppInfo("一键审校开始！");
+                string[] tabMenus = { "体例检查", "字符检查", "学术名词" };
+                string userType = FileSetting.GetUserType();
+                // Only checks named in this list run. It currently names all three entries of
+                // tabMenus.
+                List<string> NoticList = new List<string> { "体例检查", "字符检查", "学术名词" };//用户可见的一键审校项目
+                StringBuilder sb = new StringBuilder(); sb.Append("可疑内容包括：");
+                StringBuilder sberror = new StringBuilder(); sberror.Append("审校失败项：");
+                StyleResult result = new StyleResult();
+
+                //*********1、格式体例化一键审校开始****************************************************************************************************
+                if (NoticList.Contains(tabMenus[0]))//一键审校包括体例检查；
+                {
+                    StyleReview style = new StyleReview(application, wordDocument, isDoc, originFile, true, controlid);
+                    result = style.Review(controlid);//体例检查
+                    if (!result.styleSuccessed && !result.IsContinueReview) { Logger.LogAppInfo("一键审校：逻辑检查失败！"); return; }
+                    else if (!result.styleSuccessed)//体例审校结束；
+                    {
+                        sberror.Append(String.Format("{0}、", tabMenus[0]));
+                    }
+                    else//审校成功；
+                    {
+                        Logger.LogAppInfo(String.Format("体例化成功  Style -> Review Success Time: {0}", DateTime.Now));
+                        ActiveWord(application, originFile);
+                    }
+                }
+                //*********2、字词符号一键审校开始****************************************************************************************************
+                CurrentReviewInfo reviewInfo = new CurrentReviewInfo();
+                if (NoticList.Contains(tabMenus[1]))//一键审校包括字词符号；
+                {
+                    string controlWordDicId = "OneClick4Wordic";
+                    ReviewOptions oneClickWordDic = GetOption(controlWordDicId);
+                    // The active document is fetched again for each step, because an earlier step may
+                    // have closed and reopened the manuscript.
+                    CharsReview charsReviewWordDic = new CharsReview(application, application.ActiveDocument, oneClickWordDic, isDoc, originFile, true);
+                    reviewInfo = charsReviewWordDic.Review(controlWordDicId);
+                    if (!reviewInfo.IsReviewSuccess && !reviewInfo.IsContinueReview) { Logger.LogAppInfo("一键审校：字符检查失败！"); return; }
+                    else if (!reviewInfo.IsReviewSuccess) { sberror.Append("字词符号检查、"); }
+                    else 
+                    {
+                        Logger.LogAppInfo(String.Format("{0}成功  Char -> Review Success Time: {1}", oneClickWordDic.Title, DateTime.Now));
+                    
+                        ActiveWord(application, originFile);
+                    }
+                }
+                //*********3、学术名词一键审校开始****************************************************************************************************
+                CurrentReviewInfo reviewInfo1 = new CurrentReviewInfo();
+                if (NoticList.Contains(tabMenus[2]))//一键审校包括学术名词；
+                {
+                    string controlSubjectTermId = "OneClick4Sbject";
+                    ReviewOptions oneClickSubjectTerm = GetOption(controlSubjectTermId);
+                    CharsReview charsReviewSubType = new CharsReview(application, application.ActiveDocument, oneClickSubjectTerm, isDoc, originFile, true);
+                    reviewInfo1 = charsReviewSubType.Review(controlSubjectTermId);
+                    if (!reviewInfo1.IsReviewSuccess && !reviewInfo1.IsContinueReview) { Logger.LogAppInfo("一键审校：学术名词检查失败！"); return; }
+                    else if (!reviewInfo1.IsReviewSuccess) { sberror.Append("学术名词检查、"); }
+                    else 
+                    {
+                        Logger.LogAppInfo(String.Format("{0}成功  Char -> Review Success Time: {1}", oneClickSubjectTerm.Title, DateTime.Now));
+                        ActiveWord(application, originFile);
+
+                    }
+                }
+                //*********3、学术名词一键审校结束****************************************************************************************************
+                Logger.LogAppInfo("一键审校结束！");
+
+                //*** 计算一键审校审校时间
+                DateTime success = DateTime.Now;
+                TimeSpan durTime = success - start;
+                StringBuilder sbdur = new StringBuilder();
+                sbdur.Append("本次一键审校用时：");
+                if (durTime.Days > 0)
+                {
+                    sbdur.Append(String.Format("{0}天", durTime.Days));
+                }
+                if (durTime.Hours > 0)
+                {
+                    sbdur.Append(String.Format("{0}时", durTime.Hours));
+                }
+                if (durTime.Minutes > 0)
+                {
+                    sbdur.Append(String.Format("{0}分", durTime.Minutes));
+                }
+                if (durTime.Seconds > 0)
+                {
+                    sbdur.Append(String.Format("{0}秒", durTime.Seconds));
+                }
+                string VisibleButton = "";
+                // The combined pane is built when the style check succeeded, or when either character
+                // step succeeded and found at least one error.
+                if ((reviewInfo.IsReviewSuccess && reviewInfo.CurrentReivewErrorCount != 0) || (result.styleSuccessed) || (reviewInfo1.IsReviewSuccess && reviewInfo1.CurrentReivewErrorCount != 0))
+                {
+                    VisibleButton = "OneClickCheck";
+                    _journalPlugIn._OneClickCheckPane = _journalPluginRibbon.GetCustomPane(VisibleButton);
+                }
+                // When no step produced results, the control is invalidated with an empty id.
+                _journalPluginRibbon.InvalidateControl(VisibleButton);
 
             }
-            catch (Exception ex)
+            finally
             {
-                Logger.LogException(ex);
+                //*** 最后还原到原始状态
+                try
+                {
+                    _journalPlugIn.GetApplication().CesApplication.Application.Options.SaveInterval = interval;
+
+                }
+                catch (Exception ex)
+                {
+                    Logger.LogException(ex);
+                }
             }
 
         }
