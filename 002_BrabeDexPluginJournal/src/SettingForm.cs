@@ -491,7 +491,7 @@ namespace BrabeDex.Plugin.Journal
                     int start = checkedTypes.IndexOf(typesList[i]);
                     if (start == 0)
                     {
-                        checkedTypes = checkedTypes.Remove(start, length + 1);
+                        checkedTypes = checkedTypes.Remove(start, Math.Min(length + 1, checkedTypes.Length));
                     }
                     else
                     {
@@ -1080,6 +1080,7 @@ namespace BrabeDex.Plugin.Journal
             else
             {
                 // A missing value is stored as True.
+                autoUpdate = true;
                 FileSetting.SetSystemSetting(StringDefinition.AutoUpdateKey, true.ToString());
             }
             cbReviewAuto.Checked = autoUpdate;
