@@ -329,6 +329,9 @@ namespace BrabeDex.Plugin.Journal
                 // _nameSpace for this query.
                 result = root.SelectNodes(string.Format(".//{0}:{1}[@{2}]", prefix, "Review", CommonDefinition.InspectType), xn_manager);
                 string tmp;
+                reviewType.Clear();
+                displayLimit = false;
+                loadLimit = false;
                 foreach (XmlNode one in result)
                 {
                     tmp = one.Attributes[CommonDefinition.InspectType].Value;
