@@ -152,6 +152,7 @@ namespace BrabeDex.Plugin.Journal
             {
 
                 nodes = root.SelectNodes(string.Format(".//{0}:{1}[@{2}]", pre, nameof(Review), nameof(Review.inspectType)), ns);
+                reviewType.Clear();
                 foreach (System.Xml.XmlNode reviewNode in nodes)
                 {
                     string reviewtype = reviewNode.Attributes[nameof(Review.inspectType)].Value.ToString();
@@ -566,6 +567,7 @@ namespace BrabeDex.Plugin.Journal
         /// </summary>
         private void ModifyOrClear(bool status)
         {
+            WordState wordState = null;
             try
             {
                 int modifyCount = 0;
@@ -578,8 +580,8 @@ namespace BrabeDex.Plugin.Journal
                 }
                 dgvSymbol.ReadOnly = false;
                 // SaveInitState/FinalState here pair with InitState near the end of the try block.
-                // An exception skips that restore, because the catch below does not call it.
-                WordState wordState = new WordState(_pluginApplication.CesApplication.Application);
+                // After an exception, the catch below restores it instead.
+                wordState = new WordState(_pluginApplication.CesApplication.Application);
                 wordState.SaveInitState();
                 wordState.FinalState();
 
@@ -815,6 +817,11 @@ namespace BrabeDex.Plugin.Journal
             }
             catch (Exception ex)
             {
+                dgvSymbol.ReadOnly = true;
+                if (wordState != null)
+                {
+                    wordState.InitState();
+                }
                 // When Word reports the mark as already deleted, the user is told to reopen the
                 // table instead of the exception being logged.
                 if (ex.Message.Contains("已被删除"))
@@ -1902,65 +1909,72 @@ namespace BrabeDex.Plugin.Journal
         {
             // Sends one JSON object per checked row to the review server's addProblem endpoint.
             // Nothing is sent when no row is checked or the HTTP check fails.
-            JArray array = new JArray();
-
-
-            for (int rowIndex = 0, coutTemp = dgvSymbol.RowCount; rowIndex < coutTemp; rowIndex++)
+            try
             {
-                if (Convert.ToBoolean(dgvSymbol.Rows[rowIndex].Cells[0].Value))
+                JArray array = new JArray();
+
+
+                for (int rowIndex = 0, coutTemp = dgvSymbol.RowCount; rowIndex < coutTemp; rowIndex++)
                 {
-                    string Content = dgvSymbol.Rows[rowIndex].Cells["Content"].Value.ToString().Replace("【脚注/尾注】", "");
-                    var inspectType = dgvSymbol.Rows[rowIndex].Cells["InspectType"].Value.ToString();
-                    if (inspectType.Contains('('))
+                    if (Convert.ToBoolean(dgvSymbol.Rows[rowIndex].Cells[0].Value))
                     {
-                        inspectType = inspectType.Substring(0, inspectType.IndexOf('('));
+                        string Content = dgvSymbol.Rows[rowIndex].Cells["Content"].Value.ToString().Replace("【脚注/尾注】", "");
+                        var inspectType = dgvSymbol.Rows[rowIndex].Cells["InspectType"].Value.ToString();
+                        if (inspectType.Contains('('))
+                        {
+                            inspectType = inspectType.Substring(0, inspectType.IndexOf('('));
+                        }
+                        var Lookup = dgvSymbol.Rows[rowIndex].Cells["Lookup"].Value.ToString();
+                        var Detail = charsPane.DetailString(dgvSymbol.Rows[rowIndex].Cells["ContentId"].Value.ToString(), contentControlDict);
+
+                        var obj = new JObject();
+                        obj.Add(new JProperty("id", 1));
+                        obj.Add(new JProperty("problemDesc", Content));
+                        obj.Add(new JProperty("problemOpinion", Lookup));
+                        obj.Add(new JProperty("problemTypeId", "1"));
+                        // errorType is looked up by the stripped type, so every type that can be
+                        // reported needs an entry in typeDict.
+                        obj.Add(new JProperty("errorType", typeDict[inspectType].ToString()));
+                        obj.Add(new JProperty("detail", Detail));
+                        array.Add(obj);
                     }
-                    var Lookup = dgvSymbol.Rows[rowIndex].Cells["Lookup"].Value.ToString();
-                    var Detail = charsPane.DetailString(dgvSymbol.Rows[rowIndex].Cells["ContentId"].Value.ToString(), contentControlDict);
-
-                    var obj = new JObject();
-                    obj.Add(new JProperty("id", 1));
-                    obj.Add(new JProperty("problemDesc", Content));
-                    obj.Add(new JProperty("problemOpinion", Lookup));
-                    obj.Add(new JProperty("problemTypeId", "1"));
-                    // errorType is looked up by the stripped type, so every type that can be
-                    // reported needs an entry in typeDict.
-                    obj.Add(new JProperty("errorType", typeDict[inspectType].ToString()));
-                    obj.Add(new JProperty("detail", Detail));
-                    array.Add(obj);
                 }
-            }
 
-            if (array.Count == 0)
-            {
-                return;
-            }
-            if (!LoginReview.JudgeHttpEnvironment())
-            {
-                return;
-            }
-            var host = "http://" + FileSetting.GetSetting("ReviewProperty", "HttpHost") + "/book-word-provider/word/problem/addProblem";
-            var res = Common.Http.HttpPostRequest(host, array.ToString(), "login", 300000);
-            // An empty response is reported as a network problem. Otherwise status "0" means
-            // success, and any other status logs the server message.
-            if (!string.IsNullOrEmpty(res))
-            {
-                Logger.LogAppInfo("误报反馈服务器返回参数：" + res);
-                var resObj = JsonConvert.DeserializeObject(res) as JToken;
-                var status = resObj["status"].ToString();
-                if (status.Equals("0"))
+                if (array.Count == 0)
                 {
-                    MessageBoxEx.Show("误报反馈成功。", MessageBoxButtons.OK, MessageBoxIcon.Information, false);
+                    return;
+                }
+                if (!LoginReview.JudgeHttpEnvironment())
+                {
+                    return;
+                }
+                var host = "http://" + FileSetting.GetSetting("ReviewProperty", "HttpHost") + "/book-word-provider/word/problem/addProblem";
+                var res = Common.Http.HttpPostRequest(host, array.ToString(), "login", 300000);
+                // An empty response is reported as a network problem. Otherwise status "0" means
+                // success, and any other status logs the server message.
+                if (!string.IsNullOrEmpty(res))
+                {
+                    Logger.LogAppInfo("误报反馈服务器返回参数：" + res);
+                    var resObj = JsonConvert.DeserializeObject(res) as JToken;
+                    var status = resObj["status"].ToString();
+                    if (status.Equals("0"))
+                    {
+                        MessageBoxEx.Show("误报反馈成功。", MessageBoxButtons.OK, MessageBoxIcon.Information, false);
+                    }
+                    else
+                    {
+                        Logger.LogAppInfo(resObj["message"].ToString());
+                        MessageBoxEx.Show("数据保存状态失效，请关闭并重新打开勘误表。", MessageBoxButtons.OK, MessageBoxIcon.Warning, false);
+                    }
                 }
                 else
                 {
-                    Logger.LogAppInfo(resObj["message"].ToString());
-                    MessageBoxEx.Show("数据保存状态失效，请关闭并重新打开勘误表。", MessageBoxButtons.OK, MessageBoxIcon.Warning, false);
+                    MessageBoxEx.Show("网络异常，请稍后重试。", MessageBoxButtons.OK, MessageBoxIcon.Information, false);
                 }
             }
-            else
+            catch (Exception ex)
             {
-                MessageBoxEx.Show("网络异常，请稍后重试。", MessageBoxButtons.OK, MessageBoxIcon.Information, false);
+                Logger.LogException(ex);
             }
         }
 
