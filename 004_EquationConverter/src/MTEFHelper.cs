@@ -956,12 +956,12 @@ namespace EquationConverter
 
                                     lst.Add(new KeyValuePair<byte[], byte[]>(bkey, bval));
                                     htKeySet.Add(strkey,strkey);
+                                    FindCharbyteList(bseq1, bytekchar, bytevchar, lst, htKeySet);
                                 }
                                 else
                                 {
-                                    // After a match, the search continues after the CHAR tag only
-                                    // when the key already existed, so each abnormal byte pattern
-                                    // adds at most one pair.
+                                    // After a match, the search continues after the CHAR tag, so
+                                    // later occurrences with other options or typefaces are found.
                                     FindCharbyteList(bseq1, bytekchar, bytevchar, lst, htKeySet);
                                 }
                             }
@@ -1078,10 +1078,9 @@ namespace EquationConverter
                 do
                 {
                     nidx = IndexOf(bsrccopy, sigSrc);
-                    // A match at offset 0 ends the loop just like no match, so a signature at the
-                    // very start of the remaining data is never replaced; CheckSigCount uses the
+                    // A match at offset 0 is replaced like any other; CheckSigCount uses the
                     // same test, which keeps the counted size and the bytes written in step.
-                    if (nidx > 0)
+                    if (nidx >= 0)
                     {
                         System.Buffer.BlockCopy(bsrccopy, 0, bMTEFResult, npointer, nidx);
                         npointer += nidx;
@@ -1100,7 +1099,7 @@ namespace EquationConverter
                         // preallocated result.
                         System.Buffer.BlockCopy(bsrccopy, 0, bMTEFResult, npointer, bsrccopy.Length);
                     }
-                } while (nidx > 0);
+                } while (nidx >= 0);
             }
             else
             {
@@ -1136,7 +1135,7 @@ namespace EquationConverter
                     nidx = IndexOf(bsrccopy, signature);
                     // Counting restarts after each match, so matches never overlap; for the
                     // pattern 0x0B 0x0B in 0x00 0x0B 0x0B 0x0B the count is 1.
-                    if (nidx > 0)
+                    if (nidx >= 0)
                     {
                         int nLen = bsrccopy.Length - (nidx + nSrcLen);
                         byte[] tmp = new byte[nLen];
@@ -1145,7 +1144,7 @@ namespace EquationConverter
                         System.Buffer.BlockCopy(tmp, 0, bsrccopy, 0, nLen);
                         ncount++;
                     }
-                } while (nidx > 0);
+                } while (nidx >= 0);
             }
             return ncount;
         }
@@ -2222,7 +2221,7 @@ namespace EquationConverter
                     break;
                 case ExplictType.kFont:
                     if (m_htDEFFNExplict.ContainsKey(fn))
-                        if (((StExFNDef)m_htDEFFNExplict[fn]).MTEFEncoding != null)
+                        if (((StExFNDef)m_htDEFFNExplict[fn]).MTEFFont != null)
                             size = 1 + (enc > 255 ? 3 : 1) + ((StExFNDef)m_htDEFFNExplict[fn]).MTEFFont.Length + 1 + (font > 255 ? 3 : 1) + 1;
                         else
                             size = 0;
