@@ -160,11 +160,11 @@ namespace EquationConverter
                     {
                         if (xmlNode.Attributes["name"]?.Value != null)
                         {
-                            if (styleD.Count > 0)
+                            if (styleD.Count > 0 && styleD.ContainsKey(xmlNode.Attributes["name"].Value))
                             {
-                                // This assumes the element already has a mathvariant attribute and
-                                // that the style dictionary holds its name; otherwise it throws.
-                                xmlNode.Attributes["mathvariant"].Value = styleD[xmlNode.Attributes["name"].Value];
+                                // The mathvariant attribute is created when missing; a name absent
+                                // from the style dictionary is only removed.
+                                ((System.Xml.XmlElement)xmlNode).SetAttribute("mathvariant", styleD[xmlNode.Attributes["name"].Value]);
                                 xmlNode.Attributes.Remove(xmlNode.Attributes["name"]);
                             }
                             else
