@@ -219,8 +219,16 @@ namespace OSSUserLib
             int partSize = 10 * 1024 * 10;
             // With 102400-byte parts, a 250000-byte file gives 2 full parts plus a remainder of
             // 45200, so partCount is 3.
-            var fi = new FileInfo(localFilename);
-            var fileSize = fi.Length;
+            long fileSize;
+            try
+            {
+                var fi = new FileInfo(localFilename);
+                fileSize = fi.Length;
+            }
+            catch (Exception ex)
+            {
+                return -1;
+            }
 
             var partCount = fileSize / partSize;
             if (fileSize % partSize != 0)
@@ -384,13 +392,18 @@ namespace OSSUserLib
 
                 var listObjectsRequest = new ListObjectsRequest(m_bucketName);
 
-                var result = ossClient.ListObjects(listObjectsRequest);
-
-                foreach (var summary in result.ObjectSummaries)
+                ObjectListing result;
+                do
                 {
-                    var fname = summary.Key;
-                    flist.Add(fname);
-                }
+                    result = ossClient.ListObjects(listObjectsRequest);
+
+                    foreach (var summary in result.ObjectSummaries)
+                    {
+                        var fname = summary.Key;
+                        flist.Add(fname);
+                    }
+                    listObjectsRequest.Marker = result.NextMarker;
+                } while (result.IsTruncated);
             }
             catch (Exception ex) { return null; }
 
@@ -408,13 +421,18 @@ namespace OSSUserLib
             {
                 var listObjectsRequest = new ListObjectsRequest(m_bucketName);
 
-                var result = client.ListObjects(listObjectsRequest);
-
-                foreach (var summary in result.ObjectSummaries)
+                ObjectListing result;
+                do
                 {
-                    var fname = summary.Key;
-                    client.DeleteObject(m_bucketName, fname);
-                }
+                    result = client.ListObjects(listObjectsRequest);
+
+                    foreach (var summary in result.ObjectSummaries)
+                    {
+                        var fname = summary.Key;
+                        client.DeleteObject(m_bucketName, fname);
+                    }
+                    listObjectsRequest.Marker = result.NextMarker;
+                } while (result.IsTruncated);
             }
             catch (Exception ex) { return false; }
 

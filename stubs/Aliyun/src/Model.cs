@@ -58,11 +58,14 @@ namespace Aliyun.OSS
     {
         public ListObjectsRequest(string bucketName) { BucketName = bucketName; }
         public string BucketName { get; }
+        public string Marker { get; set; }
     }
 
     public class ObjectListing
     {
         public IEnumerable<OssObjectSummary> ObjectSummaries { get; set; }
+        public string NextMarker { get; set; }
+        public bool IsTruncated { get; set; }
     }
 
     public class OssObjectSummary

@@ -108,13 +108,21 @@ namespace Aliyun.OSS
             return ((Task<PutObjectResult>)asyncResult).GetAwaiter().GetResult();
         }
 
+        // 每页最多 100 个对象（服务的默认值），从 Marker 之后的键开始
         public ObjectListing ListObjects(ListObjectsRequest request)
         {
             string dir = BucketDir(request.BucketName);
             var keys = Directory.GetFiles(dir, "*", SearchOption.AllDirectories)
                 .Select(f => f.Substring(dir.Length + 1).Replace(Path.DirectorySeparatorChar, '/'))
-                .OrderBy(k => k, StringComparer.Ordinal);
-            return new ObjectListing { ObjectSummaries = keys.Select(k => new OssObjectSummary { Key = k }).ToList() };
+                .Where(k => request.Marker == null || string.CompareOrdinal(k, request.Marker) > 0)
+                .OrderBy(k => k, StringComparer.Ordinal).ToList();
+            var page = keys.Take(100).ToList();
+            return new ObjectListing
+            {
+                ObjectSummaries = page.Select(k => new OssObjectSummary { Key = k }).ToList(),
+                IsTruncated = keys.Count > page.Count,
+                NextMarker = keys.Count > page.Count ? page.Last() : null
+            };
         }
 
         public void DeleteObject(string bucketName, string key)
