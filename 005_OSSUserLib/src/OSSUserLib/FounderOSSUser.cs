@@ -75,10 +75,9 @@ namespace OSSUserLib
                 using (AmazonS3Client client = new AmazonS3Client(awsAccessKey, awsSecretKey, config))
                 {
                     bool isFileExisted = false;
-                    // The existence check scans only the objects returned by this single
-                    // ListObjects call; a key that is absent from this response is reported as
-                    // missing even when it exists in the bucket.
-                    ListObjectsResponse lstRsp = client.ListObjects(m_bucketName);
+                    // The existence check lists only keys that begin with key; the exact key, if
+                    // present, sorts first among them, so it is always in this single response.
+                    ListObjectsResponse lstRsp = client.ListObjects(new ListObjectsRequest { BucketName = m_bucketName, Prefix = key });
                     if (lstRsp != null && lstRsp.S3Objects != null && lstRsp.S3Objects.Count>0)
                     {
                         foreach (S3Object o in lstRsp.S3Objects)
@@ -143,9 +142,8 @@ namespace OSSUserLib
                 using (AmazonS3Client client = new AmazonS3Client(awsAccessKey, awsSecretKey, config))
                 {
                     bool isFileExisted = false;
-                    // This is the same single-listing check as the overload without a log, so the
-                    // same key limit applies.
-                    ListObjectsResponse lstRsp = client.ListObjects(m_bucketName);
+                    // This is the same prefix-listing check as the overload without a log.
+                    ListObjectsResponse lstRsp = client.ListObjects(new ListObjectsRequest { BucketName = m_bucketName, Prefix = key });
                     if (lstRsp != null && lstRsp.S3Objects != null && lstRsp.S3Objects.Count > 0)
                     {
                         foreach (S3Object o in lstRsp.S3Objects)
