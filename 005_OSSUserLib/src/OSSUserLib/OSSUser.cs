@@ -343,9 +343,9 @@ namespace OSSUserLib
                 using (AmazonS3Client client = new AmazonS3Client(m_user, m_psw, config))
                 {
                     bool isFileExisted = false;
-                    // Like the FounderOSSUser version, the existence check covers only the single
-                    // page returned by ListObjects.
-                    ListObjectsResponse lstRsp = client.ListObjects(m_bucketName);
+                    // The existence check lists only keys starting with the requested key; the
+                    // exact key sorts first among them, so the first page always holds it.
+                    ListObjectsResponse lstRsp = client.ListObjects(m_bucketName, key);
                     if (lstRsp != null && lstRsp.S3Objects != null && lstRsp.S3Objects.Count > 0)
                     {
                         foreach (S3Object o in lstRsp.S3Objects)
