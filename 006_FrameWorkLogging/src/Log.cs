@@ -80,10 +80,10 @@ namespace FrameWork.Logging
             StackTrace st = new StackTrace();
             MethodBase method = st.GetFrame(1).GetMethod();
             ex = ex ?? new System.Exception("");
-            // The caller's format is appended after the header, so any braces in str or in the
-            // exception text are also parsed by string.Format and can make it throw.
-            format = _machineName + ":" + method.DeclaringType.FullName + "." + method.Name + "\r\n" + str + "\r\n" +
-                ex.ToString() + "\r\nparameter:\r\n" + format;
+            // The caller's format is appended after the header, so braces in str and in the
+            // exception text are doubled to keep string.Format treating them as literal text.
+            format = _machineName + ":" + method.DeclaringType.FullName + "." + method.Name + "\r\n" +
+                (str + "\r\n" + ex.ToString()).Replace("{", "{{").Replace("}", "}}") + "\r\nparameter:\r\n" + format;
             // A null params array becomes empty, so a format without placeholders still writes.
             args = args ?? new object[] { };
             _log.Write(string.Format(format, args));
