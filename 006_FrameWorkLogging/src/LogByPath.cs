@@ -134,13 +134,13 @@ namespace FrameWork.Logging
             StackTrace st = new StackTrace();
             MethodBase method = st.GetFrame(1).GetMethod();
             ex = ex ?? new System.Exception("");
-            // str and the exception text become part of the format string, so braces inside them
-            // are read as placeholders by string.Format.
-            format = _machineName + ":" + method.DeclaringType.FullName + "." + method.Name + "\r\n" + str + "\r\n" +
-                ex.ToString() + "\r\nparameter:\r\n" + format;
+            // Only the caller's format goes to string.Format; str and the exception text are
+            // prepended as plain text.
+            string prefix = _machineName + ":" + method.DeclaringType.FullName + "." + method.Name + "\r\n" + str + "\r\n" +
+                ex.ToString() + "\r\nparameter:\r\n";
             // A null params array is treated as no arguments.
             args = args ?? new object[] { };
-            _logByPath.Write(string.Format(format, args));
+            _logByPath.Write(prefix + string.Format(format ?? string.Empty, args));
         }
 
         /// <summary>
