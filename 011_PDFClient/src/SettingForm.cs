@@ -683,6 +683,7 @@ namespace PDFClient
             else
             {
                 // A missing value is stored as True.
+                auto = true;
                 FileSetting.SetSystemSetting(StringDefinition.AutoUpdateKey, true.ToString());
             }
 
