@@ -53,9 +53,15 @@ namespace Tests
         [Fact]
         public void SettingForm_SavesOnOk_AndShowsTheSavedChoicesAgain()
         {
+            // The stored one-click list names only an item that is gone; auto update is not stored yet.
+            FileSetting.SetSetting("ReviewProperty", StringDefinition.ItemsKey, StringDefinition.proofreadItemsStr);
+            FileSetting.SetSetting("ReviewProperty", StringDefinition.ItemsCheckKey, "旧检查项");
+            FileSetting.DeleteSystemSetting(StringDefinition.AutoUpdateKey);
             using (var form = new SettingForm())
             {
                 form.Show();
+                Assert.Equal("", FileSetting.GetSetting("ReviewProperty", StringDefinition.ItemsCheckKey));
+                Assert.True(Find<CheckBox>(form, "cbReviewAuto").Checked);
                 Find<RadioButton>(form, "radioButton3").Checked = true;        // 查重字数 50
                 Find<RadioButton>(form, "rdMagazineType").Checked = true;      // 期刊稿件
                 Find<TextBox>(form, "tbImageSize").Text = "600";

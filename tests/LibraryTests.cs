@@ -34,6 +34,12 @@ namespace Tests
             Assert.Contains("boom", text);
             Assert.Contains("back " + marker, text);
 
+            // Braces in the message and the exception text are written as they stand.
+            FrameWork.Logging.Log.Exception("{\"id\":1}", new InvalidOperationException("{x}"), "page={0}", 2);
+            Assert.Contains("{\"id\":1}\r\nSystem.InvalidOperationException: {x}", ReadShared(log));
+            FrameWork.Logging.LogByPath.Exception("{\"id\":2}", new InvalidOperationException("{y}"), "page={0}", dir, 3);
+            Assert.Contains("System.InvalidOperationException: {y}\r\nparameter:\r\npage=3", ReadShared(Path.Combine(dir, "log.txt")));
+
             object seen = null; System.Drawing.Color color = System.Drawing.Color.Empty;
             FrameWork.Logging.UiLogEvent handler = (o, c) => { seen = o; color = c; };
             FrameWork.Logging.UiLog._uiLogEvent += handler;

@@ -138,8 +138,23 @@ namespace Tests
             Assert.Contains("Progress: 40%", console.ToString());
             Assert.Equal(100, aliyun.UlProgress);
             Assert.Equal(new[] { "big.pdf" }, aliyun.ListFiles());
+
             Assert.Equal(0, aliyun.StreamDownload("big.pdf", back));
             Assert.Equal(File.ReadAllBytes(local), File.ReadAllBytes(back));
+
+            // A bucket holding more keys than one listing page is listed and emptied whole.
+            var many = new AliyunOSSUser(Path.Combine(_peers.Dir, "oss"), "ak", "sk", "many");
+            string small = NewFile("small.pdf", 10);
+            Console.SetOut(console);
+            try
+            {
+                for (int i = 0; i < 101; i++)
+                    Assert.Equal(0, many.PartsUpload(small, i + ".pdf"));
+            }
+            finally { Console.SetOut(old); }
+            Assert.Equal(101, many.ListFiles().Count);
+            Assert.True(many.DeleteFiles());
+            Assert.Empty(many.ListFiles());
         }
     }
 }
