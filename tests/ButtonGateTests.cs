@@ -14,7 +14,7 @@ namespace Tests
     [CollectionDefinition("Word add-in")]
     public class WordAddInCollection : ICollectionFixture<WordAddInFixture> { }
 
-    /// <summary>Jobs W3-W7: the gate every ribbon click passes (PluginRibbonContainer.ButtonLimit), against the gateway stand-in.</summary>
+    /// <summary>The gate every ribbon click passes (PluginRibbonContainer.ButtonLimit), against the gateway stand-in.</summary>
     [Collection("Word add-in")]
     public class ButtonGateTests : IDisposable
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job L1: WMF equation pictures to MathML / MTEF through part 004 and the SDK stand-in.</summary>
+    /// <summary>WMF equation pictures to MathML / MTEF through EquationConverter and the SDK stand-in.</summary>
     public class EquationConverterTests
     {
         // MTEF 5：x 后用下标尺寸写 1（只靠尺寸的"假下标"）、全角＋（远东文本）、显式粗体字体的 a（16 位字位）、

@@ -19,7 +19,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace Tests
 {
-    /// <summary>Job W19: the ribbon shows the formula recognition pane; it tags the article's pictures and equation objects, adds them, recognises them at the gateway stand-in, updates, edits, checks and deletes them, and restores its rows.</summary>
+    /// <summary>The ribbon shows the formula recognition pane; it tags the article's pictures and equation objects, adds them, recognises them at the gateway stand-in, updates, edits, checks and deletes them, and restores its rows.</summary>
     [Collection("Word add-in")]
     public class FormulaTests : PdfServerTest
     {

@@ -11,7 +11,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace Tests
 {
-    /// <summary>Jobs W9, W10, W13 behind the licence check: the journal ribbon's subject-term and one-click checks, and a history toggle re-opening the saved results.</summary>
+    /// <summary>Behind the licence check: the journal ribbon's subject-term and one-click checks, and a history toggle re-opening the saved results.</summary>
     [Collection("Word add-in")]
     public class JournalCheckTests : JournalRibbonTest
     {

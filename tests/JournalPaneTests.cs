@@ -16,8 +16,8 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace Tests
 {
-    /// <summary>Jobs W8 and W18: the word/symbol check pane (modify, connector picker, clear, ignore, false-positive feedback, XLSX export, document-to-grid navigation) and the errata pane, on findings marked in a document of the Word stand-in;
-    /// W8, W13, W15 through the journal ribbon behind the licence check: what the word/symbol check marks, a clean article, the 查重字数 of the duplicate check.</summary>
+    /// <summary>The word/symbol check pane (modify, connector picker, clear, ignore, false-positive feedback, XLSX export, document-to-grid navigation) and the errata pane, on findings marked in a document of the Word stand-in;
+    /// Through the journal ribbon behind the licence check: what the word/symbol check marks, a clean article, the 查重字数 of the duplicate check.</summary>
     [Collection("Word add-in")]
     public class JournalPaneTests : PdfServerTest
     {

@@ -13,7 +13,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace Tests
 {
-    /// <summary>Journal plug-in shell: loading and menu (W1/W2), settings dialog (W16), backup settings (W17), document events (W20).</summary>
+    /// <summary>Journal plug-in shell: loading and menu, settings dialog, backup settings, document events.</summary>
     [Collection("Word add-in")]
     public class JournalShellTests : IDisposable
     {

@@ -10,7 +10,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace Tests
 {
-    /// <summary>Jobs W11, W12, W15 behind the licence check: the journal ribbon's style checks, reference checks and duplicate checks.</summary>
+    /// <summary>Behind the licence check: the journal ribbon's style checks, reference checks and duplicate checks.</summary>
     [Collection("Word add-in")]
     public class JournalStyleTests : JournalRibbonTest
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs L3-L6: the logging, encryption and log helper libraries.</summary>
+    /// <summary>The logging, encryption and log helper libraries.</summary>
     public class LibraryTests
     {
         internal static string NewFolder()

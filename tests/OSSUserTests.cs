@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Peers for job L2 on loopback: moto_server (S3) and ftp-srv (FTP), plus a folder for the Aliyun stand-in.</summary>
+    /// <summary>Peers for the OSSUser tests on loopback: moto_server (S3) and ftp-srv (FTP), plus a folder for the Aliyun stand-in.</summary>
     public class OssPeers : IDisposable
     {
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "brabedex-tests", Guid.NewGuid().ToString("N"));
@@ -66,7 +66,7 @@ namespace Tests
         }
     }
 
-    /// <summary>Job L2: OSSUser over the three back ends, FtpUser's login failure, AliyunOSSUser's multipart upload.</summary>
+    /// <summary>OSSUser over the three back ends, FtpUser's login failure, AliyunOSSUser's multipart upload.</summary>
     public class OSSUserTests : IClassFixture<OssPeers>
     {
         private readonly OssPeers _peers;

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The PDF client's start, login/logout and settings (P1, P2, P8) against the gateway stand-in.</summary>
+    /// <summary>The PDF client's start, login/logout and settings against the gateway stand-in.</summary>
     public class PdfClientTests : PdfServerTest
     {
         public PdfClientTests() : base("13800000002:pw2:李四", 7)

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The PDF client's search, feedback, subject and version buttons (P7, P9), clicked in the main window, against the gateway stand-in.</summary>
+    /// <summary>The PDF client's search, feedback, subject and version buttons, clicked in the main window, against the gateway stand-in.</summary>
     public class PdfDialogTests : PdfServerTest
     {
         private readonly string _pluginDllName = PluginName._pluginDllName;

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The PDF client's review pipeline (P3-P6) through BasicDemand and DataHandle, against the gateway stand-in.</summary>
+    /// <summary>The PDF client's review pipeline through BasicDemand and DataHandle, against the gateway stand-in.</summary>
     public class PdfReviewTests : PdfServerTest
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "brabedex-tests", Guid.NewGuid().ToString("N"));

@@ -44,7 +44,7 @@ namespace Tests
         }
     }
 
-    /// <summary>Jobs W1, W2, W20, W21: the add-in's start, its ribbon, Word's events and the workflow job.</summary>
+    /// <summary>The add-in's start, its ribbon, Word's events and the workflow job.</summary>
     [Collection("Word add-in")]
     public class WordAddInTests
     {

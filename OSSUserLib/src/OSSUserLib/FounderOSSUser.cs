@@ -329,7 +329,7 @@ namespace OSSUserLib
         AmazonS3Config config = new AmazonS3Config { ServiceURL = ServiceURL };
 
         /// <summary>
-        /// S3 服务地址：配置文件 appSettings 的 S3ServiceURL，未配置时为原来的固定地址
+        /// S3 服务地址：配置文件 appSettings 的 S3ServiceURL，未配置时为 http://oss.fzyun.io
         /// </summary>
         internal static readonly string ServiceURL = ConfigurationManager.AppSettings["S3ServiceURL"] ?? "http://oss.fzyun.io";
     }
