@@ -201,7 +201,7 @@ namespace BrabeDex.Plugin.Journal
                 // If no document is active, the exception also skips the _nameSpace assignment and
                 // leaves it empty. RecognResult_load and RecognResult_Save both use that field.
                 // IsAccessible then stays false, and the ribbon keeps the pane hidden.
-                _document = (_pluginApplication.CesApplication.Application as Application).ActiveDocument;
+                _document = _pluginApplication.CesApplication.Application.ActiveDocument;
                 _nameSpace = nameSpace;
                 this.IsAccessible = true;
             }
@@ -337,7 +337,7 @@ namespace BrabeDex.Plugin.Journal
             StringDefinition.IsSendRefreshMessage = true;
             try
             {
-                _document = ((Application)_pluginApplication.CesApplication.Application).ActiveDocument;
+                _document = _pluginApplication.CesApplication.Application.ActiveDocument;
             }
             catch (Exception e)
             {
@@ -362,7 +362,7 @@ namespace BrabeDex.Plugin.Journal
 
                 WordState wordState = new WordState(_pluginApplication.CesApplication.Application);
                 wordState.SaveInitState();
-                ((Application)_document.Application).ScreenUpdating = false;
+                _document.Application.ScreenUpdating = false;
 
                 try
                 {
@@ -392,7 +392,7 @@ namespace BrabeDex.Plugin.Journal
                 }
                 finally
                 {
-                    ((Application)_document.Application).ScreenUpdating = true;
+                    _document.Application.ScreenUpdating = true;
                     wordState.InitState();
                     GC.Collect();
                 }
@@ -1212,7 +1212,7 @@ namespace BrabeDex.Plugin.Journal
                                     return;
                                 }
                             }
-                            ((Application)_document.Application).ScreenUpdating = false;
+                            _document.Application.ScreenUpdating = false;
                             // The grid is made editable only while the check box is set, and is
                             // made read-only again afterwards.
                             dgvImage.ReadOnly = false;
@@ -1237,7 +1237,7 @@ namespace BrabeDex.Plugin.Journal
                                 }
                             }
                             dgvImage.ReadOnly = true;
-                            ((Application)_document.Application).ScreenUpdating = true;
+                            _document.Application.ScreenUpdating = true;
                         }
                     }
                 }
@@ -2035,12 +2035,12 @@ namespace BrabeDex.Plugin.Journal
             string msg = string.Empty;
             WordState wordState = new WordState(this._pluginApplication.CesApplication.Application);
             wordState.SaveInitState();
-            ((Application)_document.Application).ScreenUpdating = false;
+            _document.Application.ScreenUpdating = false;
             try
             {
                 Logger.LogAppInfo("btnAddImage_Click enter");
                 btnAddImage.Enabled = false;
-                Selection selection = (_pluginApplication.CesApplication.Application as Application).Selection;
+                Selection selection = _pluginApplication.CesApplication.Application.Selection;
                 // DeletePictFieldInSelection runs before the inline shapes are read, so the counts
                 // below see the selection after that step.
                 FormulaHelp.DeletePictFieldInSelection(ref btnAddImage, ref selection, _document);
@@ -2067,7 +2067,7 @@ namespace BrabeDex.Plugin.Journal
                     //此时重新选中插入的图片且选中范围为1时，才在该逻辑里面添加图片信息
                     if (1 == prevshapsnum && keys.Count == 0)
                     {
-                        ((Application)_document.Application).ScreenUpdating = true;
+                        _document.Application.ScreenUpdating = true;
                         // A single selected shape that produced no key ends here. The finally
                         // block still runs, so the message, ShowResultMessage and
                         // RecognResult_Save happen on every return path.
@@ -2095,7 +2095,7 @@ namespace BrabeDex.Plugin.Journal
                 else
                 {
                     msg = string.Format("当前选中的不是图片，请选择图片区域后重试。");
-                    ((Application)_document.Application).ScreenUpdating = true;
+                    _document.Application.ScreenUpdating = true;
                     return;
                 }
 
@@ -2155,7 +2155,7 @@ namespace BrabeDex.Plugin.Journal
                     MessageBoxEx.Show(msg, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 ShowResultMessage();
-                ((Application)_document.Application).ScreenUpdating = true;
+                _document.Application.ScreenUpdating = true;
                 wordState.InitState();
 
                 ///发送数据包     
@@ -2736,7 +2736,7 @@ namespace BrabeDex.Plugin.Journal
                             pictureFormula.Select();
                             //删除时拷贝父对象baseLineAlignment，剪切板生成该对象的父段落位置同粘贴位置
 
-                            ((Application)_pluginApplication.CesApplication.Application).Selection.Font.Position = 0;
+                            _pluginApplication.CesApplication.Application.Selection.Font.Position = 0;
 
                             if (WordProccess.IsWPSApplication(_document.Application))
                             {
@@ -2880,7 +2880,7 @@ namespace BrabeDex.Plugin.Journal
         {
             WordState wordState = new WordState(this._pluginApplication.CesApplication.Application);
             wordState.SaveInitState();
-            ((Application)_document.Application).ScreenUpdating = false;
+            _document.Application.ScreenUpdating = false;
 
             try
             {
@@ -3042,7 +3042,7 @@ namespace BrabeDex.Plugin.Journal
             }
             finally
             {
-                ((Application)_document.Application).ScreenUpdating = true;
+                _document.Application.ScreenUpdating = true;
                 wordState.InitState();
                 ShowResultMessage();
             }
@@ -3114,7 +3114,7 @@ namespace BrabeDex.Plugin.Journal
         /// </summary>
         private void ShowResultMessage()
         {
-            ((Application)_document.Application).ScreenUpdating = false;
+            _document.Application.ScreenUpdating = false;
             int count = 0;
             string uniqueCheckedId = string.Empty;
             bool display = false;
@@ -3200,7 +3200,7 @@ namespace BrabeDex.Plugin.Journal
             }
             lbText.Text = prompt;
             lbText.Visible = true;
-            ((Application)_document.Application).ScreenUpdating = true;
+            _document.Application.ScreenUpdating = true;
         }
 
         /// <summary>

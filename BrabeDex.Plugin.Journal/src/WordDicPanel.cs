@@ -75,7 +75,7 @@ namespace BrabeDex.Plugin.Journal
             _pluginApplication = pluginApplication;
             // The document is taken once, as the active document at this moment. Every later
             // action works on it even if another document becomes active.
-            _document = ((Microsoft.Office.Interop.Word.Application)_pluginApplication.CesApplication.Application).ActiveDocument;
+            _document = _pluginApplication.CesApplication.Application.ActiveDocument;
             _nameSpace = nameSpace;
             this.charsPane = cp;
             this.SizeChanged += new System.EventHandler(this.CorrigendumCtrl_SizeChanged2);
@@ -800,7 +800,7 @@ namespace BrabeDex.Plugin.Journal
                 }
                 charsPane.SelectAlterRange(starts, ends, nextRngTemp);
                 Utility.SaveReviewTreeToDocx(_document, modifyreviewRootNode.OwnerDocument.OuterXml, _nameSpace);
-                Common.BaseClass.GetPositionForShowing(((Microsoft.Office.Interop.Word.Application)_pluginApplication.CesApplication.Application).ActiveDocument, _document.Application.Selection);
+                Common.BaseClass.GetPositionForShowing(_pluginApplication.CesApplication.Application.ActiveDocument, _document.Application.Selection);
 
                 btnModify.Enabled = false;
                 btnReset.Enabled = false;
@@ -1353,7 +1353,7 @@ namespace BrabeDex.Plugin.Journal
             {
                 // The document is protected again and Word's state restored even when ignoring
                 // fails. Protection is applied to whichever document is active at that moment.
-                wordProtect.SetDocument(((Microsoft.Office.Interop.Word.Application)_pluginApplication.CesApplication.Application).ActiveDocument);
+                wordProtect.SetDocument(_pluginApplication.CesApplication.Application.ActiveDocument);
                 wordState.InitState();
                 wordProtect.Protect();
             }
@@ -1584,7 +1584,7 @@ namespace BrabeDex.Plugin.Journal
                 try
                 {
                     Logger.LogAppInfo("导出报告开始");
-                    var wordSelection = ((Microsoft.Office.Interop.Word.Application)_pluginApplication.CesApplication.Application).Selection.Range;
+                    var wordSelection = _pluginApplication.CesApplication.Application.Selection.Range;
                     if (File.Exists(filename))
                     {
                         // An existing file at the chosen path is deleted first. A file that is

@@ -991,10 +991,10 @@ namespace EquationConverter
             Dictionary<string, string> returnDic = new Dictionary<string, string>();
             Dictionary<int, string> styleCheckDic = new Dictionary<int, string>()
 			{
-				{(int)0,"normal"},
-				{(int)1,"bold"},
-				{(int)2,"italic"},
-				{(int)3,"bold-italic"}
+				{0,"normal"},
+				{1,"bold"},
+				{2,"italic"},
+				{3,"bold-italic"}
 			};
 
             int i = 0;
