@@ -1561,9 +1561,9 @@ namespace BrabeDex.Plugin.Journal
             nAddNumber = totalCount - revisionCount - nFormulaCount + nShapsCount;
             if (nAddNumber > _nMaxDisplayCount)
             {
-                // For a selection over the limit, a full dictionary (500) reports everything as
+                // For a selection over the limit, a full dictionary (_nMaxDisplayCount) reports everything as
                 // added. Otherwise the gap up to the limit is reported as failed.
-                if (_dictIDImageInfo.Count == 500)
+                if (_dictIDImageInfo.Count == _nMaxDisplayCount)
                 {
                     msg = string.Format("当前选中{0}张图片，添加成功{1}张，已达批量处理上限。", nAddNumber, _dictIDImageInfo.Count);
                 }
@@ -2099,8 +2099,7 @@ namespace BrabeDex.Plugin.Journal
                     return;
                 }
 
-                object dataSource = _dtMode.DefaultView;
-                dgvImage.DataSource = dataSource;
+                dgvImage.DataSource = _dtMode.DefaultView;
                 bool changed = false;
                 // Only ids that are new to the grid get a row, and the result cell starts with the
                 // default picture.
@@ -2991,8 +2990,7 @@ namespace BrabeDex.Plugin.Journal
                     }
                 }
 
-                object dataSource = _dtMode.DefaultView;
-                dgvImage.DataSource = dataSource;
+                dgvImage.DataSource = _dtMode.DefaultView;
 
                 // With two or more successes a summary is shown. With fewer, a box appears only
                 // when something failed. For example, 1 success and 0 failures shows nothing,
@@ -3322,8 +3320,7 @@ namespace BrabeDex.Plugin.Journal
                     _imageIdColumnList.Add(key);
                 }
 
-                object dataSource = _dtMode.DefaultView;
-                dgvImage.DataSource = dataSource;
+                dgvImage.DataSource = _dtMode.DefaultView;
                 dgvImage.AutoGenerateColumns = false;
                 dgvImage.ClearSelection();
 
@@ -3722,8 +3719,7 @@ namespace BrabeDex.Plugin.Journal
                                 File.Copy(formulaCheckInfo.wmfMathML, resultMathml, true);
                                 if (ImageHelper.EmfAndWmfToJpeg(formulaCheckInfo.wmfPath, jpgPath, _scaleY))
                                 {
-                                    FormulaImageInfo picInfo = CheckEntry(formulaCheckInfo, jpgPath, resultMathml);
-                                    _dictIDImageInfo.Add(formulaCheckInfo.id, picInfo);
+                                    _dictIDImageInfo.Add(formulaCheckInfo.id, CheckEntry(formulaCheckInfo, jpgPath, resultMathml));
                                 }
                                 else
                                 {
@@ -3736,8 +3732,7 @@ namespace BrabeDex.Plugin.Journal
                         {
                             if (ImageHelper.EmfAndWmfToJpeg(formulaCheckInfo.wmfPath, jpgPath, _scaleY))
                             {
-                                FormulaImageInfo picInfo = CheckEntry(formulaCheckInfo, jpgPath, null);
-                                _dictIDImageInfo.Add(formulaCheckInfo.id, picInfo);
+                                _dictIDImageInfo.Add(formulaCheckInfo.id, CheckEntry(formulaCheckInfo, jpgPath, null));
                             }
                             else
                             {
@@ -3751,8 +3746,7 @@ namespace BrabeDex.Plugin.Journal
                             File.Copy(formulaCheckInfo.wmfMathML, resultMathml, true);
                             if (ImageHelper.EmfAndWmfToJpeg(formulaCheckInfo.wmfPath, jpgPath, _scaleY))
                             {
-                                FormulaImageInfo picInfo = CheckEntry(formulaCheckInfo, jpgPath, resultMathml);
-                                _dictIDImageInfo.Add(formulaCheckInfo.id, picInfo);
+                                _dictIDImageInfo.Add(formulaCheckInfo.id, CheckEntry(formulaCheckInfo, jpgPath, resultMathml));
                             }
                             else
                             {
