@@ -174,8 +174,7 @@ namespace Tests
                 Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
                 if (form is Magazine)
                 {
-                    ComboBox box = form.Controls.OfType<ComboBox>().Single();
-                    box.SelectedIndex = 1;
+                    form.Controls.OfType<ComboBox>().Single().SelectedIndex = 1;
                     form.Controls.OfType<Button>().Single(b => b.Text == "确认").PerformClick();
                     answered.Add("期刊一");
                 }

@@ -16,8 +16,7 @@ namespace BrabeDex.BusinessLogic
                 return;
             }
             FormHandle.UpdateVerInfo = "";
-            UpdateForm update = new UpdateForm { NewStart = true };
-            update.ShowDialog();
+            new UpdateForm { NewStart = true }.ShowDialog();
             if (isExit)
             {
                 Application.Exit();

@@ -15,8 +15,7 @@ namespace BrabeDex.Common
         /// </summary>
         public void Add(T data, int number)
         {
-            DbNode<T> node = new DbNode<T>(data);
-            _nodes.Add(node);
+            _nodes.Add(new DbNode<T>(data));
             _numbers.Add(number);
             for (int i = 0; i < _nodes.Count; i++)
             {

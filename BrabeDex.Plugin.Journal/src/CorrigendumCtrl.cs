@@ -1180,8 +1180,7 @@ namespace BrabeDex.Plugin.Journal
                     // different type also leaves the grid.
                     if (ignoreTitle.Contains(content))
                     {
-                        var deleteNum = dgvSymbol.Rows[i].Index;
-                        ((DataRowView)dgvSymbol.Rows[deleteNum].DataBoundItem).Delete();
+                        ((DataRowView)dgvSymbol.Rows[i].DataBoundItem).Delete();
                         //在删除行之后对循环数减一以便误差控制
                         i--;
                     }
@@ -1417,8 +1416,7 @@ namespace BrabeDex.Plugin.Journal
             if (All.Checked)
             {
                 Suspicious.Checked = false;
-                string str = string.Empty;
-                ShowDifferentType(str);
+                ShowDifferentType(string.Empty);
             }
         }
 

@@ -1218,8 +1218,7 @@ namespace BrabeDex.Plugin.Journal
                     // because the next row moves into the freed index.
                     if (ignoreTitle.Contains(content))
                     {
-                        var anchor = dgvSymbol.Rows[i].Index;
-                        ((DataRowView)dgvSymbol.Rows[anchor].DataBoundItem).Delete();
+                        ((DataRowView)dgvSymbol.Rows[i].DataBoundItem).Delete();
                         i--;
                     }
                 }

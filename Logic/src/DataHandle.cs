@@ -475,8 +475,7 @@ namespace Logic
                 return null;
             }
             var sortText = "start_time desc";
-            var rows = _pdfTable.Select(searchText, sortText);
-            return rows;
+            return _pdfTable.Select(searchText, sortText);
         }
 
         public bool HasUploadAndCreate()
@@ -495,8 +494,7 @@ namespace Logic
             var searchText = $"current_state<{state}";
             // Unlike GetNewTask, this returns an empty array rather than null when nothing
             // matches.
-            var rows = _pdfTable.Select(searchText);
-            return rows;
+            return _pdfTable.Select(searchText);
         }
 
         public List<string> GetAllId()

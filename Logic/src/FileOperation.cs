@@ -138,8 +138,7 @@ namespace Logic
 
         public static string GetDocxRealName(string fileName)
         {
-            string name_pdf = ShortDocxName(Path.GetFileName(fileName));
-            return name_pdf;
+            return ShortDocxName(Path.GetFileName(fileName));
         }
 
         private static string UrlIllicitChar(string content)

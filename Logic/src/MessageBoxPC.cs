@@ -27,8 +27,7 @@ namespace Logic
             _messageBox.MsgTop = top;
             _messageBox.Text = caption;
             // Modal, so the caller blocks until the dialog closes.
-            var dq = _messageBox.ShowDialog();
-            return dq;
+            return _messageBox.ShowDialog();
         }
     }
 }

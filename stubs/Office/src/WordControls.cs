@@ -26,8 +26,7 @@ namespace Microsoft.Office.Interop.Word
                         W.SdtProperties pr = e is W.SdtRun ? e.GetFirstChild<W.SdtProperties>() : null;
                         if (pr == null || pr.GetFirstChild<W.SdtId>() == null)
                             continue;
-                        int id = pr.GetFirstChild<W.SdtId>().Val;
-                        NextControlId = id;
+                        NextControlId = pr.GetFirstChild<W.SdtId>().Val;
                         var control = new ContentControl(this, position, position + e.GetFirstChild<W.SdtContentRun>().InnerText.Length);
                         control.Tag = pr.GetFirstChild<W.Tag>()?.Val;
                         control.Title = pr.GetFirstChild<W.SdtAlias>()?.Val;
