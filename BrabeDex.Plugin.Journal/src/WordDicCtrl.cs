@@ -135,7 +135,7 @@ namespace BrabeDex.Plugin.Journal
                 }
 
 
-                this.SizeChanged += new EventHandler(CorrigendumCtrl_SizeChanged);
+                this.SizeChanged += new EventHandler(WordDicPane_SizeChanged);
                 AddPanel();
 
             }
@@ -166,7 +166,7 @@ namespace BrabeDex.Plugin.Journal
             _nameSpace = nameSpace;
             _type = buttonid;
             this.IsAccessible = true;
-            this.SizeChanged += new EventHandler(CorrigendumCtrl_SizeChanged2);
+            this.SizeChanged += new EventHandler(OneClickPane_SizeChanged);
             AddPanel();
         }
         /// <summary>
@@ -366,7 +366,7 @@ namespace BrabeDex.Plugin.Journal
         }
 
         #region 适应界面宽度
-        void CorrigendumCtrl_SizeChanged(object sender, EventArgs e)
+        void WordDicPane_SizeChanged(object sender, EventArgs e)
         {
             try
             {
@@ -390,7 +390,7 @@ namespace BrabeDex.Plugin.Journal
                 Logger.LogException(ex);
             }
         }
-        void CorrigendumCtrl_SizeChanged2(object sender, EventArgs e)
+        void OneClickPane_SizeChanged(object sender, EventArgs e)
         {
             try
             {

@@ -373,7 +373,7 @@ namespace BrabeDex.Plugin.Journal
             this.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             this.Name = "WordDicPanel";
             this.Size = new System.Drawing.Size(607, 779);
-            this.Load += new System.EventHandler(this.CorrigendumCtrl_Load);
+            this.Load += new System.EventHandler(this.WordDicPanel_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dgvSymbol)).EndInit();
             this.typeMenu.ResumeLayout(false);
             this.flowLayoutPanel2.ResumeLayout(false);

@@ -78,7 +78,7 @@ namespace BrabeDex.Plugin.Journal
             _document = _pluginApplication.CesApplication.Application.ActiveDocument;
             _nameSpace = nameSpace;
             this.charsPane = cp;
-            this.SizeChanged += new System.EventHandler(this.CorrigendumCtrl_SizeChanged2);
+            this.SizeChanged += new System.EventHandler(this.EmbeddedPanel_SizeChanged);
             _document.ContentControlOnEnter += ActiveDocument_ContentControlOnEnter;
             catagarylst = cagrylst;
         }
@@ -288,7 +288,7 @@ namespace BrabeDex.Plugin.Journal
         /// label under the grid. The grid height is the pane bottom minus the panel bottom and the
         /// label height.
         /// </summary>
-        private void CorrigendumCtrl_SizeChanged(object sender, System.EventArgs e)
+        private void WordDicPanel_SizeChanged(object sender, System.EventArgs e)
         {
             try
             {
@@ -317,7 +317,7 @@ namespace BrabeDex.Plugin.Journal
             }
         }
 
-        private void CorrigendumCtrl_SizeChanged2(object sender, System.EventArgs e)//winform面板上的控件定位
+        private void EmbeddedPanel_SizeChanged(object sender, System.EventArgs e)//winform面板上的控件定位
         {
             try
             {
@@ -1060,7 +1060,7 @@ namespace BrabeDex.Plugin.Journal
         /// The checkbox column is inserted at index 0 here. Every Cells[0] in this class relies on
         /// that, as do the column indexes in CellMouseEnter.
         /// </summary>
-        private void CorrigendumCtrl_Load(object sender, EventArgs e)
+        private void WordDicPanel_Load(object sender, EventArgs e)
         {
             int columnIndex = 0;
             this._scaleY = FormHandle.ScaleY(this);
@@ -1180,7 +1180,7 @@ namespace BrabeDex.Plugin.Journal
             PanelRefresh(typeClass);
             loadLimit = false;
             ShowResultMessage(typeClass.Count.ToString(), false, 0);
-            CorrigendumCtrl_SizeChanged(null, null);
+            WordDicPanel_SizeChanged(null, null);
         }
         /// <summary>
         /// Runs the ignore work on a BackgroundWorker behind a modal progress form, then prunes the
