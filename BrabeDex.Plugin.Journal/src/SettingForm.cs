@@ -17,9 +17,9 @@ namespace BrabeDex.Plugin.Journal
         /// changing the select-all box, and checkChange consumes it, so only a direct click on a
         /// select-all box ticks or unticks its whole panel.
         /// </summary>
-        private bool cbCheck1 = false;
-        private bool cbCheck2 = false;
-        private bool cbCheck3 = false;
+        private bool suppressCharsCascade = false;
+        private bool suppressKnowledgesCascade = false;
+        private bool suppressFormatsCascade = false;
         /// <summary>
         /// Items of cbIgnoreType: "全部" plus every category seen in the grid rows.
         /// </summary>
@@ -806,7 +806,7 @@ namespace BrabeDex.Plugin.Journal
                     int num = 0;
                     // Raised before cbChars changes, so the cbChars_CheckedChanged this fires
                     // returns without pushing the new state back to every box in lpChars.
-                    cbCheck1 = true;
+                    suppressCharsCascade = true;
                     foreach (CheckBox checkbox in lpChars.Controls)
                     {
                         if (checkbox.Checked)
@@ -821,13 +821,13 @@ namespace BrabeDex.Plugin.Journal
                         cbChars.CheckState = CheckState.Unchecked;
                         // If cbChars was already unchecked no CheckedChanged fires and nothing
                         // consumes the flag, so it is cleared here.
-                        cbCheck1 = false;
+                        suppressCharsCascade = false;
                     }
                 }
                 else if (box.Parent.Equals(lpKnowledges))
                 {
                     int num = 0;
-                    cbCheck2 = true;
+                    suppressKnowledgesCascade = true;
                     foreach (CheckBox checkbox in lpKnowledges.Controls)
                     {
                         if (checkbox.Checked)
@@ -840,13 +840,13 @@ namespace BrabeDex.Plugin.Journal
                     else
                     {
                         cbKnowledges.CheckState = CheckState.Unchecked;
-                        cbCheck2 = false;
+                        suppressKnowledgesCascade = false;
                     }
                 }
                 else
                 {
                     int num = 0;
-                    cbCheck3 = true;
+                    suppressFormatsCascade = true;
                     foreach (CheckBox checkbox in lpFormats.Controls)
                     {
                         if (checkbox.Checked)
@@ -859,7 +859,7 @@ namespace BrabeDex.Plugin.Journal
                     else
                     {
                         cbFormats.CheckState = CheckState.Unchecked;
-                        cbCheck3 = false;
+                        suppressFormatsCascade = false;
                     }
                 }
             }
@@ -872,19 +872,19 @@ namespace BrabeDex.Plugin.Journal
         //字词符号
         private void cbChars_CheckedChanged(object sender, EventArgs e)
         {
-            checkChange(ref cbCheck1, cbChars, lpChars);
+            checkChange(ref suppressCharsCascade, cbChars, lpChars);
         }
 
         //知识问题
         private void cbKnowledges_CheckedChanged(object sender, EventArgs e)
         {
-            checkChange(ref cbCheck2, cbKnowledges, lpKnowledges);
+            checkChange(ref suppressKnowledgesCascade, cbKnowledges, lpKnowledges);
         }
 
         //格式检查
         private void cbFormats_CheckedChanged(object sender, EventArgs e)
         {
-            checkChange(ref cbCheck3, cbFormats, lpFormats);
+            checkChange(ref suppressFormatsCascade, cbFormats, lpFormats);
         }
 
         private void checkChange(ref bool check, CheckBox box, FlowLayoutPanel panel)

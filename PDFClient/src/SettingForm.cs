@@ -23,8 +23,8 @@ namespace PDFClient
         /// These flags are passed by reference to CheckChange for the chars, knowledges and politic
         /// select-all boxes respectively.
         /// </summary>
-        private bool cbCheck1 = false;
-        private bool cbCheck2 = false;
+        private bool suppressCharsCascade = false;
+        private bool suppressKnowledgesCascade = false;
         private bool cbCheckPolitic = false;
         string _pdfExePath = "";
         /// <summary>
@@ -381,7 +381,7 @@ namespace PDFClient
                     // state raises CbChars_CheckedChanged, which passes this flag to CheckChange.
                     // In the else branch the flag is still true while the unchecked event runs,
                     // and is cleared only afterwards.
-                    cbCheck1 = true;
+                    suppressCharsCascade = true;
                     foreach (CheckBox item in this.lpChars.Controls)
                     {
                         if (item.Checked == true)
@@ -394,7 +394,7 @@ namespace PDFClient
                     else
                     {
                         this.cbChars.CheckState = CheckState.Unchecked;
-                        cbCheck1 = false;
+                        suppressCharsCascade = false;
                     }
                 }
                 else if (check.Parent.Equals(lpPolitic))
@@ -419,7 +419,7 @@ namespace PDFClient
                 else
                 {
                     int i = 0;
-                    cbCheck2 = true;
+                    suppressKnowledgesCascade = true;
                     foreach (CheckBox item in this.lpKnowledges.Controls)
                     {
                         if (item.Checked == true)
@@ -432,7 +432,7 @@ namespace PDFClient
                     else
                     {
                         this.cbKnowledges.CheckState = CheckState.Unchecked;
-                        cbCheck2 = false;
+                        suppressKnowledgesCascade = false;
                     }
                 }
             }
@@ -444,12 +444,12 @@ namespace PDFClient
 
         private void CbChars_CheckedChanged(object sender, EventArgs e)
         {
-            SettingFeature.CheckChange(ref cbCheck1, cbChars, lpChars);
+            SettingFeature.CheckChange(ref suppressCharsCascade, cbChars, lpChars);
         }
 
         private void CbKnowledges_CheckedChanged(object sender, EventArgs e)
         {
-            SettingFeature.CheckChange(ref cbCheck2, cbKnowledges, lpKnowledges);
+            SettingFeature.CheckChange(ref suppressKnowledgesCascade, cbKnowledges, lpKnowledges);
         }
         private void CbPolitic_CheckedChanged(object sender, EventArgs e)
         {
