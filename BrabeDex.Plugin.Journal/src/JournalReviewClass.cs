@@ -1003,15 +1003,15 @@ namespace BrabeDex.Plugin.Journal
                 List<string> NoticList = new List<string> { "体例检查", "字符检查", "学术名词" };//用户可见的一键审校项目
                 StringBuilder sb = new StringBuilder(); sb.Append("可疑内容包括：");
                 StringBuilder sberror = new StringBuilder(); sberror.Append("审校失败项：");
-                StyleResult result = new StyleResult();
+                StyleResult styleResult = new StyleResult();
 
                 //*********1、格式体例化一键审校开始****************************************************************************************************
                 if (NoticList.Contains(tabMenus[0]))//一键审校包括体例检查；
                 {
                     StyleReview style = new StyleReview(application, wordDocument, isDoc, originFile, true, controlid);
-                    result = style.Review(controlid);//体例检查
-                    if (!result.styleSuccessed && !result.IsContinueReview) { Logger.LogAppInfo("一键审校：逻辑检查失败！"); return; }
-                    else if (!result.styleSuccessed)//体例审校结束；
+                    styleResult = style.Review(controlid);//体例检查
+                    if (!styleResult.styleSuccessed && !styleResult.IsContinueReview) { Logger.LogAppInfo("一键审校：逻辑检查失败！"); return; }
+                    else if (!styleResult.styleSuccessed)//体例审校结束；
                     {
                         sberror.Append(String.Format("{0}、", tabMenus[0]));
                     }
@@ -1022,7 +1022,7 @@ namespace BrabeDex.Plugin.Journal
                     }
                 }
                 //*********2、字词符号一键审校开始****************************************************************************************************
-                CurrentReviewInfo reviewInfo = new CurrentReviewInfo();
+                CurrentReviewInfo wordDicInfo = new CurrentReviewInfo();
                 if (NoticList.Contains(tabMenus[1]))//一键审校包括字词符号；
                 {
                     string controlWordDicId = "OneClick4Wordic";
@@ -1030,9 +1030,9 @@ namespace BrabeDex.Plugin.Journal
                     // The active document is fetched again for each step, because an earlier step may
                     // have closed and reopened the manuscript.
                     CharsReview charsReviewWordDic = new CharsReview(application, application.ActiveDocument, oneClickWordDic, isDoc, originFile, true);
-                    reviewInfo = charsReviewWordDic.Review(controlWordDicId);
-                    if (!reviewInfo.IsReviewSuccess && !reviewInfo.IsContinueReview) { Logger.LogAppInfo("一键审校：字符检查失败！"); return; }
-                    else if (!reviewInfo.IsReviewSuccess) { sberror.Append("字词符号检查、"); }
+                    wordDicInfo = charsReviewWordDic.Review(controlWordDicId);
+                    if (!wordDicInfo.IsReviewSuccess && !wordDicInfo.IsContinueReview) { Logger.LogAppInfo("一键审校：字符检查失败！"); return; }
+                    else if (!wordDicInfo.IsReviewSuccess) { sberror.Append("字词符号检查、"); }
                     else 
                     {
                         Logger.LogAppInfo(String.Format("{0}成功  Char -> Review Success Time: {1}", oneClickWordDic.Title, DateTime.Now));
@@ -1041,15 +1041,15 @@ namespace BrabeDex.Plugin.Journal
                     }
                 }
                 //*********3、学术名词一键审校开始****************************************************************************************************
-                CurrentReviewInfo reviewInfo1 = new CurrentReviewInfo();
+                CurrentReviewInfo subjectTermInfo = new CurrentReviewInfo();
                 if (NoticList.Contains(tabMenus[2]))//一键审校包括学术名词；
                 {
                     string controlSubjectTermId = "OneClick4Sbject";
                     ReviewOptions oneClickSubjectTerm = GetOption(controlSubjectTermId);
                     CharsReview charsReviewSubType = new CharsReview(application, application.ActiveDocument, oneClickSubjectTerm, isDoc, originFile, true);
-                    reviewInfo1 = charsReviewSubType.Review(controlSubjectTermId);
-                    if (!reviewInfo1.IsReviewSuccess && !reviewInfo1.IsContinueReview) { Logger.LogAppInfo("一键审校：学术名词检查失败！"); return; }
-                    else if (!reviewInfo1.IsReviewSuccess) { sberror.Append("学术名词检查、"); }
+                    subjectTermInfo = charsReviewSubType.Review(controlSubjectTermId);
+                    if (!subjectTermInfo.IsReviewSuccess && !subjectTermInfo.IsContinueReview) { Logger.LogAppInfo("一键审校：学术名词检查失败！"); return; }
+                    else if (!subjectTermInfo.IsReviewSuccess) { sberror.Append("学术名词检查、"); }
                     else 
                     {
                         Logger.LogAppInfo(String.Format("{0}成功  Char -> Review Success Time: {1}", oneClickSubjectTerm.Title, DateTime.Now));
@@ -1084,7 +1084,7 @@ namespace BrabeDex.Plugin.Journal
                 string VisibleButton = "";
                 // The combined pane is built when the style check succeeded, or when either character
                 // step succeeded and found at least one error.
-                if ((reviewInfo.IsReviewSuccess && reviewInfo.CurrentReivewErrorCount != 0) || (result.styleSuccessed) || (reviewInfo1.IsReviewSuccess && reviewInfo1.CurrentReivewErrorCount != 0))
+                if ((wordDicInfo.IsReviewSuccess && wordDicInfo.CurrentReivewErrorCount != 0) || (styleResult.styleSuccessed) || (subjectTermInfo.IsReviewSuccess && subjectTermInfo.CurrentReivewErrorCount != 0))
                 {
                     VisibleButton = "OneClickCheck";
                     _journalPlugIn._OneClickCheckPane = _journalPluginRibbon.GetCustomPane(VisibleButton);
