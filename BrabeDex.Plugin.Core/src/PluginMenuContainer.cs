@@ -354,29 +354,29 @@ namespace BrabeDex.Plugin.Core
         {
             XmlDocument xmlDocResult = new XmlDocument();
             xmlDocResult.LoadXml(xmlDocSource.OuterXml);
-            XmlNamespaceManager nsmgrSource = new XmlNamespaceManager(xmlDocResult.NameTable);
-            nsmgrSource.AddNamespace("cd", "http://schemas.microsoft.com/office/2006/01/customui");
-            XmlNamespaceManager nsmgrXml = new XmlNamespaceManager(xmlDocSource.NameTable);
-            nsmgrXml.AddNamespace("cs", "http://schemas.microsoft.com/office/2006/01/customui");
-            XmlNodeList tabsSource = xmlDocResult.SelectNodes(".//cd:tab", nsmgrSource);
-            XmlNodeList tabsXml16 = xmlDocSource.SelectNodes(".//cs:tab", nsmgrXml);
-            for (int i = 0; i < tabsXml16.Count;  i++)
+            XmlNamespaceManager resultNsmgr = new XmlNamespaceManager(xmlDocResult.NameTable);
+            resultNsmgr.AddNamespace("cd", "http://schemas.microsoft.com/office/2006/01/customui");
+            XmlNamespaceManager sourceNsmgr = new XmlNamespaceManager(xmlDocSource.NameTable);
+            sourceNsmgr.AddNamespace("cs", "http://schemas.microsoft.com/office/2006/01/customui");
+            XmlNodeList resultTabs = xmlDocResult.SelectNodes(".//cd:tab", resultNsmgr);
+            XmlNodeList sourceTabs = xmlDocSource.SelectNodes(".//cs:tab", sourceNsmgr);
+            for (int i = 0; i < sourceTabs.Count;  i++)
             {
-                tabsSource[i].InnerXml = "";
-                XPathNavigator xpathNavigator = tabsXml16[i].CreateNavigator();
+                resultTabs[i].InnerXml = "";
+                XPathNavigator xpathNavigator = sourceTabs[i].CreateNavigator();
                 XPathExpression xpathExpression = xpathNavigator.Compile("./cs:group");
-                xpathExpression.SetContext(nsmgrXml);
+                xpathExpression.SetContext(sourceNsmgr);
                 // Number sort orders 2 before 10; groups without a numeric index get NaN as their
                 // key.
                 xpathExpression.AddSort("@cs:index", XmlSortOrder.Ascending, XmlCaseOrder.None, "", XmlDataType.Number);
-                xpathExpression.SetContext(nsmgrXml);
+                xpathExpression.SetContext(sourceNsmgr);
                 XPathNodeIterator NodeIter = xpathNavigator.Select(xpathExpression);
                 string strXmlResult = string.Empty;
                 while (NodeIter.MoveNext())
                 {
                     strXmlResult += NodeIter.Current.OuterXml;
                 }
-                tabsSource[i].InnerXml = strXmlResult;
+                resultTabs[i].InnerXml = strXmlResult;
             }
 
             return xmlDocResult;
