@@ -570,7 +570,7 @@ namespace BrabeDex.Plugin.Journal
         //执行修改和清空操作，保证可撤销
         private void ModifyOrClear(bool status, string typeStr = null, Types type = Types.NoConnector)
         {
-            WordState document = null;
+            WordState wordState = null;
             try
             {
                 bool IsModify = true; //状态为修改则为真
@@ -585,9 +585,9 @@ namespace BrabeDex.Plugin.Journal
                 dgvSymbol.ReadOnly = false;
                 // Word settings are saved before any range is edited. InitState near the end of
                 // the try puts them back.
-                document = new WordState(_pluginApplication.CesApplication.Application);
-                document.SaveInitState();
-                document.FinalState();
+                wordState = new WordState(_pluginApplication.CesApplication.Application);
+                wordState.SaveInitState();
+                wordState.FinalState();
                 //提取后台内容，附带examine的【审校字词】信息
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.LoadXml(charsPane.GetPackInfoPart(_document));
@@ -774,7 +774,7 @@ namespace BrabeDex.Plugin.Journal
                 btnLocalIgnore.Enabled = false;
                 dgvSymbol.ReadOnly = true;
                 dgvSymbol.ClearSelection();
-                document.InitState();
+                wordState.InitState();
                 ShowResultMessage(typeClass.Count.ToString(), false);
                 Logger.LogAppInfo("修改了" + num + "项");
             }
@@ -784,9 +784,9 @@ namespace BrabeDex.Plugin.Journal
                 // The loop above may have left the handler detached.
                 this.dgvSymbol.SelectionChanged -= new EventHandler(dgvSymbol_SelectionChanged);
                 this.dgvSymbol.SelectionChanged += new EventHandler(dgvSymbol_SelectionChanged);
-                if (document != null)
+                if (wordState != null)
                 {
-                    document.InitState();
+                    wordState.InitState();
                 }
                 // When Word reports that a control has been deleted, the user is told to reopen
                 // the list instead of the error being logged.
@@ -1214,9 +1214,9 @@ namespace BrabeDex.Plugin.Journal
             wordprotect.UnProtect();
 
             //记录相关设置
-            WordState document = new WordState(_document.Application);
-            document.SaveInitState();
-            document.FinalState();
+            WordState wordState = new WordState(_document.Application);
+            wordState.SaveInitState();
+            wordState.FinalState();
 
             //提取审校tree的xml内容
             XmlNode reviewRoot = Utility.LoadReviewCustomTree(_document, false);
@@ -1324,7 +1324,7 @@ namespace BrabeDex.Plugin.Journal
                 //重新获取文档，解决文档处理过程关闭后的异常问题
                 wordprotect.SetDocument(_pluginApplication.CesApplication.Application.ActiveDocument);
 
-                document.InitState();
+                wordState.InitState();
 
                 wordprotect.Protect();
             }

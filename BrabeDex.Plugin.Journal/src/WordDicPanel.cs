@@ -612,7 +612,7 @@ namespace BrabeDex.Plugin.Journal
                     var ischeck = dgvSymbol.Rows[rowIndex].Cells[0].EditedFormattedValue.ToString();
                     if (string.Equals(ischeck, "true", StringComparison.CurrentCultureIgnoreCase))
                     {
-                        var mutiltrdflg = true;
+                        var rowHandled = true;
                         anchorNum = dgvSymbol.Rows[rowIndex].Index;
                         var ContentId = dgvSymbol.Rows[rowIndex].Cells["ContentId"].Value.ToString();
                         var Content = dgvSymbol.Rows[rowIndex].Cells["Content"].Value.ToString().Replace("【脚注/尾注】", "");
@@ -646,11 +646,11 @@ namespace BrabeDex.Plugin.Journal
                   
                                 // A null range means the content could not be matched in the
                                 // document. The row is counted for the summary message and stays
-                                // in the grid, because mutiltrdflg is false.
+                                // in the grid, because rowHandled is false.
                                 if (nextRngTemp == null)
                                 {
                                     ends = starts;
-                                    mutiltrdflg = false;
+                                    rowHandled = false;
                                     non_modifiable_content_num++;
                                     continue;
                                 }
@@ -756,7 +756,7 @@ namespace BrabeDex.Plugin.Journal
 
 
                         //当类别都已经修改完，则将对应某类别的数量减去，表格的ui也相应同步删除
-                        if (mutiltrdflg)
+                        if (rowHandled)
                         {
                             // This counts grid rows for the same content control and type. The
                             // type is matched as a LIKE prefix, so suffixed variants count too.
