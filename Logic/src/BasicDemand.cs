@@ -1029,9 +1029,9 @@ namespace Logic
             return sb.ToString();
         }
 
-        private bool GetResult(string pri_id, string jobId, Dictionary<int, string> destId, string file, string button, out bool resultCount, out bool failure)
+        private bool GetResult(string pri_id, string jobId, Dictionary<int, string> destId, string file, string button, out bool noFindings, out bool failure)
         {
-            resultCount = false;
+            noFindings = false;
             failure = false;
             string url = "http://" + FileSetting.GetSetting("ReviewProperty", "HttpHost") + "/book-review-api/api/book/getResult";
             url += string.Format("/{0}", jobId);
@@ -1071,7 +1071,7 @@ namespace Logic
                 {
                     Logger.LogAppInfo(finishTime);
                     BasicHandle.DataHandle.Update(pri_id, "end_time", finishTime, true);
-                    resultCount = true;
+                    noFindings = true;
                     return true;
                 }
 
@@ -1080,7 +1080,7 @@ namespace Logic
                 {
                     Logger.LogAppInfo(finishTime);
                     BasicHandle.DataHandle.Update(pri_id, "end_time", finishTime, true);
-                    resultCount = true;
+                    noFindings = true;
                     return true;
                 }
                 string log = string.Format("end_time:{0};errorDict={1}；totalCount={2}", finishTime, errorDict.Count, errorDict["total"]);
@@ -1152,13 +1152,13 @@ namespace Logic
                 }
                 //产生的文件
                 Dictionary<int, string> destId = new Dictionary<int, string>();
-                bool resultCount = false;
-                if (!GetResult(priId, jobId, destId, fileName, buttonName, out resultCount, out failure))
+                bool noFindings = false;
+                if (!GetResult(priId, jobId, destId, fileName, buttonName, out noFindings, out failure))
                 {
                     FailUpdate(priId, failure, "接口异常");
                     return;
                 }
-                if (resultCount)
+                if (noFindings)
                 {
                     BasicHandle.DataHandle.Update(priId, "result_message", "（稿件无错误）", false);
                 }
