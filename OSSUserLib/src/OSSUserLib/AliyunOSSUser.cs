@@ -12,8 +12,8 @@ namespace OSSUserLib
     public class AliyunOSSUser
     {
         private string m_bucketName = "";
-        private string m_command = "";
-        private string m_commkey = "";
+        private string m_accessKeyId = "";
+        private string m_accessKeySecret = "";
         private string m_endpoint = "";
         private bool createBucket = false;
         private int _ulProgress = 0;
@@ -22,8 +22,8 @@ namespace OSSUserLib
         public AliyunOSSUser(string endpoint, string id, string key, string bucketname)
         {
             m_endpoint = endpoint;
-            m_command = id;
-            m_commkey = key;
+            m_accessKeyId = id;
+            m_accessKeySecret = key;
             m_bucketName = bucketname;
 
             // Runs in the constructor, so every instance makes sure the bucket exists before other
@@ -58,7 +58,7 @@ namespace OSSUserLib
         {
             try
             {
-                OssClient client = new OssClient(m_endpoint, m_command, m_commkey);
+                OssClient client = new OssClient(m_endpoint, m_accessKeyId, m_accessKeySecret);
 
                 bool exists = client.DoesBucketExist(bucketName);
 
@@ -98,7 +98,7 @@ namespace OSSUserLib
 
             var key = remotefile;
 
-            OssClient client = new OssClient(m_endpoint, m_command, m_commkey);
+            OssClient client = new OssClient(m_endpoint, m_accessKeyId, m_accessKeySecret);
             try
             {
                 var obj = client.GetObject(m_bucketName, key);
@@ -140,7 +140,7 @@ namespace OSSUserLib
 
             try
             {
-                OssClient client = new OssClient(m_endpoint, m_command, m_commkey);
+                OssClient client = new OssClient(m_endpoint, m_accessKeyId, m_accessKeySecret);
 
                 // FileMode.Open throws if the local file is missing, and the catch below turns
                 // that into -1.
@@ -196,7 +196,7 @@ namespace OSSUserLib
             string key = fileKey;
             string localFilename = filePath;
 
-            OssClient client = new OssClient(m_endpoint, m_command, m_commkey);
+            OssClient client = new OssClient(m_endpoint, m_accessKeyId, m_accessKeySecret);
             string uploadId = "";
 
             try
@@ -338,7 +338,7 @@ namespace OSSUserLib
                     return 1;
                 }
 
-                OssClient client = new OssClient(m_endpoint, m_command, m_commkey);
+                OssClient client = new OssClient(m_endpoint, m_accessKeyId, m_accessKeySecret);
 
                 // fileKey must be the same key that PartsUpload used for this upload id.
                 var request = new AbortMultipartUploadRequest(m_bucketName, fileKey ,UploadId);
@@ -359,7 +359,7 @@ namespace OSSUserLib
         {
             try
             {
-                OssClient client = new OssClient(m_endpoint, m_command, m_commkey);
+                OssClient client = new OssClient(m_endpoint, m_accessKeyId, m_accessKeySecret);
 
                 if (!createBucket)
                 {
@@ -388,7 +388,7 @@ namespace OSSUserLib
             List<string> flist = new List<string>();
             try
             {
-                OssClient ossClient = new OssClient(m_endpoint, m_command, m_commkey);
+                OssClient ossClient = new OssClient(m_endpoint, m_accessKeyId, m_accessKeySecret);
 
                 var listObjectsRequest = new ListObjectsRequest(m_bucketName);
 
@@ -416,7 +416,7 @@ namespace OSSUserLib
         /// </summary>
         public bool DeleteFiles()
         {
-            var client = new OssClient(m_endpoint, m_command, m_commkey);
+            var client = new OssClient(m_endpoint, m_accessKeyId, m_accessKeySecret);
             try
             {
                 var listObjectsRequest = new ListObjectsRequest(m_bucketName);
