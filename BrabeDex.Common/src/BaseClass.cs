@@ -130,7 +130,7 @@ namespace BrabeDex.Common
         /// <summary>
         /// CSV 字段：含逗号、引号或换行时加引号，引号双写
         /// </summary>
-        public static string CvsString(string str)
+        public static string CsvString(string str)
         {
             str = str ?? "";
             if (str.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)

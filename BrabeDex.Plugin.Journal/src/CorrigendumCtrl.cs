@@ -1637,14 +1637,14 @@ namespace BrabeDex.Plugin.Journal
             // content.
             if (checkTitle == detailPage[1] && row.Cells["Content"].Value.ToString().Contains("-"))
             {
-                videoString.Append(BaseClass.CvsString(" " + row.Cells["Content"].Value));
+                videoString.Append(BaseClass.CsvString(" " + row.Cells["Content"].Value));
             }
             else
             {
-                videoString.Append(BaseClass.CvsString(row.Cells["Content"].Value.ToString()));
+                videoString.Append(BaseClass.CsvString(row.Cells["Content"].Value.ToString()));
             }
             videoString.Append(",");
-            videoString.Append(BaseClass.CvsString(row.Cells["Lookup"].Value.ToString()));
+            videoString.Append(BaseClass.CsvString(row.Cells["Lookup"].Value.ToString()));
             videoString.Append(",");
             var contentId = row.Cells["ContentId"].Value.ToString();
             if (contentControlDict.ContainsKey(contentId))
@@ -1710,7 +1710,7 @@ namespace BrabeDex.Plugin.Journal
             }
 
             videoString.Append(",");
-            videoString.Append(BaseClass.CvsString(row.Cells["Context"].Value.ToString()));
+            videoString.Append(BaseClass.CsvString(row.Cells["Context"].Value.ToString()));
             streamWriter.WriteLine(videoString.ToString());
         }
 

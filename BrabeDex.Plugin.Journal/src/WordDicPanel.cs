@@ -1818,15 +1818,15 @@ namespace BrabeDex.Plugin.Journal
             // Connector content containing '-' is written with a leading space.
             if (inspectType == modifyOrSuspicious[1] && row.Cells["Content"].Value.ToString().Contains("-"))
             {
-                outSb.Append(Common.BaseClass.CvsString(" " + row.Cells["Content"].Value));
+                outSb.Append(Common.BaseClass.CsvString(" " + row.Cells["Content"].Value));
             }
             else
             {
-                outSb.Append(Common.BaseClass.CvsString(row.Cells["Content"].Value.ToString()));
+                outSb.Append(Common.BaseClass.CsvString(row.Cells["Content"].Value.ToString()));
             }
 
             outSb.Append(',');
-            outSb.Append(Common.BaseClass.CvsString(row.Cells["Lookup"].Value.ToString()));
+            outSb.Append(Common.BaseClass.CsvString(row.Cells["Lookup"].Value.ToString()));
             outSb.Append(',');
             var contentIdString = row.Cells["ContentId"].Value.ToString();
             if (contentControlDict.ContainsKey(contentIdString))
@@ -1886,7 +1886,7 @@ namespace BrabeDex.Plugin.Journal
                 }
             }
             outSb.Append(',');
-            outSb.Append(Common.BaseClass.CvsString(row.Cells["Context"].Value.ToString()));
+            outSb.Append(Common.BaseClass.CsvString(row.Cells["Context"].Value.ToString()));
             streamWriter.WriteLine(outSb.ToString());
         }
 
