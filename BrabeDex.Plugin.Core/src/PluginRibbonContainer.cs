@@ -72,7 +72,7 @@ namespace BrabeDex.Plugin.Core
                 Ribbons[i].OnClickDialogBoxLauncherBotton(control);
             }
         }
-        public bool Login(bool IsComparisonButton, bool Login = false)
+        public bool Login(bool allowDoc, bool skipLogin = false)
         {
             int iNum = this._plugin.GetApplication().CesApplication.Application.Documents.Count;//从插件中找对应的应用程序，应用程序里面存有相应打开的文件
             if(iNum == 0)
@@ -80,7 +80,7 @@ namespace BrabeDex.Plugin.Core
                 return true;
             }
             var fileName = this._plugin.GetApplication().CesApplication.Application.ActiveDocument.FullName;
-            if ( fileName.EndsWith(".doc") && !IsComparisonButton)
+            if ( fileName.EndsWith(".doc") && !allowDoc)
             {
                 MessageBoxEx.Show("当前文档为doc格式文件，请另存为docx格式文件后操作。", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, false);
                 return false;
@@ -90,7 +90,7 @@ namespace BrabeDex.Plugin.Core
             {
                 return true;
             }
-            if (Login == true)
+            if (skipLogin == true)
                 return true;
             bool hasCode = false;
             ReviewLogin login = null;
