@@ -20,26 +20,26 @@ namespace EquationConverter
             // conversions.
             string[] mmlreplace = new[] { "abnormalchar", "sub2", "sub", "fontstylecharreplaceA" };
             string[] symbreplace = new[] { "abnormalchar", "sub2", "sub", "fontstylecharreplaceB" };
-            byte[] n1; string mml1;
-            ce.GetReplaceDataString(new EquationInputFileWMF(strSrcFile), new EquationOutputFileText("", "MathML2 (DataObject).tdl"), abnormalreplace, out n1, out mml1);
-            byte[] n2; string mml2;
-            ce.GetReplaceDataString(new EquationInputFileWMF(strSrcFile), new EquationOutputFileText("", "MathML2 (DataObject).tdl"), mmlreplace, out n2, out mml2);
-            byte[] n3; string mml3;
-            ce.GetReplaceDataString(new EquationInputFileWMF(strSrcFile), new EquationOutputFileText("", "MathML2 (DataObject).tdl"), symbreplace, out n3, out mml3);
+            byte[] baseData; string baseMml;
+            ce.GetReplaceDataString(new EquationInputFileWMF(strSrcFile), new EquationOutputFileText("", "MathML2 (DataObject).tdl"), abnormalreplace, out baseData, out baseMml);
+            string styleAMml;
+            ce.GetReplaceDataString(new EquationInputFileWMF(strSrcFile), new EquationOutputFileText("", "MathML2 (DataObject).tdl"), mmlreplace, out _, out styleAMml);
+            string styleBMml;
+            ce.GetReplaceDataString(new EquationInputFileWMF(strSrcFile), new EquationOutputFileText("", "MathML2 (DataObject).tdl"), symbreplace, out _, out styleBMml);
             // Style merging needs all three passes to have produced non-empty MathML; if any is
-            // null or empty, mml1 is returned without it.
-            if ((mml1 != null && mml1.Length > 0)
-                && (mml2 != null && mml2.Length > 0)&& (mml3!= null && mml3.Length > 0))
+            // null or empty, baseMml is returned without it.
+            if ((baseMml != null && baseMml.Length > 0)
+                && (styleAMml != null && styleAMml.Length > 0)&& (styleBMml!= null && styleBMml.Length > 0))
             {
-                MTMLHelper.GetOtherStyle(ref mml1, mml2, mml3);
+                MTMLHelper.GetOtherStyle(ref baseMml, styleAMml, styleBMml);
             }
-            // Self-defined styles are applied last, after GetOtherStyle has rewritten mml1, so
+            // Self-defined styles are applied last, after GetOtherStyle has rewritten baseMml, so
             // they act on the merged text.
-            if ((n1 != null) && (mml1 != null && mml1.Length > 0))
+            if ((baseData != null) && (baseMml != null && baseMml.Length > 0))
             {
-                MTMLHelper.Style4SelfDefine(n1, ref mml1);
+                MTMLHelper.Style4SelfDefine(baseData, ref baseMml);
             }
-            mml = mml1;
+            mml = baseMml;
             
         }
 
