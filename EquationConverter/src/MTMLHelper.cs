@@ -13,16 +13,16 @@ namespace EquationConverter
         /// rewritten in place; it is left unchanged if any input is null or empty, or if all three
         /// are identical.
         /// </summary>
-        public static void GetOtherStyle(ref string ml, string mlA, string mlE)
+        public static void GetOtherStyle(ref string ml, string mlA, string mlB)
         {
-            if(String.IsNullOrEmpty(ml)||String.IsNullOrEmpty(mlA)||String.IsNullOrEmpty(mlE) || (ml==mlA && ml==mlE))
+            if(String.IsNullOrEmpty(ml)||String.IsNullOrEmpty(mlA)||String.IsNullOrEmpty(mlB) || (ml==mlA && ml==mlB))
             {
                 return;
             }
             var ns = (XNamespace)"http://www.w3.org/1998/Math/MathML";
             var xBasic = XDocument.Parse(ml, LoadOptions.PreserveWhitespace);
             var xA = XDocument.Parse(mlA, LoadOptions.PreserveWhitespace);
-            var xE = XDocument.Parse(mlE, LoadOptions.PreserveWhitespace);
+            var xB = XDocument.Parse(mlB, LoadOptions.PreserveWhitespace);
             var basicDic = new Dictionary<string, string>();
             var ADic = new Dictionary<string, string>();
             var BDic = new Dictionary<string, string>();
@@ -30,7 +30,7 @@ namespace EquationConverter
             // when they share the same element structure.
             AddOsId(xBasic, basicDic);
             AddOsId(xA, ADic);
-            AddOsId(xE, BDic);
+            AddOsId(xB, BDic);
             foreach (var kvp in basicDic)
             {
                 string me = "";
@@ -42,7 +42,7 @@ namespace EquationConverter
                     me2 = ADic[kvp.Key];
                     // Where's Where(...) never returns null, so the ?. there only guards against
                     // FirstOrDefault finding no element.
-                    me = BDic.Keys.Contains(kvp.Key) ? xE.Descendants().Where(m => m.Attribute("osid")?.Value == kvp.Key)?.FirstOrDefault()?.Value : "";
+                    me = BDic.Keys.Contains(kvp.Key) ? xB.Descendants().Where(m => m.Attribute("osid")?.Value == kvp.Key)?.FirstOrDefault()?.Value : "";
                 }
                 else if (ADic.Keys.Contains(kvp.Key) && ADic[kvp.Key] != kvp.Value)
                 {
@@ -50,7 +50,7 @@ namespace EquationConverter
                 }
                 else if (BDic.Keys.Contains(kvp.Key) && BDic[kvp.Key] != kvp.Value)
                 {
-                    me = xE.Descendants().Where(m => m.Attribute("osid")?.Value == kvp.Key)?.FirstOrDefault()?.Value;
+                    me = xB.Descendants().Where(m => m.Attribute("osid")?.Value == kvp.Key)?.FirstOrDefault()?.Value;
                 }
                 if (!String.IsNullOrEmpty(me2))
                 {
