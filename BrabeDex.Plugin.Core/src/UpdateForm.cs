@@ -17,6 +17,7 @@ namespace BrabeDex.Plugin.Core
         private string updateStr;
         private Microsoft.Office.Interop.Word.Application _application;
         public string serverVersion;
+        private string rawServerVersion;   // 服务器发布的版本号，忽略时按它保存、检查时与它比较
         public string localVersion;
         public bool setupStarted;
         private string serverType;
@@ -276,7 +277,7 @@ namespace BrabeDex.Plugin.Core
                     return;
                 }
 
-                FileSetting.SetSystemSetting(StringDefinition.IgnoreVersionKey, serverVersion);
+                FileSetting.SetSystemSetting(StringDefinition.IgnoreVersionKey, rawServerVersion);
 
                 FileSetting.DeleteSetting(StringDefinition.SystemPropertyKey, StringDefinition.UpdateVersionKey);
             }
@@ -408,7 +409,7 @@ namespace BrabeDex.Plugin.Core
                 XmlDocument xml = new XmlDocument();
                 xml.XmlResolver = null;
                 xml.LoadXml(updateStr);
-                serverVersion = xml.SelectSingleNode(".//Ver").InnerText;
+                serverVersion = rawServerVersion = xml.SelectSingleNode(".//Ver").InnerText;
                 if (string.IsNullOrEmpty(serverVersion))
                 {
                     errorMsg = "获取服务器数据失败。";
